@@ -4,16 +4,10 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalriNor.Model;
-using CalriNor.What_s_Hot;
 using FFImageLoading.Forms;
 using CalriNor.Common;
-using CalriNor.Common.New.Photos.ContentDescriptionPage;
-using CalriNor.PhotoGalleryDetails;
 using CalriNor.ViewModel;
-using CalriNor.PhotoGalleriesModule;
-using CalriNor.PhotoGalleriesPage;
 using CalriNor.Controls;
-using CalriNor.PhotoGallery.PhotoGallery_NewUI.PhotogalleryPage;
 
 namespace CalriNor.Common
 {
@@ -163,7 +157,7 @@ namespace CalriNor.Common
 
 						var leftLabel = new FontAwesomeLabel
 						{
-							Text = Icon.left_arrow,
+							Text = Controls.Icon.left_arrow,
 							HorizontalOptions = LayoutOptions.FillAndExpand,
 							VerticalOptions = LayoutOptions.CenterAndExpand,
 							TextColor = Color.Black,
@@ -180,7 +174,7 @@ namespace CalriNor.Common
 
 						var rightLabel = new FontAwesomeLabel
 						{
-							Text = Icon.right_arrow,
+							Text = Controls.Icon.right_arrow,
 							HorizontalOptions = LayoutOptions.FillAndExpand,
 							VerticalOptions = LayoutOptions.CenterAndExpand,
 							TextColor = Color.Black,
@@ -314,7 +308,7 @@ namespace CalriNor.Common
 
 				var Leftimage = new FontAwesomeLabel
 				{
-					Text = Icon.left_arrow,
+					Text = Controls.Icon.left_arrow,
 					HorizontalOptions = LayoutOptions.Center,
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					TextColor = Color.White,
@@ -325,7 +319,7 @@ namespace CalriNor.Common
 
 				var Rightimage = new FontAwesomeLabel
 				{
-					Text = Icon.right_arrow,
+					Text = Controls.Icon.right_arrow,
 					HorizontalOptions = LayoutOptions.Center,
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					TextColor = Color.White,

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using CalriNor.Controls;
-using CalriNor.PageModel;
-using CalriNor.DependencyInterfaces;
 using CalriNor.Model;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -204,7 +202,7 @@ namespace CalriNor.Common
                 StackLayout stkToal = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center, Padding = new Thickness(17, 0, 0, 0), WidthRequest = 30, HeightRequest = 30 };
                 // The icon size is 0 on Windows Phone, so the arrow is invisible there even when
                 // it is added.
-                FontAwesomeLabel lblTotal = new FontAwesomeLabel { Text = Icon.left_arrow, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, FontSize = Device.OnPlatform(18, 20, 0), 
+                FontAwesomeLabel lblTotal = new FontAwesomeLabel { Text = Controls.Icon.left_arrow, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, FontSize = Device.OnPlatform(18, 20, 0), 
                     TextColor = Color.White,
                     FontFamily = "fontello" };
                 var tapGestureTotal = new TapGestureRecognizer();
@@ -237,7 +235,7 @@ namespace CalriNor.Common
                 StackLayout stkMessageCounts = new StackLayout { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Center, Padding = new Thickness(17, 0, 0, 0), WidthRequest = 30, HeightRequest = 30 };
                 FontAwesomeLabel lblNextCounts = new FontAwesomeLabel
                 {
-                    Text = Icon.right_arrow,
+                    Text = Controls.Icon.right_arrow,
                     HorizontalOptions = LayoutOptions.Fill,
                     VerticalOptions = LayoutOptions.Fill,
                     FontSize = Device.OnPlatform(18, 20, 0),
@@ -263,7 +261,7 @@ namespace CalriNor.Common
                 StackLayout stkShareColumn = new StackLayout { VerticalOptions = LayoutOptions.Start, HorizontalOptions = LayoutOptions.End, Orientation = StackOrientation.Horizontal, Padding = new Thickness(20, 0, 0, 0) };
                 FontAwesomeLabel lblShare = new FontAwesomeLabel
                 {
-                    Text = Icon.share,
+                    Text = Controls.Icon.share,
                     FontSize = Device.OnPlatform(18, 20, 0),
                     TextColor = Color.White,
                     FontFamily = "fontello"
@@ -297,7 +295,7 @@ namespace CalriNor.Common
                 };
                 FontAwesomeLabel labelBackNav = new FontAwesomeLabel
                 {
-                    Text = Icon.left_arrow,
+                    Text = Controls.Icon.left_arrow,
                     HorizontalOptions = LayoutOptions.Start,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     FontSize = Device.OnPlatform(18, 20, 0),

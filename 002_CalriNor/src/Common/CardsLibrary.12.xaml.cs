@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FFImageLoading.Cache;
-using FFImageLoading.Work;
 using CalriNor.Controls;
 using CalriNor.Model;
 using CalriNor.Pages;
@@ -10,7 +9,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using CalriNor.Common;
-using CalriNor.API.Fabric;
 
 namespace CalriNor.Common
 {
@@ -83,7 +81,7 @@ namespace CalriNor.Common
 					if(item.content_type_id=="44"){
 						var lblVideoGallery = new FontAwesomeLabel ()
 						{
-							Text = Icon.video_player,
+							Text = Controls.Icon.video_player,
 							TextColor = Color.White,
 							FontSize = RPConstants._doubleTwenty,
 							HorizontalOptions=LayoutOptions.Center,
@@ -229,7 +227,7 @@ namespace CalriNor.Common
 						griGallery.Children.Add (ImgVideoGalleryOverlay);
 						var strackGalleryIcon=new  FontAwesomeLabel ()
 						{
-							Text = Icon.video_player,
+							Text = Controls.Icon.video_player,
 							TextColor = Color.White,
 							FontSize = RPConstants._doubleTwenty,
 							HorizontalOptions=LayoutOptions.Center,

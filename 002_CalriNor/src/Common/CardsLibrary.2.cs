@@ -44,7 +44,7 @@ namespace CalriNor.Common
 					tapGestureRecognizer.CommandParameter = storyId;
 					tapGestureRecognizer.Tapped += Header_Click;
 					stkAddressAndShare.GestureRecognizers.Add(tapGestureRecognizer);
-					FontAwesomeLabel lblRightArrow_Header = new FontAwesomeLabel { Text = Icon.right_arrow, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = Device.OnPlatform(10, 15, 0), TextColor = Color.Black, FontFamily = "fontello" };
+					FontAwesomeLabel lblRightArrow_Header = new FontAwesomeLabel { Text = Controls.Icon.right_arrow, HorizontalOptions = LayoutOptions.Start, VerticalOptions = LayoutOptions.CenterAndExpand, FontSize = Device.OnPlatform(10, 15, 0), TextColor = Color.Black, FontFamily = "fontello" };
 					stkAddressAndShare.Children.Add(lblRightArrow_Header);
 				}
 				stkHeader.Children.Add(stkAddressAndShare);
@@ -102,7 +102,7 @@ namespace CalriNor.Common
 					// The overlay and play icon sit in the same grid cell as the thumbnail, on top
 					// of it, because later children are drawn above earlier ones.
 					gridItem.Children.Add(overLayImage);
-					FontAwesomeLabel lblvideoplayer = new FontAwesomeLabel { BindingContext = item, Text = Icon.video_player, TextColor = Color.White, FontSize = 20, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, FontFamily = "fontello" };
+					FontAwesomeLabel lblvideoplayer = new FontAwesomeLabel { BindingContext = item, Text = Controls.Icon.video_player, TextColor = Color.White, FontSize = 20, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center, FontFamily = "fontello" };
 					gridItem.Children.Add(lblvideoplayer);
 					StackLayout stkContainerVideo = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
 					StackLayout stkTitle = new StackLayout { BindingContext = item };
@@ -212,7 +212,7 @@ namespace CalriNor.Common
                         if (item.content_type_id == "44")
                         {
                             StackLayout stkContLayout = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-                            FontAwesomeLabel lblrVideo = new FontAwesomeLabel { Text = Icon.video_player, TextColor = Color.White, FontSize = 20, FontFamily = "fontello" };
+                            FontAwesomeLabel lblrVideo = new FontAwesomeLabel { Text = Controls.Icon.video_player, TextColor = Color.White, FontSize = 20, FontFamily = "fontello" };
                             stkContLayout.Children.Add(lblrVideo);
                             gridImage.Children.Add(stkContLayout);
                         }

@@ -175,7 +175,7 @@ namespace CalriNor.Common
                 // same rule repeats for all five tabs.
                 if (StkHome_Click != null)
                 {
-                    homeLabel.Text = Icon.home_deactive;
+                    homeLabel.Text = Controls.Icon.home_deactive;
                     homeLabel.TextColor = Color.FromHex("77818c");
                     TapGestureRecognizer homeTap = new TapGestureRecognizer();
                     homeTap.Tapped += StkHome_Click;
@@ -183,7 +183,7 @@ namespace CalriNor.Common
                 }
                 else
                 {
-                    homeLabel.Text = Icon.home_active;
+                    homeLabel.Text = Controls.Icon.home_active;
                     homeLabel.TextColor = Color.FromHex("03a1d2");
                 }
                 homeStack.Children.Add(homeLabel);
@@ -201,7 +201,7 @@ namespace CalriNor.Common
                 };
                 if (StkTrending_Click != null)
                 {
-                    trendingLabel.Text = Icon.video_footer;
+                    trendingLabel.Text = Controls.Icon.video_footer;
                     trendingLabel.TextColor = Color.FromHex("77818c");
                     TapGestureRecognizer trendingTap = new TapGestureRecognizer();
                     trendingTap.Tapped += StkTrending_Click;
@@ -209,7 +209,7 @@ namespace CalriNor.Common
                 }
                 else
                 {
-                    trendingLabel.Text = Icon.video_active_footer;
+                    trendingLabel.Text = Controls.Icon.video_active_footer;
                     trendingLabel.TextColor = Color.FromHex("03a1d2");
                 }
                 trendingStack.Children.Add(trendingLabel);
@@ -226,7 +226,7 @@ namespace CalriNor.Common
                 };
                 if (AddPost_Click != null)
                 {
-                    addPostLabel.Text = Icon.state_footer;
+                    addPostLabel.Text = Controls.Icon.state_footer;
                     addPostLabel.TextColor = Color.FromHex("77818c");
                     TapGestureRecognizer addPostTap = new TapGestureRecognizer();
                     addPostTap.Tapped += AddPost_Click;
@@ -234,7 +234,7 @@ namespace CalriNor.Common
                 }
                 else
                 {
-                    addPostLabel.Text = Icon.state_active_footer;
+                    addPostLabel.Text = Controls.Icon.state_active_footer;
                     addPostLabel.TextColor = Color.FromHex("03a1d2");
                 }
                 addPostStack.Children.Add(addPostLabel);
@@ -288,7 +288,7 @@ namespace CalriNor.Common
                 };
                 if (UserProfile_Click != null)
                 {
-                    profileLabel.Text = Icon.live_tv_deactive;
+                    profileLabel.Text = Controls.Icon.live_tv_deactive;
                     profileLabel.TextColor = Color.FromHex("77818c");
                     TapGestureRecognizer profileTap = new TapGestureRecognizer();
                     profileTap.Tapped += UserProfile_Click;
@@ -296,7 +296,7 @@ namespace CalriNor.Common
                 }
                 else
                 {
-                    profileLabel.Text = Icon.live_tv_active;
+                    profileLabel.Text = Controls.Icon.live_tv_active;
                     profileLabel.TextColor = Color.FromHex("03a1d2");
                 }
                 // Order matters here. countGrid and profileLabel share the one cell of
@@ -318,7 +318,7 @@ namespace CalriNor.Common
                 };
                 if (Notification_Click != null)
                 {
-                    notificationLabel.Text = Icon.epaper_deactive;
+                    notificationLabel.Text = Controls.Icon.epaper_deactive;
                     notificationLabel.TextColor = Color.FromHex("77818c");
                     TapGestureRecognizer notificationTap = new TapGestureRecognizer();
                     notificationTap.Tapped += Notification_Click;
@@ -326,7 +326,7 @@ namespace CalriNor.Common
                 }
                 else
                 {
-                    notificationLabel.Text = Icon.epaper_active;
+                    notificationLabel.Text = Controls.Icon.epaper_active;
                     notificationLabel.TextColor = Color.FromHex("03a1d2");
                 }
                 notificationStack.Children.Add(notificationLabel);

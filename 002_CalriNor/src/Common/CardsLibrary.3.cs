@@ -8,7 +8,6 @@ using static CalriNor.Common.Util;
 using Newtonsoft.Json;
 using CalriNor.Controls;
 using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
 using FFImageLoading;
 
 using Extended = Refractored.XamForms.PullToRefresh;
@@ -276,7 +275,7 @@ namespace CalriNor.Common
 
                     var arrow = new FontAwesomeLabel
                     {
-                        Text = Icon.down_arrorw,
+                        Text = Controls.Icon.down_arrorw,
                         VerticalOptions = LayoutOptions.Center,
                         FontSize = Device.OnPlatform(6, 9, 0),
                         Margin = new Thickness(0, 2, 0, 0),
@@ -336,7 +335,7 @@ namespace CalriNor.Common
                     };
                     var play = new FontAwesomeLabel
                     {
-                        Text = Icon.video_player,
+                        Text = Controls.Icon.video_player,
                         TextColor = Color.White,
                         FontSize = (double)20,
                         HorizontalOptions = LayoutOptions.Center,

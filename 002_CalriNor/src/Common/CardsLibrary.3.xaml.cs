@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalriNor.Controls;
 using CalriNor.Model;
-using CalriNor.Classes;
 
 namespace CalriNor.Common
 {
@@ -74,7 +73,7 @@ namespace CalriNor.Common
                 _StackLayout3.BindingContext = _is_visible_on_front;
                         FontAwesomeLabel _FontAwesomeLabel = new FontAwesomeLabel
                         {
-                            Text = Icon.right_arrow,
+                            Text = Controls.Icon.right_arrow,
                             HorizontalOptions = LayoutOptions.Start,
                             VerticalOptions = LayoutOptions.CenterAndExpand,
                             FontSize = Device.OnPlatform(10,15,0),
@@ -223,7 +222,7 @@ namespace CalriNor.Common
 
                                 FontAwesomeLabel _PlayIcon = new FontAwesomeLabel
                                 {
-                                    Text = Icon.video_player,
+                                    Text = Controls.Icon.video_player,
                                     TextColor = Color.White,
                                     FontSize = 20,
                                      FontFamily = "fontello"

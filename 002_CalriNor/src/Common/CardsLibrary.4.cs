@@ -9,11 +9,8 @@ using CalriNor.Model;
 using CalriNor.ViewModel;
 using Plugin.Connectivity;
 using CalriNor.Pages;
-using CalriNor.Views.Controls;
-using CalriNor.Views.Pages;
 using FFImageLoading;
 using FFImageLoading.Forms;
-using FFImageLoading.Work;
 using Refractored.XamForms.PullToRefresh;
 
 
@@ -183,7 +180,7 @@ namespace CalriNor.Common
 
                         FontAwesomeLabel shareIcon = new FontAwesomeLabel()
                         {
-                            Text = Icon.share,
+                            Text = Controls.Icon.share,
                             FontSize = Device.OnPlatform(18, 20, 0),
                             TextColor = Color.White,
                             FontFamily = "fontello"
@@ -224,7 +221,7 @@ namespace CalriNor.Common
 
                         FontAwesomeLabel objCall = new FontAwesomeLabel()
                         {
-                            Text = Icon.video_player,
+                            Text = Controls.Icon.video_player,
                             TextColor = Color.White,
                             FontSize = 20,
                             HorizontalOptions = LayoutOptions.Center,
@@ -392,7 +389,7 @@ namespace CalriNor.Common
                         gridinner.Children.Add(objImageInner);
                         FontAwesomeLabel objTutotialIcon = new FontAwesomeLabel()
                         {
-                            Text = Icon.video_player,
+                            Text = Controls.Icon.video_player,
                             TextColor = Color.White,
                             FontSize = 20,
                             HorizontalOptions = LayoutOptions.Center,

@@ -95,7 +95,7 @@ namespace CalriNor.Common
 
                 var category_arr = new FontAwesomeLabel
                 {
-                    Text = Icon.down_arrorw,
+                    Text = Controls.Icon.down_arrorw,
                     VerticalOptions = LayoutOptions.Center,
                     FontSize = Device.OnPlatform(6, 9, 0),
                     Margin = new Thickness(0, 2, 0, 0),
@@ -263,7 +263,7 @@ namespace CalriNor.Common
 
                                 var playImg = new FontAwesomeLabel
                                 {
-                                    Text = Icon.video_player,
+                                    Text = Controls.Icon.video_player,
                                     TextColor = Color.White,
                                     FontSize = 20,
                                     FontFamily = "fontello"

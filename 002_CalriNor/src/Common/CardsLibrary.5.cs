@@ -60,7 +60,7 @@ namespace CalriNor.Common
                         CategoryTitle.FontSize = Device.OnPlatform<int>(8, 10, 10);
                         CategoryTitle.FontFamily = "Montserrat-Regular";
                         // On WinPhone the FontSize is 0.
-                        FontAwesomeLabel moreicon = new FontAwesomeLabel { Text = Icon.down_arrorw, VerticalOptions = LayoutOptions.Center, FontSize = Device.OnPlatform<int>(6,9,0), Margin = new Thickness(0, 2, 0, 0),TextColor=Color.Black, FontFamily = "fontello" };
+                        FontAwesomeLabel moreicon = new FontAwesomeLabel { Text = Controls.Icon.down_arrorw, VerticalOptions = LayoutOptions.Center, FontSize = Device.OnPlatform<int>(6,9,0), Margin = new Thickness(0, 2, 0, 0),TextColor=Color.Black, FontFamily = "fontello" };
                         vstack.Children.Add(CategoryTitle);
                         vstack.Children.Add(moreicon);
                         vgrid.Children.Add(vstack);
@@ -245,7 +245,7 @@ namespace CalriNor.Common
                     if (item.IsVisibleVideoIcon)
                     {
                         StackLayout videoIconStack = new StackLayout { VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-                        FontAwesomeLabel videoIcon = new FontAwesomeLabel { Text = Icon.video_player, TextColor = Color.White, FontSize = 20, FontFamily = "fontello" };
+                        FontAwesomeLabel videoIcon = new FontAwesomeLabel { Text = Controls.Icon.video_player, TextColor = Color.White, FontSize = 20, FontFamily = "fontello" };
                         videoIconStack.Children.Add(videoIcon);
                         photogallerycontainer.Children.Add(videoIconStack);
                     }

@@ -7,14 +7,12 @@ using CalriNor.Model;
 using CalriNor.ViewModel;
 using CalriNor.Controls;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using CalriNor.DependencyInterface;
 using FFImageLoading.Forms;
 
 
 
 namespace CalriNor.Common
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CardsLibrary : ContentPage
     {
         #region BreakingNew

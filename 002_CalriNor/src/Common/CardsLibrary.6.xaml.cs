@@ -128,7 +128,7 @@ namespace CalriNor.Common
                 }
                 FontAwesomeLabel icn = new FontAwesomeLabel
                 {
-                    Text = Icon.video_player,
+                    Text = Controls.Icon.video_player,
                     TextColor = Color.White,
                     FontSize = 20,
                     HorizontalOptions = LayoutOptions.Center,
@@ -277,7 +277,7 @@ namespace CalriNor.Common
                         }
                         FontAwesomeLabel icn1 = new FontAwesomeLabel
                         {
-                            Text = Icon.video_player,
+                            Text = Controls.Icon.video_player,
                             TextColor = Color.White,
                             FontSize = 20,
                             HorizontalOptions = LayoutOptions.Center,

@@ -2,7 +2,6 @@ using FFImageLoading.Cache;
 using FFImageLoading.Forms;
 using CalriNor.Controls;
 using CalriNor.Model;
-using CalriNor.Views;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CalriNor.Common
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CardsLibrary : ContentPage
     {
         /// <summary>

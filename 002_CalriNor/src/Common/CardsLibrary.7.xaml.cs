@@ -5,10 +5,7 @@ using CalriNor.Model;
 using TapGestureRecognizer = Xamarin.Forms.TapGestureRecognizer;
 using Button = Xamarin.Forms.Button;
 using Xamarin.Forms;
-using FFImageLoading.Work;
 using System.Linq;
-using CalriNor.Notifications;
-using FFImageLoading.Transformations;
 using FFImageLoading.Forms;
 using FFImageLoading.Cache;
 

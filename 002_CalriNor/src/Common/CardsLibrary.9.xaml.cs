@@ -8,7 +8,6 @@ using CalriNor.Controls;
 
 namespace CalriNor.Common
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CardsLibrary : ContentPage
     {
         /// <summary>

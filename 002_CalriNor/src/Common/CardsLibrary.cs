@@ -207,7 +207,7 @@ namespace CalriNor.Common
                                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                             };
                             FontAwesomeLabel lblVideo = new FontAwesomeLabel();
-                            lblVideo.Text = Icon.video_player; 
+                            lblVideo.Text = Controls.Icon.video_player; 
                             lblVideo.TextColor = Color.White;
                             lblVideo.FontSize = 20;
                             lblVideo.FontFamily = "fontello";
@@ -394,7 +394,7 @@ namespace CalriNor.Common
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                     };
                     FontAwesomeLabel lblVideo = new FontAwesomeLabel();
-                    lblVideo.Text = Icon.video_player; 
+                    lblVideo.Text = Controls.Icon.video_player; 
                     lblVideo.TextColor = Color.White;
                     lblVideo.FontSize = 20;
                     lblVideo.HorizontalOptions = LayoutOptions.Center;

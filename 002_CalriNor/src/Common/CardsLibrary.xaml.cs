@@ -16,7 +16,6 @@ using CalriNor.Model;
 
 namespace CalriNor.Common
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class CardsLibrary : ContentPage
 	{
 		public CardsLibrary()
@@ -97,10 +96,10 @@ namespace CalriNor.Common
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					Margin = Device.OnPlatform(new Thickness(0, 0, 0, 0), new Thickness(10, 0, 0, 0), new Thickness(0)),
 				};
-				string Left_Icon = Icon.icon_menu;
+				string Left_Icon = Controls.Icon.icon_menu;
 				if (isBackArrow)
 				{
-					Left_Icon = Icon.left_arrow;
+					Left_Icon = Controls.Icon.left_arrow;
 				}
 				int size = Device.OnPlatform<int>(18, 20, 0);
 				FontAwesomeLabel lblCross = new FontAwesomeLabel
@@ -147,7 +146,7 @@ namespace CalriNor.Common
 				};
 				FontAwesomeLabel lbllogoImg = new FontAwesomeLabel
 				{
-					Text = Icon.logo_with_text,
+					Text = Controls.Icon.logo_with_text,
 					HorizontalOptions = LayoutOptions.Center,
 					VerticalOptions = LayoutOptions.CenterAndExpand,
 					FontSize = 25,
@@ -190,14 +189,14 @@ namespace CalriNor.Common
 				};
 				// The optional middle-right icon defaults to location and changes to add-video or
 				// add-photo when the stripped title is VIDEOS or PHOTOS, ignoring case.
-				string My_Patrika_Icon = Icon.location;
+				string My_Patrika_Icon = Controls.Icon.location;
 				if (pageTitle.Trim().ToLower() == "VIDEOS".Trim().ToLower())
 				{
-					My_Patrika_Icon = Icon.video_add;
+					My_Patrika_Icon = Controls.Icon.video_add;
 				}
 				if (pageTitle.Trim().ToLower() == "PHOTOS".Trim().ToLower())
 				{
-					My_Patrika_Icon = Icon.photo_add;
+					My_Patrika_Icon = Controls.Icon.photo_add;
 				}
 				if (MyPatrika_Click != null)
 				{
@@ -226,7 +225,7 @@ namespace CalriNor.Common
 						HeightRequest = 45,
 						Padding = new Thickness(0)
 					};
-					string Search_Share_Icon = Icon.search_icon;
+					string Search_Share_Icon = Controls.Icon.search_icon;
 					FontAwesomeLabel lblSearchIcon = new FontAwesomeLabel
 					{
 						Text = Search_Share_Icon,
@@ -243,7 +242,7 @@ namespace CalriNor.Common
 					// the share and bookmark icons fit beside each other.
 					if (realPageTitle.Trim().ToLower().Contains("storydetails".Trim().ToLower()) || PageName.Trim().ToLower() == "HoroscopePage".Trim().ToLower() || PageName.Trim().ToLower() == "BookmarkDetail".Trim().ToLower())
 					{
-						Search_Share_Icon = Icon.share_header;
+						Search_Share_Icon = Controls.Icon.share_header;
 						// col02 is assigned in both branches above, so this width change always
 						// reaches the grid's third column, replacing either Auto or 90.
 						col02.Width = new GridLength(150, GridUnitType.Absolute);
@@ -269,11 +268,11 @@ namespace CalriNor.Common
 						// page kind. Otherwise stkShare is still added and tappable, but empty.
 						if (PageName == "TopicTagDetails")
 						{
-							if (ServerAPIConfig.isTagDetailShare == "true" && Search_Share_Icon == Icon.share_header && CommonFunctions.TagPage == "tags")
+							if (ServerAPIConfig.isTagDetailShare == "true" && Search_Share_Icon == Controls.Icon.share_header && CommonFunctions.TagPage == "tags")
 							{
 								stkShare.Children.Add(lblSearchIcon);
 							}
-							if (ServerAPIConfig.isTopicDetailShare == "true" && Search_Share_Icon == Icon.share_header && CommonFunctions.TagPage == "topics")
+							if (ServerAPIConfig.isTopicDetailShare == "true" && Search_Share_Icon == Controls.Icon.share_header && CommonFunctions.TagPage == "topics")
 							{
 								stkShare.Children.Add(lblSearchIcon);
 							}
@@ -295,7 +294,7 @@ namespace CalriNor.Common
 					WidthRequest = 40,
 					Padding = new Thickness(0)
 				};
-				string bookmarked_icon = Icon.detail_bookmark;
+				string bookmarked_icon = Controls.Icon.detail_bookmark;
 				Color bookmarked_icon_color = Color.White;
 				// Bookmark detail pages keep the plain white icon. Elsewhere the icon turns blue
 				// when the current story slug is already stored under BookMark, and stays white
@@ -308,12 +307,12 @@ namespace CalriNor.Common
 						{
 							if (!DependencyService.Get<ISessionService>().IsExist("BookMarkFolder", "BookMark", CommonFunctions.sStorySlug))
 							{
-								bookmarked_icon = Icon.detail_bookmark;
+								bookmarked_icon = Controls.Icon.detail_bookmark;
 								bookmarked_icon_color = Color.White;
 							}
 							else
 							{
-								bookmarked_icon = Icon.detail_bookmark;
+								bookmarked_icon = Controls.Icon.detail_bookmark;
 								bookmarked_icon_color = Color.FromHex("03a1d2");
 							}
 						}

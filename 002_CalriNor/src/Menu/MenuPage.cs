@@ -5,17 +5,13 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using CalriNor.Helpers;
 using CalriNor.Pages;
-using CalriNor.Styles;
-using CalriNor.Utils;
 using CalriNor.Controls;
 using Newtonsoft.Json;
 using CalriNor.ViewModel;
 using System.Collections.ObjectModel;
-using CalriNor.Resx;
 using CalriNor.Model;
 using System.Linq;
 using CalriNor.Interface;
-using CalriNor.ADMob;
 using Plugin.Connectivity;
 
 namespace CalriNor.Menu
@@ -331,7 +327,7 @@ namespace CalriNor.Menu
 									   // An expanded section shows the up arrow. A collapsed one
 									   // keeps whatever icon the master item holds, which bindMenu
 									   // sets to the down arrow.
-									   each.StateIcon = Icon.up_arrow;
+									   each.StateIcon = Controls.Icon.up_arrow;
 									   foreach (SubMenuModel subMenu in eachItem)
 									   {
 										   each.Add(new SubMenuModel
@@ -585,8 +581,8 @@ namespace CalriNor.Menu
 						menuItemMenu.DropdownWidth = menuItemMenu.ShowDropDown ? 45 : 0;
 						menuItemDetail.DropdownWidth = menuItemMenu.DropdownWidth;
 
-						menuItemMenu.StateIcon = Icon.down_arrorw;
-						menuItemDetail.StateIcon = Icon.down_arrorw;
+						menuItemMenu.StateIcon = Controls.Icon.down_arrorw;
+						menuItemDetail.StateIcon = Controls.Icon.down_arrorw;
 						// Both lists get one item per entry in the same order. The tap handler
 						// depends on the master list holding every section so it can find them by
 						// title.

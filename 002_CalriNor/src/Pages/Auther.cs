@@ -8,13 +8,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Plugin.Connectivity;
-using CachedImageExample.Common;
 using Plugin.Connectivity.Abstractions;
 using CalriNor.ViewModel;
 using FFImageLoading.Forms;
-using FFImageLoading.Config;
-using CalriNor.Data;
-using CachingTrialsExample.Common;
 
 namespace CalriNor.Pages
 {

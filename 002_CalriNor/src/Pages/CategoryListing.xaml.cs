@@ -15,7 +15,6 @@ using CalriNor.Controls;
 using CalriNor.Interface;
 using CalriNor.Model;
 using CalriNor.ViewModel;
-using CalriNor.Webservices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -33,7 +33,7 @@ namespace CalriNor.Pages
             };
             sl.Children.Add(new FontAwesomeLabel
             {
-                Text = Icon.logo_with_text,
+                Text = Controls.Icon.logo_with_text,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 VerticalOptions = LayoutOptions.CenterAndExpand,
                 FontSize = Device.OnPlatform(54, 60, 0),

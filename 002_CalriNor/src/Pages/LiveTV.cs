@@ -76,7 +76,7 @@ namespace CalriNor.Pages
             isFooterClick = false;
             try { DependencyService.Get<IGTManager>().Track_App_Page("LiveTV"); } catch { }
             (Application.Current.MainPage as MasterDetailPage).IsGestureEnabled = true;
-            btnExpandAndCollapse.Text = Icon.collapsing;
+            btnExpandAndCollapse.Text = Controls.Icon.collapsing;
             // The first appearance builds the header, footer and content. Later ones only swap the
             // spinner for the already built view.
             if (_OnAppearing)
@@ -358,14 +358,14 @@ namespace CalriNor.Pages
                         // constructor.
                         App.ScreenWidth = w;
                         App.ScreenHeight = h;
-                        btnExpandAndCollapse.Text = Icon.collapsing;
+                        btnExpandAndCollapse.Text = Controls.Icon.collapsing;
                         HideHeaderFooter();
                     }
                     else
                     {
                         App.ScreenWidth = w;
                         App.ScreenHeight = h;
-                        btnExpandAndCollapse.Text = Icon.expand;
+                        btnExpandAndCollapse.Text = Controls.Icon.expand;
                         ShowHeaderFooter();
                     }
                 }

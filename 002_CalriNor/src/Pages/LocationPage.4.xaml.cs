@@ -6,14 +6,11 @@ using Xamarin.Forms;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
-using CalriNor.Services;
 using CalriNor.Common;
-using CalriNor.Cells;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using FFImageLoading;
 using FFImageLoading.Forms;
-using FFImageLoading.Work;
 
 namespace CalriNor.Pages
 {

@@ -12,7 +12,6 @@ using CalriNor.ViewModel;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using Plugin.Connectivity;
-using CalriNor.LeftMenu;
 using System.Resources;
 
 namespace CalriNor.Pages

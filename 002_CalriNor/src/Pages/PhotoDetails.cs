@@ -8,8 +8,6 @@ using CalriNor.Common;
 using Plugin.Connectivity;
 using CalriNor.ViewModel;
 using CalriNor.Model;
-using CalriNor.SQLiteHelper;
-using CalriNor.Manager;
 using FFImageLoading.Forms;
 using Xamarin.Forms.Xaml;
 using CalriNor.Interface;
@@ -1414,12 +1412,12 @@ namespace CalriNor.Pages
                         var isSaved = DependencyService.Get<ISessionService>().SaveBookmarkData("BookMarkFolder", "BookMark", NewsNewsDetailsModel);
                         if (isSaved)
                         {
-                            lblBook.Text = Icon.detail_bookmark;
+                            lblBook.Text = Controls.Icon.detail_bookmark;
                             lblBook.TextColor = Color.FromHex("03a1d2");
                         }
                         else
                         {
-                            lblBook.Text = Icon.detail_bookmark;
+                            lblBook.Text = Controls.Icon.detail_bookmark;
                             lblBook.TextColor = Color.White;
                         }
                         try

@@ -10,7 +10,6 @@ using CalriNor.Common.DeviceOrientation;
 using CalriNor.Interface;
 using CalriNor.Common;
 using CalriNor.Model;
-using CalriNor.Services;
 
 namespace CalriNor.Pages
 {

@@ -9,15 +9,12 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CalriNor.CachedImage;
 using CalriNor.Common;
 using CalriNor.Controls;
 using CalriNor.Interface;
 using CalriNor.Model;
-using CalriNor.SQLite;
 using CalriNor.Template;
 using CalriNor.ViewModel;
-using CalriNor.WebAdapters;
 using CommonFunctions = CalriNor.Common.CommonFunctions;
 
 namespace CalriNor.Pages
@@ -1373,12 +1370,12 @@ namespace CalriNor.Pages
 
                         if (DependencyService.Get<ISessionService>().SaveBookmarkData("BookMarkFolder", "BookMark", objNewsDetailsOfflineModel))
                         {
-                            label.Text = Icon.detail_bookmark;
+                            label.Text = Controls.Icon.detail_bookmark;
                             label.TextColor = Color.FromHex("03a1d2");
                         }
                         else
                         {
-                            label.Text = Icon.detail_bookmark;
+                            label.Text = Controls.Icon.detail_bookmark;
                             label.TextColor = Color.White;
                         }
 

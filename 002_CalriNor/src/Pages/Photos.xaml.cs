@@ -1,7 +1,6 @@
 using Plugin.Connectivity;
 using CalriNor.Common;
 using CalriNor.Controls;
-using CalriNor.CustomViewCells;
 using CalriNor.Interface;
 using CalriNor.Model;
 using CalriNor.ViewModel;

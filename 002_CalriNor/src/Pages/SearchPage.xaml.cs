@@ -399,7 +399,7 @@ namespace CalriNor.Pages
                             {
                                 FontAwesomeLabel icon = new FontAwesomeLabel
                                 {
-                                    Text = Icon.video_player,
+                                    Text = Controls.Icon.video_player,
                                     TextColor = Color.White,
                                     FontSize = 20,
                                     HorizontalOptions = LayoutOptions.Center,
@@ -532,7 +532,7 @@ namespace CalriNor.Pages
                 {
                     FontAwesomeLabel icon = new FontAwesomeLabel
                     {
-                        Text = Icon.video_player,
+                        Text = Controls.Icon.video_player,
                         TextColor = Color.White,
                         FontSize = 20,
                         HorizontalOptions = LayoutOptions.Center,

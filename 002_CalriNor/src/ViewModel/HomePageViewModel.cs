@@ -8,7 +8,6 @@ using CalriNor.Common;
 using CalriNor.Model;
 using CalriNor.Interface;
 using Xamarin.Forms;
-using CalriNor.CustomControls;
 
 namespace CalriNor.ViewModel
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using CalriNor.Global;
 using CalriNor.Interface;
 using CalriNor.Model;
-using CalriNor.Services;
 using System;
 using System.Net.Http;
 using Xamarin.Forms;

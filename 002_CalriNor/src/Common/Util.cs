@@ -1,0 +1,6 @@
+namespace CalriNor.Common
+{
+    public static class Util
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace CalriNor.Controls
+{
+    /// <summary>An image drawn in a circle, used for author photos.</summary>
+    public class ExtendedCircleImage : Image
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace CalriNor.Controls
+{
+    public class ExtendedSwitch : Switch
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalriNor.Global
+{
+    public static class Constants
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalriNor.Helpers
+{
+    public static class WriteCacheData
+    {
+    }
+}
