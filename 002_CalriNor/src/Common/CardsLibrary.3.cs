@@ -199,7 +199,7 @@ namespace CalriNor.Common
         /// Header_Click and More_Click are accepted but never attached here. As above, exceptions
         /// are swallowed and a possibly empty layout is returned.
         /// </summary>
-        public StackLayout Video_Horizontal(string Cardtitle, EventHandler Header_Click, EventHandler VideoItem_Click, EventHandler More_Click, EventHandler VideoGalleryCategory_Click, List<NewsDetailsModel> list, string catg)
+        public StackLayout Video_Horizontal(string Cardtitle, EventHandler Header_Click, EventHandler VideoItem_Click, EventHandler More_Click, EventHandler VideoGalleryCategory_Click, List<NewsDetailsModel> list, string catg = "")
         {
             StackLayout StackInner = new StackLayout
             {
@@ -362,7 +362,7 @@ namespace CalriNor.Common
                         Padding = new Thickness(5, 0, 5, 10)
                     };
 
-                    var label = new ExtendedLabel
+                    var lblTitle = new ExtendedLabel
                     {
                         Text = item.title,
                         Lines = 3,
@@ -374,7 +374,7 @@ namespace CalriNor.Common
                         HorizontalTextAlignment = TextAlignment.Start
                     };
 
-                    stackinnerlabel.Children.Add(label);
+                    stackinnerlabel.Children.Add(lblTitle);
 
                     gridinnerOverlay.Children.Add(overlayImage);
                     gridinnerOverlay.Children.Add(stackinnerlabel);

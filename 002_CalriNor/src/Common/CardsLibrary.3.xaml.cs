@@ -12,7 +12,7 @@ namespace CalriNor.Common
     public partial class CardsLibrary : ContentPage
     {
         public StackLayout VerticalCard(string CardTitle, EventHandler Header_Click, EventHandler VerticalShareIcon_Click, EventHandler VerticalItem_Click,
-                                        List<NewsDetailsModel> list, string display_name_url, string url_type, string storyId, string _is_visible_on_front)
+                                        List<NewsDetailsModel> list, string display_name_url = "", string url_type = "", string storyId = "", string _is_visible_on_front = "")
         {
             // Any exception while building the rows is swallowed, and whatever was added to this
             // layout before the failure is returned as is. An empty list yields the header alone.

@@ -23,7 +23,7 @@ namespace CalriNor.Common
         /// 280x200 tiles, one per list item. Any exception is swallowed, and since both rows are
         /// attached to MainStack only at the end, a failure mid-build returns an empty stack.
         /// </summary>
-        public StackLayout PhotoGallery_Horizontal(string CardTitle, EventHandler Header_Click, EventHandler PhotoGalleryREcommendedItem_Click, EventHandler PhotoGalleryItem_Click, EventHandler More_Click, EventHandler PhotoGalleryCategory_Click, List<NewsDetailsModel> list,string catg)
+        public StackLayout PhotoGallery_Horizontal(string CardTitle, EventHandler Header_Click, EventHandler PhotoGalleryREcommendedItem_Click, EventHandler PhotoGalleryItem_Click, EventHandler More_Click, EventHandler PhotoGalleryCategory_Click, List<NewsDetailsModel> list,string catg = "")
         {
             StackLayout MainStack = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
             try

@@ -26,7 +26,7 @@ namespace CalriNor.Common
 		/// location, search or share, and bookmark icons. Any exception while building is
 		/// swallowed, so the caller still gets the outer 55-high bar, possibly empty.
 		/// </summary>
-		public StackLayout Header(string pageTitle, string PageName, bool isBackArrow, EventHandler LeftMenu_Click, EventHandler MyPatrika_Click, EventHandler BtnShare_Click, EventHandler BtnBookMarkImage_Click, bool isBookmarkDetail)
+		public StackLayout Header(string pageTitle, string PageName, bool isBackArrow, EventHandler LeftMenu_Click, EventHandler MyPatrika_Click = null, EventHandler BtnShare_Click = null, EventHandler BtnBookMarkImage_Click = null, bool isBookmarkDetail = false)
 		{
 			StackLayout stkMain = new StackLayout
 			{

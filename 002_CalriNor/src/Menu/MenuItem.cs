@@ -87,7 +87,7 @@ namespace CalriNor.Menu
                 this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        public MenuItem(string _url, string title, string _slug, string _id, bool expanded)
+        public MenuItem(string _url, string title, string _slug, string _id, bool expanded = false)
         {
             this.url = _url;
             this.Title = title;

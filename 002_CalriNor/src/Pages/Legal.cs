@@ -428,7 +428,7 @@ namespace CalriNor.Pages {
                         }
                     },
                     //for buffering
-                    prgHomeSlider = new StackLayout {
+                    (prgHomeSlider = new StackLayout {
                         HorizontalOptions = LayoutOptions.CenterAndExpand,
                         VerticalOptions = LayoutOptions.CenterAndExpand,
                         BackgroundColor = Color.FromHex("eeeeee"),
@@ -441,23 +441,23 @@ namespace CalriNor.Pages {
                                 Color = Color.FromHex("132437")
                             }
                         }
-                    },
+                    }),
                     //for header
-                    stkHeaderMain = new StackLayout {
+                    (stkHeaderMain = new StackLayout {
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         VerticalOptions = LayoutOptions.Start,
                         Spacing=0,
                         Children = {
-                            stkHeader = new StackLayout {
+                            (stkHeader = new StackLayout {
                                 HorizontalOptions = LayoutOptions.FillAndExpand,
                                 VerticalOptions = LayoutOptions.Start,
                                 HeightRequest=55,
                                 BackgroundColor = Color.FromHex("132437")
-                           }
+                           })
                         }
-                    },
+                    }),
                     //for bottombar and footerbar
-                    stkfooterBar = new StackLayout {
+                    (stkfooterBar = new StackLayout {
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         VerticalOptions = LayoutOptions.End,
                         Spacing=0,
@@ -467,7 +467,7 @@ namespace CalriNor.Pages {
                                 VerticalOptions = LayoutOptions.End,
                                 BackgroundColor = Color.FromHex("eeeeee")
                             },
-                            stkNoInternet = new StackLayout{
+                            (stkNoInternet = new StackLayout{
                                 HorizontalOptions = LayoutOptions.FillAndExpand,
                                 VerticalOptions = LayoutOptions.End,
                                 Orientation = StackOrientation.Horizontal,
@@ -479,14 +479,14 @@ namespace CalriNor.Pages {
                                         HorizontalOptions=LayoutOptions.StartAndExpand,
                                         VerticalOptions=LayoutOptions.CenterAndExpand,
                                         Children = {
-                                            txtNoInternet = new ExtendedLabel {
+                                            (txtNoInternet = new ExtendedLabel {
                                                 HorizontalOptions = LayoutOptions.StartAndExpand,
                                                 VerticalOptions = LayoutOptions.FillAndExpand,
                                                 HorizontalTextAlignment = TextAlignment.Center,
                                                 FontFamily = "Montserrat-Regular",
                                                 FontSize = 12,
                                                 TextColor = Color.FromHex("FFF")
-                                            }
+                                            })
                                         }
                                     },
                                     (btnDismiss = new ExtendedButton {
@@ -498,15 +498,15 @@ namespace CalriNor.Pages {
                                         FontFamily = "Montserrat-Regular"
                                     })
                                 }
-                            },
-                            stkBottomBar = new StackLayout {
+                            }),
+                            (stkBottomBar = new StackLayout {
                                 HorizontalOptions = LayoutOptions.FillAndExpand,
                                 VerticalOptions = LayoutOptions.End,
                                 BackgroundColor = Color.FromHex("132437"),
                                 HeightRequest=45
-                            }
+                            })
                         }
-                    }
+                    })
                 }
             };
             // btnDismiss is assigned inside the initializer above, so it can only be wired up once

@@ -17,11 +17,11 @@ namespace CalriNor.Pages
     public partial class LocationPage : ContentPage, INotifyPropertyChanged
     {
         /// <summary>
-        /// Runs when connectivity changes. While connected it reloads the page once, and
+        /// Runs on pull-to-refresh. While connected it reloads the page once, and
         /// isPullToRefresh stays true afterwards so later reconnects skip the reload until a
         /// disconnect resets it.
         /// </summary>
-        private async Task HandleConnectivityChanged()
+        private async Task ExecuteRefreshCommand()
         {
             try
             {

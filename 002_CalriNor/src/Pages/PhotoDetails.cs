@@ -170,7 +170,7 @@ namespace CalriNor.Pages
         /// The page starts as a single loader page with header and footer. CardBinding replaces it
         /// once the story data arrives.
         /// </summary>
-        public PhotoDetails(string slug,string GAsource)
+        public PhotoDetails(string slug,string GAsource = "")
         {
          
             this.BackgroundColor = Color.FromRgb(238, 238, 238);
@@ -434,7 +434,7 @@ namespace CalriNor.Pages
                 string content_type_id = string.Empty;
                 string slug = string.Empty;
 
-                int id = 0;
+                string id = "";
 
                 // dynamic, so BindingContext can be read from any view type the card library
                 // raises the tap on.
@@ -1587,8 +1587,8 @@ namespace CalriNor.Pages
         {
             try
             {
-                // The sender must be a StackLayout bound to a NewsDetailsModel whose photo is a
-                // UriImageSource. Anything else throws and the tap is ignored.
+                // The sender must be a StackLayout bound to a NewsDetailsModel. Anything else
+                // throws and the tap is ignored.
                 var model = (((sender as StackLayout).BindingContext) as NewsDetailsModel);
 
                 TrendingModel trendingModel = new TrendingModel()
@@ -1598,7 +1598,7 @@ namespace CalriNor.Pages
                     name_lng = model.name_lng,
                     slug = model.slug,
                     url = model.url,
-                    photo = ((model.photo as UriImageSource).Uri).ToString()
+                    photo = model.photo
                 };
                 this.Navigation.PushAsync(new TopicDetails(trendingModel, true,""));
             }

@@ -123,7 +123,7 @@ namespace CalriNor.Pages
         /// Builds a placeholder page with a spinner, header and footer. CardBinding replaces it
         /// once the story loads.
         /// </summary>
-        public PhotoSlider(string slug, string GAsource)
+        public PhotoSlider(string slug, string GAsource = "")
         {
 
             this.BackgroundColor = Color.FromRgb(238, 238, 238);

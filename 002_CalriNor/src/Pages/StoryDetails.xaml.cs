@@ -104,7 +104,7 @@ namespace CalriNor.Pages
         StoryDetalsModel currentStoryDetalsModelToBookMark = new StoryDetalsModel();
 
         string _slugPagging;
-        public StoryDetails(string slug, string GASource)
+        public StoryDetails(string slug, string GASource = "")
         {
             #region.MasterPage:-
             BackgroundColor = Color.FromRgb(238, 238, 238);

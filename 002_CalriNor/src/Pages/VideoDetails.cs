@@ -69,7 +69,7 @@ namespace CalriNor.Pages
         /// The first page shown is a placeholder with a spinner, header and footer. CardBinding
         /// replaces it once the story arrives.
         /// </summary>
-        public VideoDetails(string Img, string stitle, string slug, string GASource)
+        public VideoDetails(string Img, string stitle, string slug, string GASource = "")
         {
             try
             {

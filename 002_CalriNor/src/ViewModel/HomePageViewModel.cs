@@ -1727,7 +1727,7 @@ namespace CalriNor.ViewModel
         /// MostReadStoriesModel. The result goes out through GetMostReadStoriesHandle via the
         /// private overload of the same name.
         /// </summary>
-        public async void GetMostReadStoriesData(string story_type, string source, string folderName, string fileName, string offlineData, bool doSave)
+        public async void GetMostReadStoriesData(string story_type, string source, string folderName, string fileName, string offlineData, bool doSave = true)
         {
             CalriNor.Model.MostReadStoriesModel objMostReadStoriesModel = new CalriNor.Model.MostReadStoriesModel();
             string StrURL = ServerAPIConfig.APIServer + CommonFunctions.API_MostReadStories + "?channel_id=" + ServerAPIConfig.channel_id + CommonFunctions.appCurrentVersion;
