@@ -6,6 +6,11 @@ namespace CalriNor.Model
     {
         public AuthorDetails info { get; set; }
         public List<NewsDetailsModel> data { get; set; }
+        /// <summary>
+        /// The JSON text this model was read from (set by the app, not sent): the author view
+        /// model caches it and compares it with the cached copy.
+        /// </summary>
+        public string jsondata { get; set; }
     }
 
     /// <summary>

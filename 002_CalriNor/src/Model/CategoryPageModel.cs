@@ -14,5 +14,9 @@ namespace CalriNor.Model
         public string Cattype { get; set; }
         public string url_type { get; set; }
         public string id { get; set; }
+        /// <summary>
+        /// The cached text the caller passed in with the request (set by the app, not sent).
+        /// </summary>
+        public string OfflineStatus { get; set; }
     }
 }

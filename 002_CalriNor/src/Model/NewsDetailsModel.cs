@@ -131,6 +131,12 @@ namespace CalriNor.Model
 
         public string featured_video_flag { get; set; }
 
+        /// <summary>
+        /// Distance of a near-by story, by which the near-by list is ordered; null (first) when
+        /// the reply has none.
+        /// </summary>
+        public double? DISTANCE { get; set; }
+
     }
 
     

@@ -11,6 +11,10 @@ namespace CalriNor.Model
 
         public List<NewsDetailsModel> newsDetailsModel { get; set; }
         public List<AdModel> adModels { get; set; }
+        /// <summary>
+        /// The cached text the caller passed in with the request (set by the app, not sent).
+        /// </summary>
+        public string OfflineStatus { get; set; }
     }
     public class Type_Info
     {

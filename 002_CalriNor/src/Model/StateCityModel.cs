@@ -21,6 +21,8 @@ namespace CalriNor.Model
 
         public string is_visible_on_front { get; set; }
 
+        public string lang { get; set; }
+
     }
 
     public class StateCityModel : APIStatus

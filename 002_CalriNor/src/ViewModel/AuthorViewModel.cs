@@ -46,9 +46,12 @@ namespace CalriNor.ViewModel
                         if (storylist.ContainsKey("item") && storylist["item"].HasValues)
                         {
                             objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
-                            // With fileName "Foo" the cache file is "react_Foo.txt" in folderName.
-                            // This branch itself raises no event.
-                            WriteCacheData.WriteStoryFileInRoot(folderName, "react_" + fileName + ".txt", objnav.jsondata);
+                            // The copy is cached under fileName, the key the page reads it back by.
+                            // With no offlineData the caller has nothing to show, so the list is
+                            // raised here; otherwise the comparison block below raises it.
+                            WriteCacheData.WriteStoryFileInRoot(folderName, fileName, objnav.jsondata);
+                            if (offlineData == string.Empty)
+                                GetStoryDetailsData(objnav);
 
                         }
                     }
@@ -63,7 +66,7 @@ namespace CalriNor.ViewModel
                     try
                     {
                         AutherDetailsModel objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
-                        if (objnav != null && objnav.storydetails != null && objnav.storydetails.Count > 0)
+                        if (objnav != null && objnav.data != null && objnav.data.Count > 0)
                             GetStoryDetailsData(objnav);
                     }
                     catch
@@ -72,18 +75,18 @@ namespace CalriNor.ViewModel
                     }
                 }
             }
-            // Only raises the event when the cached JSON differs from offlineData, so an unchanged
-            // cache causes no refresh.
+            // The page shows only what this event brings, not offlineData, so the latest copy is
+            // raised whenever there is one, changed or not.
             if (offlineData != string.Empty)
             {
                 try
                 {
                     AutherDetailsModel objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
                     string cacheJson = objnav.jsondata;
-                    if (offlineData != cacheJson)
+                    if (!string.IsNullOrEmpty(cacheJson))
                     {
                         objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
-                        if (objnav != null && objnav.storydetails != null && objnav.storydetails.Count > 0)
+                        if (objnav != null && objnav.data != null && objnav.data.Count > 0)
                             GetStoryDetailsData(objnav);
                     }
                 }
@@ -123,7 +126,7 @@ namespace CalriNor.ViewModel
                 // Offline paging needs a cached first page (start 0, limit 20) of
                 // "CacheStoryByAuthor"; without one the user gets the connectivity alert.
                 AutherDetailsModel oldFile = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, 0, 20, folderName, fileName,true);
-                if (oldFile != null && oldFile.storydetails != null && oldFile.storydetails.Count > 0)
+                if (oldFile != null && oldFile.data != null && oldFile.data.Count > 0)
                 {
                     objAutherDetailsModel = CommonAllStoryViewMethod.Getpaggingcmn(id, start, limit, pageName, ApiType);
                     GetStorylistPagingByAuthorData(objAutherDetailsModel);

@@ -7,6 +7,7 @@ using System.Net.Http.Headers;
 using System.Net;
 using Newtonsoft.Json;
 using CalriNor.Model;
+using CalriNor.Common;
 
 namespace CalriNor.ViewModel
 {
@@ -83,7 +84,7 @@ namespace CalriNor.ViewModel
         #region all method
         /// <summary>
         /// Fire-and-forget: the caller gets no task to await, and every outcome arrives through
-        /// GetSubCategoryLatestPagingHandle.
+        /// GetNetworkFeedHandle, which the listing pages wait on for their first load.
         /// </summary>
         public async void GetSubCategoryNewData(string keys,string slug,int start,int Limit, string filter_stories,string folderName, string fileName, string offlineData)
         {
@@ -110,25 +111,25 @@ namespace CalriNor.ViewModel
                     // OfflineStatus is set only on success. Failure models leave it at its
                     // default.
                     objCategoryPageModel.OfflineStatus = offlineData;
-                    GetSubCategoryLatestPagingData(objCategoryPageModel);
+                    GetNetworkFeedData(objCategoryPageModel);
                 }
                 else
                 {
-                    // Failure is signalled by Results being null, not by an empty list, so
-                    // listeners must null-check Results.
+                    // Failure is signalled by data being null, not by an empty list, so
+                    // listeners must null-check data.
                     CategoryPageModel objCategoryPageModel400 = new CategoryPageModel();
-                    objCategoryPageModel400.Results = null;
-                    GetSubCategoryLatestPagingData(objCategoryPageModel400);
+                    objCategoryPageModel400.data = null;
+                    GetNetworkFeedData(objCategoryPageModel400);
                 }
 
             }
             catch (Exception ex)
             {
                 // Any exception, including a JSON parse error or a cache write failure, is turned
-                // into the same null-Results event.
+                // into the same null-data event.
                 CategoryPageModel objCategoryPageModel401 = new CategoryPageModel();
-                objCategoryPageModel401.Results = null;
-                GetSubCategoryLatestPagingData(objCategoryPageModel401);                
+                objCategoryPageModel401.data = null;
+                GetNetworkFeedData(objCategoryPageModel401);                
             }
         }
         /// <summary>
@@ -155,7 +156,7 @@ namespace CalriNor.ViewModel
                 else
                 {
                     CategoryPageModel objCategoryPageModel400 = new CategoryPageModel();
-                    objCategoryPageModel400.Results = null;
+                    objCategoryPageModel400.data = null;
                     GetSubCategoryLatestPagingData(objCategoryPageModel400);
                 }
 
@@ -163,12 +164,12 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 CategoryPageModel objCategoryPageModel401 = new CategoryPageModel();
-                objCategoryPageModel401.Results = null;
+                objCategoryPageModel401.data = null;
                 GetSubCategoryLatestPagingData(objCategoryPageModel401);
             }
         }
         /// <summary>
-        /// Reports through GetphotovideobycatlocHandle, using the same null-Results convention for
+        /// Reports through GetphotovideobycatlocHandle, using the same null-list convention for
         /// failures.
         /// </summary>
         public async void GetphotovideobycatlocData(string slug, string cid, string source,string story_type,string filter_stories,int start,int limit,string folderName, string fileName, string offlineData)
@@ -196,7 +197,7 @@ namespace CalriNor.ViewModel
                 else
                 {
                     PhotoVideobyCatLocModel objPhotoVideobyCatLocModelForPagingData = new PhotoVideobyCatLocModel();
-                    objPhotoVideobyCatLocModelForPagingData.Results = null;
+                    objPhotoVideobyCatLocModelForPagingData.newsDetailsModel = null;
                     GetphotovideobycatlocData(objPhotoVideobyCatLocModelForPagingData);
                 }
 
@@ -204,7 +205,7 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 PhotoVideobyCatLocModel objPhotoVideobyCatLocModelForPagingData = new PhotoVideobyCatLocModel();
-                objPhotoVideobyCatLocModelForPagingData.Results = null;
+                objPhotoVideobyCatLocModelForPagingData.newsDetailsModel = null;
                 GetphotovideobycatlocData(objPhotoVideobyCatLocModelForPagingData);
                 // Listeners have already received the empty model when this rethrow happens. In an
                 // async void method the exception is not caught by the caller and goes to the
@@ -246,7 +247,7 @@ namespace CalriNor.ViewModel
                 Constant.os = Constant.iosOS;
 
             }
-            string notifiaction_uri = "https://www.newsportal.example/mobileservice/set-device-notification-settings.php?secure_user=1";
+            string notifiaction_uri = ServerAPIConfig.APIServer + "mobileservice/set-device-notification-settings.php?secure_user=1";
             StaticDataService.CategoriesUri = notifiaction_uri + "&device_id=" + device_id + "&id=" + id + "&catonoff=" + catonoff + "&os=" + Constant.os + "&device_sound=" + device_sound + "&noti_mode=" + noti_mode + "";
             try
             {
@@ -261,9 +262,9 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 CategoriesModel objCategoriesModel400 = new CategoriesModel();
-                // Success set to "0" marks the failure for listeners, since no response data is
+                // status set to "0" marks the failure for listeners, since no response data is
                 // available.
-                objCategoriesModel400.Success = "0";
+                objCategoriesModel400.status = "0";
 
                 GetCategoriesModelSettingData(objCategoriesModel400);
                 // As in the photo/video call, listeners are notified before this exception leaves

@@ -1802,7 +1802,7 @@ namespace CalriNor.ViewModel
                                                         // Created once for the single value of the data
                                                         // property. Stories parsed before a failing element
                                                         // stay in it.
-                                                        objMostReadStoriesModel.mostReadStories = new List<NewsDetailsModel>();
+                                                        objMostReadStoriesModel.data = new List<NewsDetailsModel>();
                                                         foreach (var itemDetails in (JContainer)rows)
                                                         {
                                                             JToken o = (JObject)itemDetails;
@@ -1891,7 +1891,7 @@ namespace CalriNor.ViewModel
                                                                     }
                                                                 }
                                                             }
-                                                            objMostReadStoriesModel.mostReadStories.Add(objSymbols);
+                                                            objMostReadStoriesModel.data.Add(objSymbols);
                                                         }
                                                     }
                                                 }
@@ -1912,7 +1912,7 @@ namespace CalriNor.ViewModel
                     // also when the text came from offlineData, so reading from the cache writes
                     // the same text back. This write is gated by RefreshMostRead rather than
                     // RefreshDBTime, and by a non-blank folderName.
-                    if (objMostReadStoriesModel.mostReadStories != null)
+                    if (objMostReadStoriesModel.data != null)
                     {
                         if (!string.IsNullOrWhiteSpace(folderName) && ServerAPIConfig.RefreshMostRead && !string.IsNullOrWhiteSpace(response_str))
                         {

@@ -66,12 +66,12 @@ namespace CalriNor.ViewModel
                 }
             }
 
-            int count = objLocationModel != null && objLocationModel.locationlist != null ? objLocationModel.locationlist.Count : 0;
+            int count = objLocationModel != null && objLocationModel.data != null ? objLocationModel.data.Count : 0;
             if (count > 0)
             {
                 // Sorting happens before paging so that each page is the next slice of the
                 // distance order.
-                objLocationModel.locationlist = objLocationModel.locationlist.OrderBy(x => x.DISTANCE).ToList();
+                objLocationModel.data = objLocationModel.data.OrderBy(x => x.DISTANCE).ToList();
                 // If start or limit is missing, the whole sorted list is returned.
                 if (!string.IsNullOrEmpty(start) && !string.IsNullOrEmpty(limit))
                 {
@@ -87,20 +87,20 @@ namespace CalriNor.ViewModel
                         // 10, items 20 to 24 are returned.
                         if (limitCount <= availableCount)
                         {                            
-                            List<LocationListModel> lstLocation = objLocationModel.locationlist.GetRange(startNo, limitCount);
-                            objLocationModel.locationlist = lstLocation;
+                            List<NewsDetailsModel> lstLocation = objLocationModel.data.GetRange(startNo, limitCount);
+                            objLocationModel.data = lstLocation;
                         }
                         else
                         {                            
-                            List<LocationListModel> lstLocation = objLocationModel.locationlist.GetRange(startNo, availableCount);
-                            objLocationModel.locationlist = lstLocation;
+                            List<NewsDetailsModel> lstLocation = objLocationModel.data.GetRange(startNo, availableCount);
+                            objLocationModel.data = lstLocation;
                         }
                     }
                     else
                     {
                         // A start past the end yields a null list rather than an empty one, so
                         // handlers must check for it.
-                        objLocationModel.locationlist = null;
+                        objLocationModel.data = null;
                     }
                 }
             }
@@ -140,10 +140,10 @@ namespace CalriNor.ViewModel
                 }
             }
 
-            if (objNearbyModel != null && objNearbyModel.locationCatList != null)
+            if (objNearbyModel != null && objNearbyModel.data != null)
             {
                 // Categories with no name are dropped before listeners see them.
-                objNearbyModel.locationCatList = objNearbyModel.locationCatList.Where(x => x.CATEGORY_NAME != null).ToList();
+                objNearbyModel.data = objNearbyModel.data.Where(x => x.name != null).ToList();
             }
             this.GetLocationDataCategory(objNearbyModel);
         }

@@ -58,8 +58,8 @@ namespace CalriNor.ViewModel
                 {
                     objMenuModel = JsonConvert.DeserializeObject<MenuModel>(response);
                     // Live data wins. offlineData replaces it when the response yields no model or
-                    // has no cssitems.
-                    if (objMenuModel == null || objMenuModel.cssitems == null || objMenuModel.cssitems.Count == 0)
+                    // has no apppancakeMenuModel entries.
+                    if (objMenuModel == null || objMenuModel.apppancakeMenuModel == null || objMenuModel.apppancakeMenuModel.Count == 0)
                     {
                         if (!string.IsNullOrEmpty(offlineData))
                         {

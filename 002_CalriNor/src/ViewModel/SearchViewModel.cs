@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -106,9 +107,10 @@ namespace CalriNor.ViewModel
                     dynamic stuff = JsonConvert.DeserializeObject(strData);
 
                     // An empty object skips parsing, and listeners get the model with only the
-                    // fields set above. A root that parses to a bare value has no Count, so the
-                    // dynamic call throws into the catch below.
-                    if (stuff != null && stuff.Count > 0)
+                    // fields set above. A root that parses to a bare value is not a container, so
+                    // the cast throws into the catch below. (A dynamic .Count on a JObject would read
+                    // a JSON property named "Count" instead, and skip every reply.)
+                    if (stuff != null && ((JContainer)stuff).Count > 0)
                     {
                         foreach (var item in stuff)
                         {
@@ -142,6 +144,16 @@ namespace CalriNor.ViewModel
                                     {
                                         objStateCityModel.status = compareVersion.Value.ToString();
                                     }
+                                    // The server sends the list at the top level: level, and
+                                    // stateCity as an array of StateCity objects.
+                                    if (compareVersion.Name.ToLower() == "level")
+                                    {
+                                        objStateCityModel.level = compareVersion.Value.ToString();
+                                    }
+                                    if (compareVersion.Name.ToLower() == "statecity")
+                                    {
+                                        objStateCityModel.stateCity = compareVersion.Value.ToObject<List<StateCity>>();
+                                    }
                                     if (compareVersion.Name.ToLower() == "data")
                                     {
                                         // Enumerating a JProperty yields its single value, so data
@@ -162,10 +174,10 @@ namespace CalriNor.ViewModel
                                                 #region "State"
                                                 if (incomingValue.Name.ToLower() == "State".ToLower())
                                                 {
-                                                    // One State per "State" key. It is added even when
-                                                    // none of its members matched, and members other
-                                                    // than id, name, name_hi and lang are ignored.
-                                                    State obj_Entity_State = new State();
+                                                    // One StateCity per "State" key. It is added even
+                                                    // when none of its members matched, and members
+                                                    // other than id, name, name_hi and lang are ignored.
+                                                    StateCity obj_Entity_State = new StateCity();
                                                     // The State value must be a single object. Any other
                                                     // shape throws before the Add below, so no State is
                                                     // added for it.
@@ -184,7 +196,7 @@ namespace CalriNor.ViewModel
                                                             }
                                                             if (ColorObj_StateMember.Name.ToLower() == "name_hi".ToLower())
                                                             {
-                                                                obj_Entity_State.name_hi = ColorObj_StateMember.Value.ToString();
+                                                                obj_Entity_State.name_lng = ColorObj_StateMember.Value.ToString();
                                                             }
                                                             if (ColorObj_StateMember.Name.ToLower() == "lang".ToLower())
                                                             {
@@ -192,10 +204,10 @@ namespace CalriNor.ViewModel
                                                             }
                                                         }
                                                     }
-                                                    // Appended, never deduplicated; the State list is
-                                                    // not created here, so StateCityModel must provide
-                                                    // it.
-                                                    objStateCityModel.State.Add(obj_Entity_State);
+                                                    // Appended, never deduplicated; the list is created
+                                                    // with the first one.
+                                                    if (objStateCityModel.stateCity == null) objStateCityModel.stateCity = new List<StateCity>();
+                                                    objStateCityModel.stateCity.Add(obj_Entity_State);
                                                 }
                                                 #endregion
                                             }
@@ -275,7 +287,7 @@ namespace CalriNor.ViewModel
                 try
                 {
                     dynamic stuff = JsonConvert.DeserializeObject(strData);
-                    if (stuff != null && stuff.Count > 0)
+                    if (stuff != null && ((JContainer)stuff).Count > 0)
                     {
                         foreach (var item in stuff)
                         {
@@ -500,7 +512,7 @@ namespace CalriNor.ViewModel
                 try
                 {
                     dynamic stuff = JsonConvert.DeserializeObject(strData);
-                    if (stuff != null && stuff.Count > 0)
+                    if (stuff != null && ((JContainer)stuff).Count > 0)
                     {
                         foreach (var item in stuff)
                         {
@@ -523,6 +535,16 @@ namespace CalriNor.ViewModel
                                     if (compareVersion.Name.ToLower() == "status")
                                     {
                                         objNewsModel.status = compareVersion.Value.ToString();
+                                    }
+                                    // The server sends the results at the top level: searchText,
+                                    // and newsDetailsModel as an array of stories.
+                                    if (compareVersion.Name.ToLower() == "searchtext")
+                                    {
+                                        objNewsModel.searchText = compareVersion.Value.ToString();
+                                    }
+                                    if (compareVersion.Name.ToLower() == "newsdetailsmodel")
+                                    {
+                                        objNewsModel.newsDetailsModel = compareVersion.Value.ToObject<List<NewsDetailsModel>>();
                                     }
                                     if (compareVersion.Name.ToLower() == "data")
                                     {
@@ -883,7 +905,10 @@ namespace CalriNor.ViewModel
                                                             #endregion
                                                         }
                                                     }
-                                                    objNewsModel.News_Story.Add(objNewContent);
+                                                    // Listed as the story the page shows: its id, name,
+                                                    // url name and cover image.
+                                                    if (objNewsModel.newsDetailsModel == null) objNewsModel.newsDetailsModel = new List<NewsDetailsModel>();
+                                                    objNewsModel.newsDetailsModel.Add(new NewsDetailsModel { id = objNewContent.Children.id, title = objNewContent.Children.Story_name, slug = objNewContent.Children.story_name_url, image = objNewContent.Children.CoverStory.images.url });
                                                 }
                                                 #endregion
                                             }
