@@ -8,7 +8,6 @@ namespace Android.Runtime
     /// <summary>
     /// Converts between java.util.Map handles and managed dictionaries.
     /// </summary>
-    [Register("java/util/HashMap", DoNotGenerateAcw = true)]
     public class JavaDictionary<K, V>
     {
         /// <summary>

@@ -6,7 +6,6 @@ namespace Java.Lang
     /// <summary>
     /// A Java character sequence.
     /// </summary>
-    [Register("java/lang/CharSequence", "", "Java.Lang.ICharSequenceInvoker")]
     public interface ICharSequence : IJavaObject
     {
     }

@@ -1,19 +1,13 @@
 // Stands in for the Android device's Java runtime (Mono.Android/JNI): java.lang.System.
 using System;
-using Android.Runtime;
 
 namespace Java.Lang
 {
     /// <summary>
     /// java.lang.System.
     /// </summary>
-    [Register("java/lang/System", DoNotGenerateAcw = true)]
-    public sealed class JavaSystem : Object
+    public static class JavaSystem
     {
-        JavaSystem(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
         /// <summary>
         /// Milliseconds since 1970-01-01 UTC.
         /// </summary>

@@ -1,15 +1,13 @@
 // Stands in for the Android device's Java runtime (Mono.Android/JNI): java.net.URLEncoder.
 using System;
 using System.Text;
-using Android.Runtime;
 
 namespace Java.Net
 {
     /// <summary>
     /// HTML form encoding (application/x-www-form-urlencoded).
     /// </summary>
-    [Register("java/net/URLEncoder", DoNotGenerateAcw = true)]
-    public class URLEncoder : Java.Lang.Object
+    public static class URLEncoder
     {
         /// <summary>
         /// Keeps letters, digits and ".-*_", turns spaces into "+" and every other character into "%XX" per byte of
