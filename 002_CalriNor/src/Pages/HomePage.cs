@@ -296,7 +296,9 @@ namespace CalriNor.Pages
 
                     if (key.Contains("horoscope"))
                     {
-                        if (item.horoscopeModel == null || item.horoscopeModel.Count == 0)
+                        // The signs are one fixed list, not paged: they show with the first page
+                        // only.
+                        if (_page > 1 || item.horoscopeModel == null || item.horoscopeModel.Count == 0)
                         {
                             continue;
                         }
