@@ -60,4 +60,7 @@ app.MapGet("/pages/{name}", (string name) =>
     return html == null ? Results.NotFound() : Results.Content("<html><body>" + html + "</body></html>", "text/html; charset=utf-8");
 });
 
+// The footer's E-Paper page (WebViewPage: APIServer + "epaper").
+app.MapGet("/epaper", () => Results.Content("<html><body>" + data.Pages["epaper"] + "</body></html>", "text/html; charset=utf-8"));
+
 app.Run();
