@@ -371,7 +371,7 @@ namespace CalriNor
 							}
 							else
 							{
-								page = (Page)Activator.CreateInstance(menu.TargetType);
+								page = type.Contains("CategoryListing") ? (Page)Activator.CreateInstance(menu.TargetType, menu.id, menu.Title, false, menu.slug, "left_nav_") : (Page)Activator.CreateInstance(menu.TargetType);
 							}
 							// Pages with a prgHomeSlider loader start showing it and hide
 							// stkMainView until their content loads.

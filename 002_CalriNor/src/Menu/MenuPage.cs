@@ -714,6 +714,8 @@ namespace CalriNor.Menu
 				// The view model delivers the menu model as the event args. If the cast fails, the
 				// result is null and bindMenu adds only the fixed entries.
 				var objMenuModel = e as Model.MenuModel;
+				if (objMenuModel != null)
+					DependencyService.Get<ISessionService>().SaveMenuoffData(objMenuModel, "MenuAppPancake");
 				bindMenu(objMenuModel);
 			}
 			catch { }

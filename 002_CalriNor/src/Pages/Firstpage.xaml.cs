@@ -60,6 +60,8 @@ namespace CalriNor.Pages
                     objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
                     // Saved home content lets the app open without the network. Null means nothing
                     // is cached.
+                    // The saved server settings apply before the first request.
+                    DependencyService.Get<ISessionService>().getTutorialData();
                     CommonFunctions.objcHomePageModel = DependencyService.Get<ISessionService>().GetSaveHomeoffData();
 
                     if (CommonFunctions.objcHomePageModel != null)

@@ -2153,6 +2153,8 @@ namespace CalriNor.ViewModel
                         if (!string.IsNullOrWhiteSpace(content.ToString()) && content.ToString() != "[]")
                         {
                             objHomePageModel = JsonConvert.DeserializeObject<CalriNor.Model.HomePageModel>(content.ToString(), new CustomJsonConverter());
+                            if (doSave)
+                                _sessionService.SaveHomeoffData(objHomePageModel);
                         }
 
                     }
