@@ -6,6 +6,7 @@ using Android.Gms.Ads;
 using CalriNor.Interface;
 using CalriNor.Common;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CalriNor.Droid.AdInterstitial))]
 namespace CalriNor.Droid
 {
     public class AdInterstitial : IAdInterstitial

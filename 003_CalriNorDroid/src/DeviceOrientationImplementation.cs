@@ -2,6 +2,7 @@ using System;
 using Android.Views;
 using CalriNor.Common.DeviceOrientation;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CalriNor.Droid.DeviceOrientationImplementation))]
 namespace CalriNor.Droid
 {
     /// <summary>

@@ -12,11 +12,11 @@ using Android.Views;
 using Android.Widget;
 using CalriNor;
 using CalriNor.Droid;
-using CalriNor.Globals;
+using CalriNor.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(ZoomImage), typeof(ExtendedImageZoomRenderer))]
+[assembly: ExportRenderer(typeof(ExtendedImageZoom), typeof(ExtendedImageZoomRenderer))]
 namespace CalriNor.Droid
 {
     /// <summary>

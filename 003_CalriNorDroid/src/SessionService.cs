@@ -15,6 +15,7 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using Plugin.Connectivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CalriNor.Droid.SessionService))]
 namespace CalriNor.Droid
 {
    /// <summary>
@@ -25,6 +26,15 @@ namespace CalriNor.Droid
    /// </summary>
    public class SessionService : ISessionService
     {
+        /// <summary>
+        /// Makes the personal folder when it is missing, so that no file lands in the working directory, and turns on
+        /// BinaryFormatter, which the offline store is written with and which net10.0 runs only with this switch.
+        /// </summary>
+        static SessionService()
+        {
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
+            AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+        }
 
         /// <summary>
         /// Resolves a file name against the personal folder. The file need not exist.
@@ -955,6 +965,33 @@ namespace CalriNor.Droid
 
             }
             return null;
+        }
+        #endregion
+
+        #region Raw server replies
+        /// <summary>
+        /// Caches a raw server reply under folderName/fileName, replacing the previous copy.
+        /// </summary>
+        public void SaveFile(string folderName, string fileName, string json)
+        {
+            SaveOfflineData(folderName, fileName, json);
+        }
+
+        /// <summary>
+        /// Returns what Constants.SetData saved under key, on the same terms as GetOfflineJsonData.
+        /// </summary>
+        public string GetData(string key)
+        {
+            return GetOfflineJsonData("DataFolder", key);
+        }
+
+        /// <summary>
+        /// Caches a raw server reply as SaveFile does and returns the folder that holds it.
+        /// </summary>
+        public System.Threading.Tasks.Task<string> SaveCacheFile(string folderName, string fileName, string json)
+        {
+            SaveOfflineData(folderName, fileName, json);
+            return System.Threading.Tasks.Task.FromResult(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Bridelin", folderName));
         }
         #endregion
 

@@ -56,7 +56,16 @@ namespace CalriNor.Model
         public string FCMDeviceToken { get; set; }
 
         public string MaphtmlURl { get; set; }
+
+        /// <summary>The ad unit ids of the app configuration.</summary>
+        public ServerConfigData data { get; set; }
         
 
+    }
+    public class ServerConfigData
+    {
+        public string Google_Admob_Infeed_Ads_ID { get; set; }
+        public string Google_Admob_InArticle_ID { get; set; }
+        public string Google_Admob_App_ID { get; set; }
     }
 }
