@@ -33,14 +33,13 @@ namespace Xamarin.Forms
             Device.PlatformServices = new AndroidPlatformServices(activity);
             Device.Info = new AndroidDeviceInfo(activity);
             Device.SetIdiom(TargetIdiom.Phone);
-            Device.SetFlowDirection(FlowDirection.LeftToRight);
             // Also runs DependencyService.Initialize over the same assemblies, platform assembly first.
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
 
         /// <summary>
-        /// Never hides the activity's title bar by making its window full screen; Default shows it again.
+        /// Never hides the activity's title bar (its window goes full screen); Default shows it.
         /// </summary>
         [Obsolete("SetTitleBarVisibility(AndroidTitleBarVisibility) is obsolete as of version 2.5. Please use SetTitleBarVisibility(Activity, AndroidTitleBarVisibility) instead.")]
         public static void SetTitleBarVisibility(AndroidTitleBarVisibility visibility)

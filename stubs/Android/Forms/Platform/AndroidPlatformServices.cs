@@ -21,6 +21,7 @@ namespace Xamarin.Forms.Platform.Android
     internal class AndroidPlatformServices : IPlatformServices
     {
         static readonly HttpClient s_client = new HttpClient();
+        static readonly Handler s_handler = new Handler();
         readonly Context _context;
 
         public AndroidPlatformServices(Context context)
@@ -36,7 +37,7 @@ namespace Xamarin.Forms.Platform.Android
 
         public void BeginInvokeOnMainThread(Action action)
         {
-            new Handler().Post(action);
+            s_handler.Post(action);
         }
 
         public Ticker CreateTicker()
@@ -120,7 +121,7 @@ namespace Xamarin.Forms.Platform.Android
         /// </summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
-            new Handler().PostDelayed(() =>
+            s_handler.PostDelayed(() =>
             {
                 if (callback())
                     StartTimer(interval, callback);

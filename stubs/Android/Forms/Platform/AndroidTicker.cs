@@ -9,6 +9,7 @@ namespace Xamarin.Forms.Platform.Android
     /// </summary>
     internal class AndroidTicker : Ticker
     {
+        static readonly Handler s_handler = new Handler();
         bool _enabled;
 
         protected override void EnableTimer()
@@ -16,7 +17,7 @@ namespace Xamarin.Forms.Platform.Android
             if (_enabled)
                 return;
             _enabled = true;
-            new Handler().PostDelayed(Frame, 16);
+            s_handler.PostDelayed(Frame, 16);
         }
 
         protected override void DisableTimer()
@@ -30,7 +31,7 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             SendSignals();
             if (_enabled)
-                new Handler().PostDelayed(Frame, 16);
+                s_handler.PostDelayed(Frame, 16);
         }
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.ComponentModel;
 using Android.App;
+using Android.Content.Res;
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -39,6 +40,15 @@ namespace Xamarin.Forms.Platform.Android
             if (_platform != null && _platform.SendBackButtonPressed())
                 return;
             base.OnBackPressed();
+        }
+
+        /// <summary>
+        /// The screen turned: the pages are laid out again on its new size.
+        /// </summary>
+        public override void OnConfigurationChanged(Configuration newConfig)
+        {
+            base.OnConfigurationChanged(newConfig);
+            _platform?.UpdateLayout();
         }
 
         void AppOnPropertyChanged(object sender, PropertyChangedEventArgs args)

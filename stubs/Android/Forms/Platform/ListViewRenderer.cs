@@ -116,7 +116,11 @@ namespace Xamarin.Forms.Platform.Android
         void ClearRows()
         {
             foreach (var row in _rows)
+            {
                 Control.RemoveView(row);
+                if (!_rowRenderers.Exists(r => r.View == row))
+                    row.Dispose();
+            }
             _rows.Clear();
             foreach (var renderer in _rowRenderers)
                 renderer.Dispose();

@@ -197,8 +197,7 @@ namespace Xamarin.Forms.Platform.Android
                     var gone = _shown.Where(p => !now.Contains(p)).Reverse().ToList();
                     var come = now.Where(p => !_shown.Contains(p)).ToList();
                     _shown = now;
-                    if (top != null)
-                        LayoutPage(top, ScreenBounds());
+                    UpdateLayout();
                     foreach (var page in gone)
                         page.SendDisappearing();
                     foreach (var page in come)
@@ -213,6 +212,16 @@ namespace Xamarin.Forms.Platform.Android
             {
                 _updating = false;
             }
+        }
+
+        /// <summary>
+        /// Lays out the top page on the screen, as it is now turned.
+        /// </summary>
+        internal void UpdateLayout()
+        {
+            Page top = _modals.Count > 0 ? _modals[_modals.Count - 1] : _root;
+            if (top != null)
+                LayoutPage(top, ScreenBounds());
         }
 
         static void Collect(Page page, List<Page> pages)

@@ -21,17 +21,25 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// The drawable of that name, or null when the app has none. The device holds no image files, so a
-        /// drawable that exists is drawn as a blank placeholder.
+        /// The drawable of that name, or null when the app has none; one whose file is missing is a blank
+        /// placeholder.
         /// </summary>
         [Obsolete("GetDrawable(this Resources, string) is obsolete as of version 2.5. Please use GetDrawable(this Context, string) instead.")]
         public static Drawable GetDrawable(this Resources resource, string name)
         {
             string title = System.IO.Path.GetFileNameWithoutExtension(name ?? "");
             var field = s_drawableClass?.GetField(title, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
-            if (field == null || (int)field.GetValue(null) == 0)
+            int id = field == null ? 0 : (int)field.GetValue(null);
+            if (id == 0)
                 return null;
-            return new ColorDrawable(AColor.Transparent);
+            try
+            {
+                return resource.GetDrawable(id);
+            }
+            catch (Resources.NotFoundException)
+            {
+                return new ColorDrawable(AColor.Transparent);
+            }
         }
     }
 }

@@ -28,5 +28,15 @@ namespace Xamarin.Forms.Platform.Android
             Control = control;
             AddView(control);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Control != null)
+            {
+                RemoveView(Control);
+                Control.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
