@@ -44,6 +44,7 @@ namespace CalriNor.Droid
             try
             {
                 var filename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "serverConfigModel.txt");
+                serverConfigModel.saveDate = DateTime.Now.ToString();
                 var jsonConfigData = JsonConvert.SerializeObject(serverConfigModel);
                 File.WriteAllText(filename, jsonConfigData);
             }

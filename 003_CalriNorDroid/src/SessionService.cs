@@ -800,7 +800,7 @@ namespace CalriNor.Droid
                         // These fields are copied unconditionally, even when empty.
                         ServerAPIConfig.RefreshDBTime = serverConfigModel.RefreshDBTime;
                         ServerAPIConfig.BookmarkMaxCount = serverConfigModel.BookmarkMaxCount;
-                        ServerAPIConfig.OpenWeatherMap_ApiKey = serverConfigModel.isTagDetailShare;
+                        ServerAPIConfig.OpenWeatherMap_ApiKey = serverConfigModel.OpenWeatherMap_ApiKey;
                         if (!string.IsNullOrWhiteSpace(serverConfigModel.isTagDetailShare))
                         {
                             ServerAPIConfig.isTagDetailShare = serverConfigModel.isTagDetailShare;

@@ -72,6 +72,7 @@ namespace CalriNor.ViewModel
                 }
                 var HttpResponse = await client.GetAsync(url + content);
                 var response = await HttpResponse.Content.ReadAsStringAsync();
+                objStoryDetalsModel = JsonConvert.DeserializeObject<StoryDetalsModel>(response);
 
                 try
                 {
@@ -93,7 +94,10 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 ex.ToString();
+                // Without the network, the copy the page passed in is shown.
+                try { objStoryDetalsModel = JsonConvert.DeserializeObject<StoryDetalsModel>(offlineData) ?? objStoryDetalsModel; } catch { }
             }
+            GetStoryDetailsData(objStoryDetalsModel);
         }
         //Story Details End
 
@@ -205,6 +209,7 @@ namespace CalriNor.ViewModel
 
                 var HttpResponse = await client.GetAsync(url + "?" + content);
                 var response = await HttpResponse.Content.ReadAsStringAsync();
+                objCategoryPageModel = JsonConvert.DeserializeObject<CategoryPageModel>(response);
 
             try
             {
@@ -224,7 +229,9 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 ex.ToString();
+                try { objCategoryPageModel = JsonConvert.DeserializeObject<CategoryPageModel>(offlineData) ?? objCategoryPageModel; } catch { }
             }
+            GetSubCategoryLatestPagingData(objCategoryPageModel);
         }
     }
 }
