@@ -16,7 +16,7 @@ namespace CalriNor.Tests
     /// </summary>
     public class AndroidHostTests
     {
-        static T OnUiThread<T>(Func<T> work)
+        internal static T OnUiThread<T>(Func<T> work)
         {
             T result = default(T);
             Exception error = null;
