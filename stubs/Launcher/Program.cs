@@ -283,7 +283,7 @@ namespace Launcher
 
         /// <summary>
         /// Scrolls the innermost vertical scroll view on screen to its end, through its native view, which tells
-        /// the scroll view where it now is.
+        /// the scroll view where it now is, in steps as a swipe does.
         /// </summary>
         static void Scroll()
         {
@@ -313,10 +313,15 @@ namespace Launcher
                 return;
             }
             double end = Math.Max(0, innermost.ContentSize.Height - innermost.Height);
-            if (Platform.GetRenderer(innermost)?.View is Android.Views.View native)
-                native.ScrollTo(0, (int)(end * native.Context.Resources.DisplayMetrics.Density));
-            else
-                ((IScrollViewController)innermost).SetScrolledPosition(0, end);
+            // A finger moves the view a little at a time, and each move tells the scroll view where it is.
+            for (double y = innermost.ScrollY; y < end;)
+            {
+                y = Math.Min(end, y + 80);
+                if (Platform.GetRenderer(innermost)?.View is Android.Views.View native)
+                    native.ScrollTo(0, (int)(y * native.Context.Resources.DisplayMetrics.Density));
+                else
+                    ((IScrollViewController)innermost).SetScrolledPosition(0, y);
+            }
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace NewsServer
     /// location (a state with its cities); locations are tried first for source=location or a key
     /// containing "_location". The trailing _N of a key picks slice N (default 1) of the list, 4
     /// stories a slice unless said above; a request's start (0-based, as the app's paging sends
-    /// (page-1)*limit) and limit replace the slice. card_type is the key without its trailing _N and
+    /// (page-1)*limit) and limit page on from the start of that slice. card_type is the key without its trailing _N and
     /// its page suffix (_home, _cat, _subcat, _location, _video, _photo), e.g.
     /// small_vertical_engage_home_1 → small_vertical_engage.
     /// </summary>
@@ -128,11 +128,11 @@ namespace NewsServer
             return section;
         }
 
-        /// <summary>Slice n of the given size, or start (0-based) and limit when the request has them.</summary>
+        /// <summary>Slice n of the given size; with start (0-based) and limit, limit items from start on, counted from slice n.</summary>
         static IEnumerable<T> Take<T>(IEnumerable<T> items, int n, int size, string start, string limit)
         {
             if (int.TryParse(limit, out int l) && l > 0)
-                return items.Skip(int.TryParse(start, out int s) && s > 0 ? s : 0).Take(l);
+                return items.Skip((n - 1) * size + (int.TryParse(start, out int s) && s > 0 ? s : 0)).Take(l);
             return items.Skip((n - 1) * size).Take(size);
         }
     }
