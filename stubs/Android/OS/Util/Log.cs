@@ -8,8 +8,6 @@ namespace Android.Util
     /// </summary>
     public static class Log
     {
-        public static int Debug(string tag, string msg) => Write('D', tag, msg);
-
         public static int Info(string tag, string msg) => Write('I', tag, msg);
 
         public static int Warn(string tag, string msg) => Write('W', tag, msg);

@@ -17,14 +17,6 @@ namespace Android.Views
             this.y = y;
         }
 
-        /// <summary>
-        /// A touch at (x, y) on a view placed at the screen's corner.
-        /// </summary>
-        public static MotionEvent Obtain(long downTime, long eventTime, [GeneratedEnum] MotionEventActions action, float x, float y, [GeneratedEnum] MetaKeyStates metaState)
-        {
-            return new MotionEvent(action, x, y);
-        }
-
         public MotionEventActions Action { get; }
 
         public float RawX => x;

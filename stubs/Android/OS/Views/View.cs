@@ -246,8 +246,6 @@ namespace Android.Views
         {
             const int ModeMask = unchecked((int)0xC0000000);
 
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & ~ModeMask) | ((int)mode & ModeMask);
-
             public static int GetSize(int measureSpec) => measureSpec & ~ModeMask;
 
             public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & ModeMask);

@@ -53,7 +53,7 @@ namespace Android.Views
         /// <summary>
         /// Whether a child has asked this view and those above it to leave the current gesture to it.
         /// </summary>
-        public bool DisallowsIntercept { get; private set; }
+        bool DisallowsIntercept;
 
         public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept)
         {

@@ -67,8 +67,6 @@ namespace Android.Widget
             this.scaleType = scaleType;
         }
 
-        public ScaleType GetScaleType() => scaleType;
-
         /// <summary>
         /// How the image is fitted to the view; Matrix places it by ImageMatrix.
         /// </summary>

@@ -123,11 +123,6 @@ namespace Android.Widget
         }
 
         /// <summary>
-        /// The drawables at the left, top, right and bottom.
-        /// </summary>
-        public Drawable[] GetCompoundDrawables() => (Drawable[])compoundDrawables.Clone();
-
-        /// <summary>
         /// The keyboard's action key was pressed: raises EditorAction with that action.
         /// </summary>
         public virtual void OnEditorAction(ImeAction actionCode)

@@ -7,7 +7,7 @@ namespace Android.Content.PM
     /// <summary>
     /// The activities of the apps installed on the device and the intents they take. The device comes with a
     /// browser (http, https), an app store (market), a mail app (mailto, and sharing text) and a messaging app
-    /// (sharing text); Install adds more.
+    /// (sharing text).
     /// </summary>
     public class PackageManager : Java.Lang.Object
     {
@@ -23,14 +23,6 @@ namespace Android.Content.PM
             Add("com.android.email", "com.android.email.ComposeActivity", Intent.ActionView, "mailto");
             Add("com.android.email", "com.android.email.ComposeActivity", Intent.ActionSend, "text/plain");
             Add("com.android.mms", "com.android.mms.ComposeMessageActivity", Intent.ActionSend, "text/plain");
-        }
-
-        /// <summary>
-        /// Installs an app's activity that takes action on a URI scheme ("https") or a MIME type ("text/plain").
-        /// </summary>
-        public static void Install(string packageName, string activityName, string action, string schemeOrMimeType)
-        {
-            Device.Add(packageName, activityName, action, schemeOrMimeType);
         }
 
         void Add(string packageName, string activityName, string action, string schemeOrMimeType)

@@ -17,8 +17,6 @@ namespace Android.Gms.Ads
 
         public string AdUnitId { get; set; }
 
-        public bool IsLoaded => false;
-
         public void LoadAd(AdRequest adRequest)
         {
         }

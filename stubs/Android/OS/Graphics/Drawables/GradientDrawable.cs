@@ -10,9 +10,9 @@ namespace Android.Graphics.Drawables
         /// <summary>
         /// The fill colour, ARGB.
         /// </summary>
-        public int FillColor { get; private set; }
+        int FillColor;
 
-        public float CornerRadius { get; private set; }
+        float CornerRadius;
 
         public void SetColor(int argb)
         {
