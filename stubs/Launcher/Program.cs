@@ -171,9 +171,7 @@ namespace Launcher
         static List<Screen.Item> ItemsOnScreen() => Screen.Items(Screen.PageOnScreen(out _));
 
         /// <summary>
-        /// Taps the first visible thing showing the text (an exact match first, else one containing it): a
-        /// button is clicked, an entry takes focus; otherwise the innermost view with a tap gesture gets the tap,
-        /// or else the list row holding it.
+        /// Taps the first visible thing showing the text (an exact match first, else one containing it).
         /// </summary>
         static void Tap(string text)
         {
@@ -181,60 +179,9 @@ namespace Launcher
             var item = items.FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))
                 ?? items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
             if (item == null)
-            {
                 Print("(nothing on screen shows \"" + text + "\")");
-                return;
-            }
-            if (item.Element is Button button)
-            {
-                if (button.IsEnabled)
-                    ((IButtonController)button).SendClicked();
-                return;
-            }
-            if (item.Element is InputView input)
-            {
-                input.Focus();
-                return;
-            }
-            for (Element element = item.Element; element != null && !(element is Page); element = element.Parent)
-            {
-                if (element is View view)
-                {
-                    var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList();
-                    if (taps.Count > 0)
-                    {
-                        if (view.IsEnabled)
-                            foreach (var tap in taps)
-                                tap.SendTapped(view);
-                        return;
-                    }
-                }
-                if (element is Cell cell && cell.Parent is ListView list)
-                {
-                    TapRow(list, cell);
-                    return;
-                }
-            }
-            Print("(\"" + item.Text + "\" does not react to a tap)");
-        }
-
-        static void TapRow(ListView list, Cell cell)
-        {
-            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-            if (!list.IsGroupingEnabled)
-            {
-                list.NotifyRowTapped(cells.IndexOf(cell), cell);
-                return;
-            }
-            for (int g = 0; g < cells.Count; g++)
-            {
-                int index = cells.GetGroup(g).IndexOf(cell);
-                if (index >= 0)
-                {
-                    list.NotifyRowTapped(g, index, cell);
-                    return;
-                }
-            }
+            else if (!Screen.Tap(item.Element))
+                Print("(\"" + item.Text + "\" does not react to a tap)");
         }
 
         /// <summary>

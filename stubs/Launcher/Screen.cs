@@ -54,13 +54,13 @@ namespace Launcher
         }
 
         /// <summary>
-        /// The visible texts, buttons and entries of the page, in tree order.
+        /// The visible texts, buttons and entries of the page (or of any element on it), in tree order.
         /// </summary>
-        public static List<Item> Items(Page page)
+        public static List<Item> Items(Element element)
         {
             var items = new List<Item>();
-            if (page != null)
-                Walk(page, items);
+            if (element != null)
+                Walk(element, items);
             return items;
         }
 
@@ -88,6 +88,64 @@ namespace Launcher
             foreach (var item in Items(page))
                 text.Append("\n  " + item.Line);
             return text.ToString();
+        }
+
+        /// <summary>
+        /// A tap on the element: a button is clicked, an entry takes focus; otherwise the innermost view with a
+        /// tap gesture gets the tap, or else the list row holding it. False when nothing reacts.
+        /// </summary>
+        public static bool Tap(Element element)
+        {
+            if (element is Button button)
+            {
+                if (button.IsEnabled)
+                    ((IButtonController)button).SendClicked();
+                return true;
+            }
+            if (element is InputView input)
+            {
+                input.Focus();
+                return true;
+            }
+            for (; element != null && !(element is Page); element = element.Parent)
+            {
+                if (element is View view)
+                {
+                    var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList();
+                    if (taps.Count > 0)
+                    {
+                        if (view.IsEnabled)
+                            foreach (var tap in taps)
+                                tap.SendTapped(view);
+                        return true;
+                    }
+                }
+                if (element is Cell cell && cell.Parent is ListView list)
+                {
+                    TapRow(list, cell);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        static void TapRow(ListView list, Cell cell)
+        {
+            var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            if (!list.IsGroupingEnabled)
+            {
+                list.NotifyRowTapped(cells.IndexOf(cell), cell);
+                return;
+            }
+            for (int g = 0; g < cells.Count; g++)
+            {
+                int index = cells.GetGroup(g).IndexOf(cell);
+                if (index >= 0)
+                {
+                    list.NotifyRowTapped(g, index, cell);
+                    return;
+                }
+            }
         }
 
         static void Walk(Element element, List<Item> items)

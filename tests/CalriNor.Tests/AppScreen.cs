@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using CalriNor.Droid;
+using Launcher;
 using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xunit;
@@ -60,115 +61,38 @@ namespace CalriNor.Tests
         }
 
         /// <summary>
-        /// The page the user sees: the top modal page or the main page, down through navigation pages to their
-        /// current page; of a flyout page its drawer while that is open, else its detail.
+        /// The page the user sees, as the launcher's screen reads it.
         /// </summary>
-        internal static Page PageOnScreen()
-        {
-            Page page = Xamarin.Forms.Application.Current?.MainPage;
-            if (page == null)
-                return null;
-            var modals = page.Navigation.ModalStack;
-            if (modals.Count > 0)
-                page = modals[modals.Count - 1];
-            while (true)
-            {
-                if (page is FlyoutPage flyout)
-                    page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
-                else if (page is IPageContainer<Page> container && container.CurrentPage != null)
-                    page = container.CurrentPage;
-                else
-                    return page;
-            }
-        }
+        internal static Page PageOnScreen() => Screen.PageOnScreen(out _);
 
         /// <summary>
-        /// The visible texts of the element (labels, buttons, list rows and group headers) with the elements that show
-        /// them, in tree order.
+        /// The visible texts of the element (labels, buttons, entries, list rows and group headers) with the elements
+        /// that show them, in tree order; icon glyphs read as {name}, as on the launcher's screen.
         /// </summary>
-        internal static List<(Element Element, string Text)> Texts(Element element)
-        {
-            var texts = new List<(Element, string)>();
-            Walk(element, texts);
-            return texts;
-        }
+        internal static List<Screen.Item> Texts(Element element) => Screen.Items(element);
 
         /// <summary>
         /// The visible texts of the page on screen.
         /// </summary>
         internal static List<string> TextsOnScreen() => Texts(PageOnScreen()).Select(t => t.Text).ToList();
 
-        static void Walk(Element element, List<(Element, string)> texts)
-        {
-            if (element == null || element is VisualElement visual && !visual.IsVisible)
-                return;
-            switch (element)
-            {
-                case Button button:
-                    texts.Add((button, button.Text));
-                    return;
-                case Label label:
-                    if (!string.IsNullOrEmpty(label.Text))
-                        texts.Add((label, label.Text));
-                    return;
-                case ListView list:
-                    var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                    Walk((Element)((IListViewController)list).HeaderElement, texts);
-                    for (int g = 0; list.IsGroupingEnabled && g < cells.Count; g++)
-                    {
-                        var group = cells.GetGroup(g);
-                        Walk(group.HeaderContent, texts);
-                        foreach (Cell cell in group)
-                            Walk(cell, texts);
-                    }
-                    if (!list.IsGroupingEnabled)
-                        foreach (Cell cell in cells)
-                            Walk(cell, texts);
-                    return;
-                case ViewCell cell:
-                    Walk(cell.View, texts);
-                    return;
-            }
-            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
-                Walk(child, texts);
-        }
-
         /// <summary>
-        /// Taps the first thing on screen that shows exactly this text.
+        /// Taps the first thing on screen that shows exactly this text (or icon glyph).
         /// </summary>
         internal static void Tap(string text)
         {
             OnUiThread(() =>
             {
-                var shown = Texts(PageOnScreen()).FirstOrDefault(t => t.Text == text);
-                Assert.True(shown.Element != null, "Nothing on screen shows \"" + text + "\".");
+                var shown = Texts(PageOnScreen()).FirstOrDefault(t => t.Text == Screen.Clean(text));
+                Assert.True(shown != null, "Nothing on screen shows \"" + text + "\".");
                 Tap(shown.Element);
                 return 0;
             });
         }
 
         /// <summary>
-        /// A button is clicked; otherwise the innermost view up from the element with a single-tap recognizer gets the
-        /// tap. Call it on the UI thread.
+        /// A tap as the launcher gives it. Call it on the UI thread.
         /// </summary>
-        internal static void Tap(Element element)
-        {
-            if (element is Button button)
-            {
-                ((IButtonController)button).SendClicked();
-                return;
-            }
-            for (; element != null && !(element is Page); element = element.Parent)
-            {
-                var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList();
-                if (taps?.Count > 0)
-                {
-                    foreach (var tap in taps)
-                        tap.SendTapped((View)element);
-                    return;
-                }
-            }
-            Assert.Fail("Nothing reacts to a tap there.");
-        }
+        internal static void Tap(Element element) => Assert.True(Screen.Tap(element), "Nothing reacts to a tap there.");
     }
 }

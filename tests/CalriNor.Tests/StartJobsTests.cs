@@ -243,7 +243,7 @@ namespace CalriNor.Tests
         static void TapArrowOf(string group) => OnUiThread(() =>
         {
             var title = Texts(PageOnScreen()).First(t => t.Text == group).Element;
-            var arrow = Texts(title.Parent).First(t => t.Text == Icon.down_arrorw || t.Text == Icon.up_arrow).Element;
+            var arrow = Texts(title.Parent).First(t => t.Text == Launcher.Screen.Clean(Icon.down_arrorw) || t.Text == Launcher.Screen.Clean(Icon.up_arrow)).Element;
             Tap(arrow);
             return 0;
         });

@@ -62,7 +62,7 @@ namespace CalriNor.Tests
                 foreach (string group in new[] { "National", "Sports", "State News" })
                 {
                     var title = Texts(menu).First(t => t.Text == group).Element;
-                    Tap(Texts(title.Parent).First(t => t.Text == Icon.down_arrorw).Element);
+                    Tap(Texts(title.Parent).First(t => t.Text == Launcher.Screen.Clean(Icon.down_arrorw)).Element);
                 }
                 return 0;
             });
