@@ -21,7 +21,7 @@ using ListView = Xamarin.Forms.ListView;
 namespace Launcher
 {
     /// <summary>
-    /// Commands, one a line: tap &lt;text&gt;, type &lt;text&gt;, search, back, scroll, menu, wait &lt;seconds&gt;, quit.
+    /// Commands, one a line: tap &lt;text&gt;, type &lt;text&gt;, search, back, scroll, menu, network off|on, wait &lt;seconds&gt;, quit.
     /// All app work runs on the UI thread; the screen is read there every 50 ms and printed when it changed.
     /// </summary>
     internal static class Program
@@ -37,6 +37,8 @@ namespace Launcher
         {
             Type launcherActivity = typeof(CalriNor.Droid.MainActivity).Assembly.GetTypes()
                 .First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            // The device's connection is in place before the app's first request.
+            GC.KeepAlive(Plugin.Connectivity.CrossConnectivity.Current);
             OnUiThread(() => Android.App.Application.Context.StartActivity(launcherActivity));
             UiThread.PostDelayed(Watch, 50);
             string line;
@@ -161,8 +163,11 @@ namespace Launcher
                 case "menu":
                     Menu();
                     break;
+                case "network" when argument == "off" || argument == "on":
+                    Plugin.Connectivity.CrossConnectivity.SetNetwork(argument == "on");
+                    break;
                 default:
-                    Print("(unknown command; use tap, type, search, back, scroll, menu, wait, quit)");
+                    Print("(unknown command; use tap, type, search, back, scroll, menu, network off, network on, wait, quit)");
                     break;
             }
             Check();
