@@ -17,11 +17,13 @@ using Xamarin.Forms.Platform.Android;
 using Application = Xamarin.Forms.Application;
 using Button = Xamarin.Forms.Button;
 using ListView = Xamarin.Forms.ListView;
+using Switch = Xamarin.Forms.Switch;
 
 namespace Launcher
 {
     /// <summary>
-    /// Commands, one a line: tap &lt;text&gt;, type &lt;text&gt;, search, back, scroll, menu, network off|on, wait &lt;seconds&gt;, quit.
+    /// Commands, one a line: tap &lt;text&gt;, type &lt;text&gt;, search, back, scroll, swipe left|right, pull, toggle &lt;text&gt;,
+    /// menu, network off|on, wait &lt;seconds&gt;, quit.
     /// All app work runs on the UI thread; the screen is read there every 50 ms and printed when it changed.
     /// </summary>
     internal static class Program
@@ -166,8 +168,17 @@ namespace Launcher
                 case "network" when argument == "off" || argument == "on":
                     Plugin.Connectivity.CrossConnectivity.SetNetwork(argument == "on");
                     break;
+                case "swipe" when argument == "left" || argument == "right":
+                    Swipe(argument == "left" ? SwipeDirection.Left : SwipeDirection.Right);
+                    break;
+                case "pull":
+                    Pull();
+                    break;
+                case "toggle":
+                    Toggle(argument);
+                    break;
                 default:
-                    Print("(unknown command; use tap, type, search, back, scroll, menu, network off, network on, wait, quit)");
+                    Print("(unknown command; use tap, type, search, back, scroll, swipe left, swipe right, pull, toggle, menu, network off, network on, wait, quit)");
                     break;
             }
             Check();
@@ -176,13 +187,12 @@ namespace Launcher
         static List<Screen.Item> ItemsOnScreen() => Screen.Items(Screen.PageOnScreen(out _));
 
         /// <summary>
-        /// Taps the first visible thing showing the text (an exact match first, else one containing it).
+        /// Taps the visible thing showing the text (an exact match first, else one containing it) that is drawn on
+        /// top, else the first.
         /// </summary>
         static void Tap(string text)
         {
-            var items = ItemsOnScreen();
-            var item = items.FirstOrDefault(i => string.Equals(i.Text, text, StringComparison.OrdinalIgnoreCase))
-                ?? items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+            var item = Screen.Find(ItemsOnScreen(), text);
             if (item == null)
                 Print("(nothing on screen shows \"" + text + "\")");
             else if (!Screen.Tap(item.Element))
@@ -274,6 +284,58 @@ namespace Launcher
                 else
                     ((IScrollViewController)innermost).SetScrolledPosition(0, y);
             }
+        }
+
+        /// <summary>
+        /// A swipe across the screen: the first view on screen that takes a swipe in that direction gets it; else a
+        /// page of a carousel moves to the next (left) or previous (right) page, as its pager does.
+        /// </summary>
+        static void Swipe(SwipeDirection direction)
+        {
+            Page page = Screen.PageOnScreen(out _);
+            foreach (var view in Screen.Visible(page).OfType<View>())
+            {
+                var swipe = view.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(g => g.Direction.HasFlag(direction));
+                if (swipe != null)
+                {
+                    swipe.SendSwiped(view, direction);
+                    return;
+                }
+            }
+            if (page is ContentPage content && page.Parent is CarouselPage carousel)
+            {
+                int index = carousel.Children.IndexOf(content) + (direction == SwipeDirection.Left ? 1 : -1);
+                if (index >= 0 && index < carousel.Children.Count)
+                    carousel.CurrentPage = carousel.Children[index];
+            }
+            else
+                Print("(nothing on screen takes a swipe)");
+        }
+
+        /// <summary>
+        /// Pulls down the first pull-to-refresh layout on screen.
+        /// </summary>
+        static void Pull()
+        {
+            var layout = Screen.Visible(Screen.PageOnScreen(out _)).OfType<Refractored.XamForms.PullToRefresh.PullToRefreshLayout>().FirstOrDefault();
+            if (layout == null)
+                Print("(nothing on screen refreshes on a pull)");
+            else if (!layout.IsPullToRefreshEnabled)
+                Print("(this page's pull-to-refresh is switched off)");
+            else
+                layout.Pull();
+        }
+
+        /// <summary>
+        /// Flips the switch on the row that shows the text, as the native switch reports a finger's flip.
+        /// </summary>
+        static void Toggle(string text)
+        {
+            var toggle = Screen.Find(ItemsOnScreen().Where(i => i.Element is Switch).ToList(), text)?.Element as Switch;
+            if (toggle == null)
+                Print("(no switch on screen beside \"" + text + "\")");
+            else if (toggle.IsEnabled)
+                ((IElementController)toggle).SetValueFromRenderer(Switch.IsToggledProperty, !toggle.IsToggled);
         }
 
         /// <summary>

@@ -1,7 +1,10 @@
 // Stands in for the Android phone's screen: it reads what the Xamarin.Forms pages on top show. It is not the real thing.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using Android.App;
 using Plugin.CurrentActivity;
 using Xamarin.Forms;
@@ -11,8 +14,8 @@ using Application = Xamarin.Forms.Application;
 namespace Launcher
 {
     /// <summary>
-    /// The screen: the page on top, its title, and its visible texts, buttons and entries in tree order.
-    /// Read it on the UI thread.
+    /// The screen: the page on top, its title, and its visible texts, buttons, entries, switches, web pages and the
+    /// pictures that react to a tap without showing a text, in tree order. Read it on the UI thread.
     /// </summary>
     internal static class Screen
     {
@@ -54,14 +57,72 @@ namespace Launcher
         }
 
         /// <summary>
-        /// The visible texts, buttons and entries of the page (or of any element on it), in tree order.
+        /// What the page (or any element on it) shows, in tree order.
         /// </summary>
         public static List<Item> Items(Element element)
         {
             var items = new List<Item>();
             if (element != null)
-                Walk(element, items);
+                Walk(element, items, true);
             return items;
+        }
+
+        /// <summary>
+        /// The element and its visible descendants, in tree order.
+        /// </summary>
+        public static IEnumerable<Element> Visible(Element element)
+        {
+            if (element == null || element is VisualElement visual && !visual.IsVisible)
+                yield break;
+            yield return element;
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                foreach (var shown in Visible(child))
+                    yield return shown;
+        }
+
+        /// <summary>
+        /// The item a tap on the text goes to: of the items showing it exactly (else containing it), the one drawn
+        /// on top, else the first.
+        /// </summary>
+        public static Item Find(List<Item> items, string text)
+        {
+            var shown = items.Where(i => string.Equals(i.Text, text, System.StringComparison.OrdinalIgnoreCase)).ToList();
+            if (shown.Count == 0)
+                shown = items.Where(i => i.Text.IndexOf(text, System.StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            Item top = null;
+            foreach (var item in shown)
+                if (top == null || DrawnOver(item.Element, top.Element))
+                    top = item;
+            return top;
+        }
+
+        /// <summary>
+        /// Whether a is drawn over b: their branches overlap in a Grid cell, an AbsoluteLayout or a RelativeLayout,
+        /// which draw their later children over the earlier ones.
+        /// </summary>
+        static bool DrawnOver(Element a, Element b)
+        {
+            var above = Ancestors(a);
+            var below = Ancestors(b);
+            int i = 0;
+            while (i < above.Count && i < below.Count && above[i] == below[i])
+                i++;
+            if (i == 0 || i == above.Count || i == below.Count || !(above[i] is View x && below[i] is View y))
+                return false;
+            var parent = above[i - 1];
+            bool overlap = parent is AbsoluteLayout || parent is RelativeLayout || parent is Grid
+                && Grid.GetRow(x) < Grid.GetRow(y) + Grid.GetRowSpan(y) && Grid.GetRow(y) < Grid.GetRow(x) + Grid.GetRowSpan(x)
+                && Grid.GetColumn(x) < Grid.GetColumn(y) + Grid.GetColumnSpan(y) && Grid.GetColumn(y) < Grid.GetColumn(x) + Grid.GetColumnSpan(x);
+            var children = ((IElementController)parent).LogicalChildren;
+            return overlap && children.IndexOf(x) > children.IndexOf(y);
+        }
+
+        static List<Element> Ancestors(Element element)
+        {
+            var chain = new List<Element>();
+            for (; element != null; element = element.Parent)
+                chain.Insert(0, element);
+            return chain;
         }
 
         /// <summary>
@@ -107,26 +168,32 @@ namespace Launcher
                 input.Focus();
                 return true;
             }
-            for (; element != null && !(element is Page); element = element.Parent)
+            switch (TapArea(element))
             {
-                if (element is View view)
-                {
-                    var taps = view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList();
-                    if (taps.Count > 0)
-                    {
-                        if (view.IsEnabled)
-                            foreach (var tap in taps)
-                                tap.SendTapped(view);
-                        return true;
-                    }
-                }
-                if (element is Cell cell && cell.Parent is ListView list)
-                {
-                    TapRow(list, cell);
+                case View view:
+                    if (view.IsEnabled)
+                        foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList())
+                            tap.SendTapped(view);
                     return true;
-                }
+                case Cell cell:
+                    TapRow((ListView)cell.Parent, cell);
+                    return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// What a tap on the element reaches: the innermost view with a tap gesture, or else the list row holding it.
+        /// </summary>
+        static Element TapArea(Element element)
+        {
+            for (; element != null && !(element is Page); element = element.Parent)
+            {
+                if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any(g => g.NumberOfTapsRequired == 1)
+                    || element is Cell && element.Parent is ListView)
+                    return element;
+            }
+            return null;
         }
 
         static void TapRow(ListView list, Cell cell)
@@ -148,14 +215,32 @@ namespace Launcher
             }
         }
 
-        static void Walk(Element element, List<Item> items)
+        /// <summary>
+        /// Adds what the element shows; pictures only when asked for.
+        /// </summary>
+        static void Walk(Element element, List<Item> items, bool pictures)
         {
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             switch (element)
             {
+                case Button button when string.IsNullOrEmpty(button.Text):
+                    if (pictures)
+                        AddPicture(items, button, button.ImageSource);
+                    return;
                 case Button button:
                     Add(items, button, button.Text, t => "[" + t + "]");
+                    return;
+                case Image image:
+                    if (pictures)
+                        AddPicture(items, image, image.Source);
+                    return;
+                case FFImageLoading.Forms.CachedImage image:
+                    if (pictures)
+                        AddPicture(items, image, image.Source);
+                    return;
+                case WebView web:
+                    AddWebPage(items, web);
                     return;
                 case Entry entry:
                     Add(items, entry, string.IsNullOrEmpty(entry.Text) ? entry.Placeholder : entry.Text, t => "[Entry: " + t + "]");
@@ -170,7 +255,7 @@ namespace Launcher
                     Add(items, label, label.FormattedText?.ToString() ?? label.Text, t => t);
                     return;
                 case ListView list:
-                    WalkList(list, items);
+                    WalkList(list, items, pictures);
                     return;
                 case TextCell cell:
                     Add(items, cell, cell.Text, t => t);
@@ -178,18 +263,58 @@ namespace Launcher
                     return;
                 case ViewCell cell:
                     if (cell.View != null)
-                        Walk(cell.View, items);
+                        Walk(cell.View, items, pictures);
                     return;
             }
-            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
-                Walk(child, items);
+            var children = ((IElementController)element).LogicalChildren.ToList();
+            int start = items.Count;
+            foreach (var child in children)
+                Walk(child, items, pictures);
+            // A switch shows its state beside the text of its row, and the row is toggled by that text.
+            var toggle = children.OfType<Switch>().FirstOrDefault(s => s.IsVisible);
+            if (toggle != null)
+            {
+                string row = string.Join(" ", items.Skip(start).Select(i => i.Text));
+                items.RemoveRange(start, items.Count - start);
+                items.Add(new Item { Element = toggle, Text = row, Line = (row + " [switch: " + (toggle.IsToggled ? "on" : "off") + "]").Trim() });
+            }
         }
 
-        static void WalkList(ListView list, List<Item> items)
+        /// <summary>
+        /// A picture that reacts to a tap and shows no text in its tap area, by its image file's name.
+        /// </summary>
+        static void AddPicture(List<Item> items, View picture, ImageSource source)
+        {
+            string file = (source as FileImageSource)?.File ?? (source as UriImageSource)?.Uri?.AbsolutePath;
+            var area = picture is Button ? picture : TapArea(picture);
+            var texts = new List<Item>();
+            if (area != null)
+                Walk(area, texts, false);
+            if (!string.IsNullOrEmpty(file) && area != null && texts.Count == 0)
+                Add(items, picture, Path.GetFileNameWithoutExtension(file), t => "[picture: " + t + "]");
+        }
+
+        /// <summary>
+        /// A web view: its address, then the text of the page it shows with the tags dropped, a line per block.
+        /// </summary>
+        static void AddWebPage(List<Item> items, WebView web)
+        {
+            var shown = Platform.GetRenderer(web)?.View as Android.Views.ViewGroup;
+            Android.Webkit.WebView page = null;
+            for (int i = 0; shown != null && i < shown.ChildCount && page == null; i++)
+                page = shown.GetChildAt(i) as Android.Webkit.WebView;
+            Add(items, web, page?.Url, t => "[web: " + t + "]");
+            string html = Regex.Replace(page?.Html ?? "", "<(script|style|head)\\b.*?</\\1>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            html = Regex.Replace(html, "<(br|/?(p|div|h[1-6]|li|tr|table|ul|ol|body))\\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+            foreach (string line in WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", "")).Split('\n'))
+                Add(items, web, line, t => "  " + t);
+        }
+
+        static void WalkList(ListView list, List<Item> items, bool pictures)
         {
             var controller = (IListViewController)list;
             if (controller.HeaderElement != null)
-                Walk(controller.HeaderElement, items);
+                Walk(controller.HeaderElement, items, pictures);
             var cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
             if (list.IsGroupingEnabled)
             {
@@ -197,18 +322,18 @@ namespace Launcher
                 {
                     var group = cells.GetGroup(g);
                     if (group.HeaderContent != null)
-                        Walk(group.HeaderContent, items);
+                        Walk(group.HeaderContent, items, pictures);
                     foreach (Cell cell in group)
-                        Walk(cell, items);
+                        Walk(cell, items, pictures);
                 }
             }
             else
             {
                 foreach (Cell cell in cells)
-                    Walk(cell, items);
+                    Walk(cell, items, pictures);
             }
             if (controller.FooterElement != null)
-                Walk(controller.FooterElement, items);
+                Walk(controller.FooterElement, items, pictures);
         }
 
         static void Add(List<Item> items, Element element, string text, System.Func<string, string> line)

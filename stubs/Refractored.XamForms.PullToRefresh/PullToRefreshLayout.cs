@@ -1,5 +1,6 @@
 // Stand-in for the Refractored.XamForms.PullToRefresh package, which NuGet does not serve here. It holds
-// only the members that CalriNor's XAML binds: a pull, when enabled, sets IsRefreshing and runs RefreshCommand.
+// only the members that CalriNor's XAML binds: a pull, when enabled, runs RefreshCommand, which sets IsRefreshing
+// through its binding while it works.
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -25,7 +26,6 @@ namespace Refractored.XamForms.PullToRefresh
         public void Pull()
         {
             if (!IsPullToRefreshEnabled || IsRefreshing) return;
-            IsRefreshing = true;
             if (RefreshCommand != null && RefreshCommand.CanExecute(null)) RefreshCommand.Execute(null);
         }
     }

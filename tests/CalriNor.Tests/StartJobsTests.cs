@@ -265,13 +265,90 @@ namespace CalriNor.Tests
             WaitForPage<HomePage>("LATEST NEWS");
 
             Tap(Icon.epaper_deactive);
-            var epaper = WaitFor(() => PageOnScreen() as WebViewPage, "WebViewPage");
-            Assert.Equal(server.Server + "epaper", ((UrlWebViewSource)WaitFor(() => FindWebView(epaper), "the E-Paper's web view").Source).Url);
+            WaitFor(() => PageOnScreen() as WebViewPage, "WebViewPage");
             Back();
             WaitForPage<HomePage>("LATEST NEWS");
 
             Tap(Icon.live_tv_deactive);
             WaitFor(() => PageOnScreen() as LiveTV, "LiveTV");
+        }
+
+        [Fact]
+        public void EPaperShowsThePageAtItsAddress()
+        {
+            StartWithNothingCached();
+            WaitForPage<HomePage>("LATEST NEWS");
+
+            Tap(Icon.epaper_deactive);
+
+            var epaper = WaitForPage<WebViewPage>("Today's printed pages are not available in this local copy.");
+            Assert.Contains(server.Server + "epaper", OnUiThread(() => Texts(epaper).Select(t => t.Text).ToList()));
+        }
+
+        [Fact]
+        public void LiveTvPlaysTheAddressFromTheServersConfigurationFromTheNextStart()
+        {
+            // The first start saves the server's configuration; the next start loads it.
+            StartWithNothingCached();
+            WaitForPage<HomePage>("LATEST NEWS");
+            Start();
+            WaitForPage<HomePage>("LATEST NEWS");
+
+            Tap(Icon.live_tv_deactive);
+
+            var live = WaitForPage<LiveTV>("The live channel is off the air in this local copy.");
+            Assert.Contains(server.Server + "pages/live", OnUiThread(() => Texts(live).Select(t => t.Text).ToList()));
+        }
+
+        /// <summary>
+        /// Starts the app and opens the drawer's item; returns its page once it shows the text.
+        /// </summary>
+        T OpenFromMenu<T>(string item, string text) where T : Page
+        {
+            var master = StartWithNothingCached();
+            WaitForPage<HomePage>("LATEST NEWS");
+            OpenDrawer(master);
+            WaitForPage<CalriNor.Menu.MenuPage>(item);
+            Tap(item);
+            return WaitForPage<T>(text);
+        }
+
+        [Fact]
+        public void AboutShowsTheServersAboutPage() =>
+            OpenFromMenu<AboutUs>("About", "We are a small news team that reports on the country, the world, sport and the towns of Westmarch.");
+
+        [Fact]
+        public void LegalShowsTheServersTermsAndPrivacy()
+        {
+            var legal = OpenFromMenu<Legal>("Legal", "Terms of use");
+            AssertInOrder(OnUiThread(() => Texts(legal).Select(t => t.Text).ToList()), "Terms of use",
+                "The stories in this app are for personal reading. Do not copy them for sale.", "Privacy",
+                "We keep no personal data beyond the notification settings of your device.");
+        }
+
+        [Fact]
+        public void SettingsShowTheServersSwitchesAndTheServerKeepsAFlip()
+        {
+            var settings = OpenFromMenu<SettingsPage>("Settings", "National");
+            var rows = OnUiThread(() => Texts(settings).Where(t => t.Element is Switch).ToDictionary(t => t.Text, t => (Switch)t.Element));
+            Assert.Equal(new[] { "Notification Sound:", "National", "World", "Sports", "State News" }, rows.Keys);
+            Assert.All(rows.Values, s => Assert.True(s.IsToggled));
+
+            // A finger flips National off: the native switch reports it to the element.
+            OnUiThread(() =>
+            {
+                ((IElementController)rows["National"]).SetValueFromRenderer(Switch.IsToggledProperty, false);
+                return 0;
+            });
+            using (var client = new System.Net.Http.HttpClient())
+                WaitFor(() => Newtonsoft.Json.Linq.JObject.Parse(client.GetStringAsync(server.Server + "mobileservice/set-device-notification-settings.php?device_id=" + CommonFunctions.FCMDeviceToken).Result)
+                    ["categoryDetails"].Any(c => (string)c["name"] == "National" && (string)c["flag"] == "0"), "the server to keep National off");
+            Back();
+            WaitForPage<HomePage>("LATEST NEWS");
+            OpenDrawer((MasterPage)OnUiThread(() => Xamarin.Forms.Application.Current.MainPage));
+            Tap("Settings");
+
+            WaitFor(() => PageOnScreen() is SettingsPage page && page != settings && Texts(page).Any(t => t.Text == "National" && t.Element is Switch s && !s.IsToggled), "Settings reopened with National off");
         }
 
         [Fact]
