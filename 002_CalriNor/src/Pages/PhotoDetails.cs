@@ -360,6 +360,7 @@ namespace CalriNor.Pages
                 string ResponseofflineData = string.Empty;
                 string LatestoflineData = string.Empty;
                 _photoVideoKey = "videos";
+                objHomePageViewModel.GetMostReadStoriesData(_photoVideoKey, "", popularFolder, _photoVideoKey, ServerAPIConfig.RefreshDBTime > 0 || !CrossConnectivity.Current.IsConnected ? DependencyService.Get<ISessionService>().GetOfflineJsonData(popularFolder, _photoVideoKey) : "", true);
 
                 // Cached JSON is read when offline, or whenever RefreshDBTime is positive. The
                 // view model receives both the slug and the cached text, and decides which to use.

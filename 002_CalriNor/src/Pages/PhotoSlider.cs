@@ -301,6 +301,7 @@ namespace CalriNor.Pages
                 // Popular sections always restart from videos, because the popular handler uses
                 // this key to choose between the videos and photos steps.
                 _photoVideoKey = "videos";
+                objHomePageViewModel.GetMostReadStoriesData(_photoVideoKey, "", popularFolder, _photoVideoKey, ServerAPIConfig.RefreshDBTime > 0 || !CrossConnectivity.Current.IsConnected ? DependencyService.Get<ISessionService>().GetOfflineJsonData(popularFolder, _photoVideoKey) : "", true);
 
                 // Cached JSON is read when offline or when RefreshDBTime is above zero. Otherwise
                 // _json stays empty and is passed as is.

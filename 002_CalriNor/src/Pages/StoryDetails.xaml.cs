@@ -334,6 +334,7 @@ namespace CalriNor.Pages
             {
                 stkContents.Children.Clear();
                 _photoVideoKey = "videos";
+                objHomePageViewModel.GetMostReadStoriesData(_photoVideoKey, "", popularFolder, _photoVideoKey, ServerAPIConfig.RefreshDBTime > 0 || !Plugin.Connectivity.CrossConnectivity.Current.IsConnected ? DependencyService.Get<ISessionService>().GetOfflineJsonData(popularFolder, _photoVideoKey) : "");
                 // The slug is used both as the request key and as the offline cache file name
                 // inside folderName; the JSON loaded in the constructor is passed so cached data
                 // can be shown without the network.

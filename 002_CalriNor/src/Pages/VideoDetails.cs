@@ -264,6 +264,7 @@ namespace CalriNor.Pages
                 string offlineApiJsondata = string.Empty;
 
                 _photoVideoKey = "videos";
+                objHomePageViewModel.GetMostReadStoriesData(_photoVideoKey, "", popularFolder, _photoVideoKey, ServerAPIConfig.RefreshDBTime > 0 || !CrossConnectivity.Current.IsConnected ? DependencyService.Get<ISessionService>().GetOfflineJsonData(popularFolder, _photoVideoKey) : "", true);
                 // The cached JSON is read when cache refresh is enabled (RefreshDBTime > 0) or
                 // when the device is offline. Otherwise an empty string is passed and the view
                 // model is left to fetch.
