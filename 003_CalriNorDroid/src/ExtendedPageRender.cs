@@ -9,8 +9,8 @@ using Xamarin.Forms.Platform.Android;
 namespace CalriNor.Droid
 {
     /// <summary>
-    /// Registered for every Page: each page forces landscape while its window is visible and
-    /// restores the earlier orientation once it is gone.
+    /// Registered for every Page: each page keeps the orientation its activity asks for while its
+    /// window is visible and restores that orientation once it is gone.
     /// </summary>
     [Android.Runtime.Preserve(AllMembers = true)]
     public class ExtendedPageRender : PageRenderer
@@ -32,11 +32,9 @@ namespace CalriNor.Droid
             }
             else if (visibility == Android.Views.ViewStates.Visible)
             {
-                // Captured only once, so repeated visibility changes keep the first orientation
-                // rather than the forced landscape.
+                // Captured only once, so repeated visibility changes keep the first orientation.
                 if (_previousOrientation == Android.Content.PM.ScreenOrientation.Unspecified)
                     _previousOrientation = activity.RequestedOrientation;
-                activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Landscape;
 
             }
         }
