@@ -1307,11 +1307,11 @@ namespace CalriNor.Pages
                         DependencyService.Get<IGTManager>().Track_App_Page(_GAsource + "_" + slugName + "_Video");
                     }
                     catch { }
-                    // The top of the stack is this page. It is removed before pushing the next
-                    // video, so chains of related videos never stack up more than one video page.
-                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 1]);
-
+                    // This page is removed after pushing the next video, so chains of related
+                    // videos never stack up more than one video page.
                     Navigation.PushAsync(new VideoDetails("", "Video", slugName, (_GAsource + "_")));
+
+                    Navigation.RemovePage(this);
                 }
                 else
                 {
