@@ -283,6 +283,7 @@ namespace CalriNor.Common
                 stkStatistics.Children.Add(MainGrid);
 
                 MyGrid.Children.Add(ImageGrid);
+                MyGrid.Children.Add(stkStatistics);
 
 
                 StackLayout stBackNav = new StackLayout
