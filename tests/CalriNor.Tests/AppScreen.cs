@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Android.Content;
 using CalriNor.Droid;
 using Launcher;
 using Plugin.CurrentActivity;
@@ -94,5 +95,28 @@ namespace CalriNor.Tests
         /// A tap as the launcher gives it. Call it on the UI thread.
         /// </summary>
         internal static void Tap(Element element) => Assert.True(Screen.Tap(element), "Nothing reacts to a tap there.");
+
+        /// <summary>
+        /// Asserts that the expected texts appear in this order among the texts (others may come between).
+        /// </summary>
+        internal static void AssertInOrder(IList<string> texts, params string[] expected)
+        {
+            int at = -1;
+            foreach (string text in expected)
+            {
+                int next = texts.Skip(at + 1).ToList().IndexOf(text);
+                Assert.True(next >= 0, "\"" + text + "\" does not follow in: " + string.Join(" | ", texts));
+                at += next + 1;
+            }
+        }
+
+        /// <summary>
+        /// The intents the app handed to the device after the first count of them.
+        /// </summary>
+        internal static List<Intent> IntentsAfter(int count)
+        {
+            lock (Context.StartedIntents)
+                return Context.StartedIntents.Skip(count).ToList();
+        }
     }
 }

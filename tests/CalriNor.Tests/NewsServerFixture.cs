@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -35,6 +36,9 @@ namespace CalriNor.Tests
         /// <summary>The server's base address, as ServerAPIConfig.APIServer holds it ("http://127.0.0.1:PORT/").</summary>
         public string Server { get; }
 
+        /// <summary>The addresses of the GET requests the server has had, in order, from its request log.</summary>
+        public List<string> Requests { get; } = new List<string>();
+
         /// <summary>The personal folder the app writes to during the tests.</summary>
         public string Personal => Path.Combine(home, "Documents");
 
@@ -64,6 +68,10 @@ namespace CalriNor.Tests
                 int at = e.Data?.IndexOf("Now listening on: ") ?? -1;
                 if (at >= 0)
                     listening.TrySetResult(e.Data.Substring(at + "Now listening on: ".Length).Trim());
+                int get = e.Data?.IndexOf("Request starting HTTP/1.1 GET ") ?? -1;
+                if (get >= 0)
+                    lock (Requests)
+                        Requests.Add(e.Data.Substring(get + "Request starting HTTP/1.1 GET ".Length).Split(' ')[0]);
             };
             server.Start();
             // A test host that another test's crash brings down never disposes the fixture.

@@ -69,23 +69,6 @@ namespace CalriNor.Tests
             return 0;
         });
 
-        static void AssertInOrder(IList<string> texts, params string[] expected)
-        {
-            int at = -1;
-            foreach (string text in expected)
-            {
-                int next = texts.Skip(at + 1).ToList().IndexOf(text);
-                Assert.True(next >= 0, "\"" + text + "\" does not follow in: " + string.Join(" | ", texts));
-                at += next + 1;
-            }
-        }
-
-        static List<Intent> IntentsAfter(int count)
-        {
-            lock (Context.StartedIntents)
-                return Context.StartedIntents.Skip(count).ToList();
-        }
-
         [Fact]
         public void SplashWithNothingCachedAsksForTheHomeSectionsAndOpensMasterPageWithTheReply()
         {
