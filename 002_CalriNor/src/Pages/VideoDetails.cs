@@ -264,6 +264,7 @@ namespace CalriNor.Pages
                 string offlineApiJsondata = string.Empty;
 
                 _photoVideoKey = "videos";
+                objHomePageViewModel.GetMostReadStoriesData(_photoVideoKey, "", popularFolder, _photoVideoKey, ServerAPIConfig.RefreshDBTime > 0 || !CrossConnectivity.Current.IsConnected ? DependencyService.Get<ISessionService>().GetOfflineJsonData(popularFolder, _photoVideoKey) : "", true);
                 // The cached JSON is read when cache refresh is enabled (RefreshDBTime > 0) or
                 // when the device is offline. Otherwise an empty string is passed and the view
                 // model is left to fetch.
@@ -1306,11 +1307,11 @@ namespace CalriNor.Pages
                         DependencyService.Get<IGTManager>().Track_App_Page(_GAsource + "_" + slugName + "_Video");
                     }
                     catch { }
-                    // The top of the stack is this page. It is removed before pushing the next
-                    // video, so chains of related videos never stack up more than one video page.
-                    Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 1]);
-
+                    // This page is removed after pushing the next video, so chains of related
+                    // videos never stack up more than one video page.
                     Navigation.PushAsync(new VideoDetails("", "Video", slugName, (_GAsource + "_")));
+
+                    Navigation.RemovePage(this);
                 }
                 else
                 {
