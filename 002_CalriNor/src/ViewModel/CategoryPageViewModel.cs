@@ -126,9 +126,11 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 // Any exception, including a JSON parse error or a cache write failure, is turned
-                // into the same null-data event.
+                // into the same null-data event, unless the page passed in a copy: without the
+                // network, that copy is shown.
                 CategoryPageModel objCategoryPageModel401 = new CategoryPageModel();
                 objCategoryPageModel401.data = null;
+                try { objCategoryPageModel401 = JsonConvert.DeserializeObject<CategoryPageModel>(offlineData) ?? objCategoryPageModel401; } catch { }
                 GetNetworkFeedData(objCategoryPageModel401);                
             }
         }
@@ -207,10 +209,6 @@ namespace CalriNor.ViewModel
                 PhotoVideobyCatLocModel objPhotoVideobyCatLocModelForPagingData = new PhotoVideobyCatLocModel();
                 objPhotoVideobyCatLocModelForPagingData.newsDetailsModel = null;
                 GetphotovideobycatlocData(objPhotoVideobyCatLocModelForPagingData);
-                // Listeners have already received the empty model when this rethrow happens. In an
-                // async void method the exception is not caught by the caller and goes to the
-                // synchronization context.
-                throw new Exception(ex.ToString());
             }
         }
         
@@ -267,9 +265,6 @@ namespace CalriNor.ViewModel
                 objCategoriesModel400.status = "0";
 
                 GetCategoriesModelSettingData(objCategoriesModel400);
-                // As in the photo/video call, listeners are notified before this exception leaves
-                // the async void method.
-                throw new Exception(ex.ToString());
             }
         }
         #endregion

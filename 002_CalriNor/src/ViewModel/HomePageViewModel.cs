@@ -205,6 +205,8 @@ namespace CalriNor.ViewModel
             catch (Exception ex)
             {
                 objHomePageModel.msg = ex.Message;
+                // Without the network, the copy the page passed in is shown.
+                try { objHomePageModel = JsonConvert.DeserializeObject<CalriNor.Model.HomePageModel>(offlineData, new CustomJsonConverter()) ?? objHomePageModel; } catch { }
             }
             GetNetworkFeedData(objHomePageModel);
         }

@@ -1,0 +1,111 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CalriNor.Common;
+using CalriNor.Interface;
+using CalriNor.Pages;
+using Plugin.Connectivity;
+using Plugin.CurrentActivity;
+using Xamarin.Forms;
+using Xunit;
+using static CalriNor.Tests.AndroidHostTests;
+using static CalriNor.Tests.AppScreen;
+
+namespace CalriNor.Tests
+{
+    /// <summary>
+    /// Offline reading: what the app cached while online opens again with the device's connection off (the
+    /// launcher's `network off`), and the offline store's freshness rule gives a stale copy back without a connection.
+    /// </summary>
+    [Collection(NewsServerFixture.Name)]
+    public class OfflineReadingTests
+    {
+        readonly NewsServerFixture server;
+
+        public OfflineReadingTests(NewsServerFixture server)
+        {
+            this.server = server;
+        }
+
+        static T WaitForPage<T>(string text) where T : Page =>
+            WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
+
+        /// <summary>
+        /// Opens the drawer as a swipe from the edge does, taps the item and waits for the page it puts in place.
+        /// </summary>
+        static void OpenDrawerAndTap(MasterPage master, string item)
+        {
+            var before = OnUiThread(() =>
+            {
+                ((IElementController)master).SetValueFromRenderer(FlyoutPage.IsPresentedProperty, true);
+                return master.Detail;
+            });
+            Tap(item);
+            WaitFor(() => master.Detail != before, item + " opened");
+        }
+
+        [Fact]
+        public void CachedLocationStoryCategoryAndListingOpenWithoutAConnectionAndTheAppKeepsRunning()
+        {
+            int refresh = ServerAPIConfig.RefreshDBTime;
+            foreach (string folder in new[] { "StoryDetailsFolder", "CategoryFolder", "CategoryListingFolder" })
+                if (Directory.Exists(Path.Combine(server.Personal, "Bridelin", folder)))
+                    Directory.Delete(Path.Combine(server.Personal, "Bridelin", folder), true);
+            try
+            {
+                // Online: the location story, the National category and the Cricket listing are opened, and so cached.
+                ServerAPIConfig.RefreshDBTime = 60;
+                var main = Start();
+                var master = WaitFor(() => Xamarin.Forms.Application.Current.MainPage as MasterPage, "MasterPage");
+                WaitForPage<HomePage>("Larkford opens its new city library");
+                Tap("Larkford opens its new city library");
+                WaitForPage<StoryDetails>("The library has a reading garden and a room for homework clubs.");
+                OpenDrawerAndTap(master, "National");
+                WaitForPage<CategoryPage>("High court hears parents in school fees case");
+                OpenDrawerAndTap(master, "Cricket");
+                WaitForPage<CategoryListing>("Young bowler named in the national squad");
+
+                CrossConnectivity.SetNetwork(false);
+                OpenDrawerAndTap(master, "Cricket");
+                WaitForPage<CategoryListing>("Young bowler named in the national squad");
+                OpenDrawerAndTap(master, "Top News");
+                WaitForPage<HomePage>("Larkford opens its new city library");
+                Tap("Larkford opens its new city library");
+                WaitForPage<StoryDetails>("The library has a reading garden and a room for homework clubs.");
+                OpenDrawerAndTap(master, "National");
+                var category = WaitForPage<CategoryPage>("High court hears parents in school fees case");
+
+                Assert.Contains("No internet connection", OnUiThread(() => Texts(category).Select(t => t.Text).ToList()));
+                Assert.Same(main, OnUiThread(() => CrossCurrentActivity.Current.Activity));
+                Assert.False(main.IsFinishing);
+            }
+            finally
+            {
+                CrossConnectivity.SetNetwork(true);
+                ServerAPIConfig.RefreshDBTime = refresh;
+            }
+        }
+
+        [Fact]
+        public void StaleSavedReplyIsStillReadWithoutAConnection()
+        {
+            var store = DependencyService.Get<ISessionService>();
+            int refresh = ServerAPIConfig.RefreshDBTime;
+            try
+            {
+                // A copy 0 minutes fresh is stale a second after it was saved.
+                ServerAPIConfig.RefreshDBTime = 0;
+                store.SaveOfflineData("OfflineFolder", "reply", "{\"page\":1}");
+                Thread.Sleep(1100);
+
+                CrossConnectivity.SetNetwork(false);
+                Assert.Equal("{\"page\":1}", store.GetOfflineJsonData("OfflineFolder", "reply"));
+            }
+            finally
+            {
+                CrossConnectivity.SetNetwork(true);
+                ServerAPIConfig.RefreshDBTime = refresh;
+            }
+        }
+    }
+}
