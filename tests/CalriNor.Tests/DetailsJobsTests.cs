@@ -164,7 +164,7 @@ namespace CalriNor.Tests
 
             Tap(Icon.collapsing);
 
-            WaitFor(() => liveTv.Width > liveTv.Height && !Texts(liveTv).Any(t => t.Text == "Live TV" || t.Text == Launcher.Screen.Clean(Icon.live_tv_active)), "Live TV turned, without header and footer");
+            WaitFor(() => liveTv.Width > liveTv.Height && !Texts(liveTv).Any(t => t.Element is Label && t.Text == "Live TV" || t.Text == Launcher.Screen.Clean(Icon.live_tv_active)), "Live TV turned, without header and footer");
         }
     }
 }

@@ -40,6 +40,7 @@ namespace CalriNor.Tests
                 ((IElementController)master).SetValueFromRenderer(FlyoutPage.IsPresentedProperty, true);
                 return master.Detail;
             });
+            WaitFor(() => Texts(PageOnScreen()).Any(t => t.Text == item), item + " in the drawer");
             Tap(item);
             WaitFor(() => master.Detail != before, item + " opened");
         }
@@ -71,7 +72,8 @@ namespace CalriNor.Tests
                 OpenDrawerAndTap(master, "Top News");
                 WaitForPage<HomePage>("Larkford opens its new city library");
                 Tap("Larkford opens its new city library");
-                WaitForPage<StoryDetails>("The library has a reading garden and a room for homework clubs.");
+                var story = WaitForPage<StoryDetails>("The library has a reading garden and a room for homework clubs.");
+                WaitFor(() => Texts(story).Any(t => t.Text == "LATEST NEWS"), "the location's cached latest news");
                 OpenDrawerAndTap(master, "National");
                 var category = WaitForPage<CategoryPage>("High court hears parents in school fees case");
 

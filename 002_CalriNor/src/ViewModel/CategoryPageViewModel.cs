@@ -172,7 +172,7 @@ namespace CalriNor.ViewModel
         }
         /// <summary>
         /// Reports through GetphotovideobycatlocHandle, using the same null-list convention for
-        /// failures.
+        /// failures, unless the page passed in a copy: without the network, that copy is shown.
         /// </summary>
         public async void GetphotovideobycatlocData(string slug, string cid, string source,string story_type,string filter_stories,int start,int limit,string folderName, string fileName, string offlineData)
         {
@@ -208,6 +208,7 @@ namespace CalriNor.ViewModel
             {
                 PhotoVideobyCatLocModel objPhotoVideobyCatLocModelForPagingData = new PhotoVideobyCatLocModel();
                 objPhotoVideobyCatLocModelForPagingData.newsDetailsModel = null;
+                try { objPhotoVideobyCatLocModelForPagingData = JsonConvert.DeserializeObject<PhotoVideobyCatLocModel>(offlineData) ?? objPhotoVideobyCatLocModelForPagingData; } catch { }
                 GetphotovideobycatlocData(objPhotoVideobyCatLocModelForPagingData);
             }
         }
