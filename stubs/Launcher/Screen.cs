@@ -97,8 +97,8 @@ namespace Launcher
         }
 
         /// <summary>
-        /// Whether a is drawn over b: their branches overlap in a Grid cell, an AbsoluteLayout or a RelativeLayout,
-        /// which draw their later children over the earlier ones.
+        /// Whether a is drawn over b: a's branch is a later child of their nearest common parent (drawn after b's),
+        /// and it covers b on the screen.
         /// </summary>
         static bool DrawnOver(Element a, Element b)
         {
@@ -107,14 +107,33 @@ namespace Launcher
             int i = 0;
             while (i < above.Count && i < below.Count && above[i] == below[i])
                 i++;
-            if (i == 0 || i == above.Count || i == below.Count || !(above[i] is View x && below[i] is View y))
+            if (i == 0 || i == above.Count || i == below.Count || !(above[i] is VisualElement cover))
                 return false;
-            var parent = above[i - 1];
-            bool overlap = parent is AbsoluteLayout || parent is RelativeLayout || parent is Grid
-                && Grid.GetRow(x) < Grid.GetRow(y) + Grid.GetRowSpan(y) && Grid.GetRow(y) < Grid.GetRow(x) + Grid.GetRowSpan(x)
-                && Grid.GetColumn(x) < Grid.GetColumn(y) + Grid.GetColumnSpan(y) && Grid.GetColumn(y) < Grid.GetColumn(x) + Grid.GetColumnSpan(x);
-            var children = ((IElementController)parent).LogicalChildren;
-            return overlap && children.IndexOf(x) > children.IndexOf(y);
+            var children = ((IElementController)above[i - 1]).LogicalChildren;
+            var shown = below.OfType<VisualElement>().LastOrDefault();
+            return children.IndexOf(cover) > children.IndexOf(below[i]) && shown != null && OnScreen(cover).IntersectsWith(OnScreen(shown));
+        }
+
+        /// <summary>
+        /// Where the element is on the page, scroll views' offsets taken off.
+        /// </summary>
+        static Rectangle OnScreen(VisualElement element)
+        {
+            double x = 0, y = 0;
+            for (Element e = element; e != null && !(e is Page); e = e.Parent)
+            {
+                if (e is VisualElement visual)
+                {
+                    x += visual.X;
+                    y += visual.Y;
+                }
+                if (e.Parent is ScrollView scroll)
+                {
+                    x -= scroll.ScrollX;
+                    y -= scroll.ScrollY;
+                }
+            }
+            return new Rectangle(x, y, element.Width, element.Height);
         }
 
         static List<Element> Ancestors(Element element)
