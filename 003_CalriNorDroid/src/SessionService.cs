@@ -278,9 +278,9 @@ namespace CalriNor.Droid
                 {
                     string name = Path.GetFileName(filePath);
                     // The id is everything before the last underscore, so ids may themselves
-                    // contain underscores. A file with no underscore makes Substring throw, which
-                    // aborts the whole save.
+                    // contain underscores. A file with no underscore (the search history) is skipped.
                     int index = name.LastIndexOf('_');
+                    if (index < 0) continue;
                     string dbNameFile = name.Substring(0, index);
                     if (dbNameFile == fileNameId && fileNameId != "SearchWord")
                         File.Delete(filePath);
@@ -653,6 +653,7 @@ namespace CalriNor.Droid
                 string webFolderDirName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Bridelin");
                 string folderDirName = Path.Combine(webFolderDirName, folderName);
                 string filePath = Path.Combine(folderDirName, fileName);
+                Directory.CreateDirectory(folderDirName);
                 if (!File.Exists(filePath))
                 {
                     Stream stream = System.IO.File.Create(filePath);

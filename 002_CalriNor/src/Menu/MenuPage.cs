@@ -339,6 +339,10 @@ namespace CalriNor.Menu
 											   slug = subMenu.slug,
 											   type = subMenu.type,
 											   url = subMenu.url,
+											   location_lattitude = subMenu.location_lattitude,
+											   location_longitude = subMenu.location_longitude,
+											   state_id = subMenu.state_id,
+											   state_name = subMenu.state_name,
 											   TargetType = subMenu.TargetType
 										   });
 									   }
@@ -569,6 +573,10 @@ namespace CalriNor.Menu
 										slug = subMenu.slug,
 										type = subMenu.type,
 										url = subMenu.url,
+										location_lattitude = subMenu.location_lattitude,
+										location_longitude = subMenu.location_longitude,
+										state_id = subMenu.state_id,
+										state_name = subMenu.state_name,
 										TargetType = subMenu.TargetType
 									});
 								}

@@ -743,7 +743,7 @@ namespace CalriNor.Pages
         /// Scroll handler that hides the header and footer bar and loads the next page. Scrolling
         /// down slides the header up 50 and the footer down 50 over 70 ms. Scrolling up, or
         /// reaching the top, brings both back. The branches are checked in order, so the paging
-        /// branch only runs when the scroll is neither at the top nor moving down. Each TranslateTo
+        /// branch only runs when the scroll is neither at the top nor moving down by more than 100. Each TranslateTo
         /// is awaited, so the footer starts moving only after the header animation ends.
         /// </summary>
         private async void scrPage_Scrolled(object sender, ScrolledEventArgs e)
@@ -793,8 +793,9 @@ namespace CalriNor.Pages
                     await stkfooterBar.TranslateTo(0, 0, 70);
                 }
                 // This must run after the branches, because each branch compares against the
-                // previous offset.
-                PrvScrollPosition = CurrentScrollPosition;
+                // previous offset. It is stored 100 ahead, so only a move of more than 100 past
+                // the last event counts as scrolling down; smaller moves reach the paging check.
+                PrvScrollPosition = CurrentScrollPosition + 100;
             }
             catch { }
         }

@@ -221,7 +221,7 @@ namespace CalriNor.Pages
                 // The cached category JSON is placed in the shared CommonFunctions.catJson before
                 // navigating, so it has to be set first.
                 CommonFunctions.catJson = DependencyService.Get<ISessionService>().GetOfflineJsonData("CategoryFolder", catdetails.id);
-                Navigation.PushAsync(new CategoryPage(lblCatName.Text, true, catdetails.id, "", pageName + "_"));
+                Navigation.PushAsync(new CategoryPage(lblCatName.Text, true, catdetails.id, catdetails.slug, pageName + "_"));
             }
 
         }
@@ -260,7 +260,7 @@ namespace CalriNor.Pages
             else
             {
                 CommonFunctions.catJson = DependencyService.Get<ISessionService>().GetOfflineJsonData("CategoryFolder", catdetails.id);
-                Navigation.PushAsync(new CategoryPage(lblCatName.Text, true, catdetails.id, "", pageName + "_"));
+                Navigation.PushAsync(new CategoryPage(lblCatName.Text, true, catdetails.id, catdetails.slug, pageName + "_"));
             }
         }
         /// <summary>
