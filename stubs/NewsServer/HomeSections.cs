@@ -16,7 +16,8 @@ namespace NewsServer
     /// <item>"horoscope": every sign in horoscopeModel; data stays empty.</item>
     /// <item>"opinion": stories that have an author, newest first.</item>
     /// <item>"topic" or "trending": the topics (not the tags) as items with name, photo, url.</item>
-    /// <item>starts with "eod": lead stories first, then the newest; 3 a slice, card_type "eod".</item>
+    /// <item>starts with "eod": lead stories first, then the newest; 3 a slice, card_type "eod", eodtype
+    /// that of the category (NewsData.EodType).</item>
     /// <item>"recommeded" or "recommended": the most viewed first.</item>
     /// <item>anything else: the newest first.</item>
     /// </list>
@@ -28,7 +29,8 @@ namespace NewsServer
     /// stories a slice unless said above; a request's start (0-based, as the app's paging sends
     /// (page-1)*limit) and limit page on from the start of that slice. card_type is the key without its trailing _N and
     /// its page suffix (_home, _cat, _subcat, _location, _video, _photo), e.g.
-    /// small_vertical_engage_home_1 → small_vertical_engage.
+    /// small_vertical_engage_home_1 → small_vertical_engage. A section with neither slug nor cid links
+    /// (display_name_url, url_type, id) to the category of its first story, as its header and MORE open.
     /// </summary>
     public static class HomeSections
     {
@@ -104,7 +106,6 @@ namespace NewsServer
                 label = "Top Stories";
                 size = 3;
                 section["card_type"] = "eod";
-                section["eodtype"] = "eod1";
             }
             else if (k.Contains("recommeded") || k.Contains("recommended"))
             {
@@ -124,7 +125,18 @@ namespace NewsServer
                 if (label == "Latest News") label = "Photo Gallery";
             }
             section["display_name"] = label == "Latest News" && scope != null ? Str(scope.Entity, "name") : label;
-            section["data"] = StoryJson.Array(Take(pool, n, size, start, limit).Select(json.ListItem));
+            var stories = Take(pool, n, size, start, limit).ToList();
+            var link = scope == null ? data.Resolve("", Str(stories.FirstOrDefault(), "category"), false) : null;
+            if (link != null)
+            {
+                section["display_name_url"] = data.CategoryUrl(link.Entity);
+                section["url_type"] = link.Type;
+                section["id"] = Str(link.Entity, "id");
+                section["is_visible_on_front"] = Str(link.Entity, "is_visible_on_front");
+            }
+            if (k.StartsWith("eod"))
+                section["eodtype"] = data.EodType(scope, stories.FirstOrDefault());
+            section["data"] = StoryJson.Array(stories.Select(json.ListItem));
             return section;
         }
 

@@ -90,17 +90,27 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// The stories of a scope, newest first: a category includes its subcategories, a state its
-        /// cities. No scope means every story.
+        /// The stories of a scope, newest first: a category includes its subcategories, a place the
+        /// places under it (a country its states and their cities). No scope means every story.
         /// </summary>
         public IEnumerable<JsonObject> InScope(Scope scope)
         {
             if (scope == null) return Stories;
             string id = Str(scope.Entity, "id");
             if (scope.Type == "location")
-                return Stories.Where(s => Str(s, "location") == id || Str(Location(Str(s, "location")), "parent") == id);
+                return Stories.Where(s => Within(Str(s, "location"), id));
             return Stories.Where(s => Str(s, "category") == id || Str(Category(Str(s, "category")), "parent") == id);
         }
+
+        /// <summary>Whether location place is location id or lies under it (a city under its state and country).</summary>
+        bool Within(string place, string id) => place != "" && (place == id || Within(Str(Location(place), "parent"), id));
+
+        /// <summary>
+        /// The lead-card type (eod1-eod5, data/categories.json) of a category or subcategory scope;
+        /// for a location or no scope, that of the category of the first story.
+        /// </summary>
+        public string EodType(Scope scope, JsonObject first) =>
+            Str(scope != null && scope.Type != "location" ? scope.Entity : Category(Str(first, "category")), "eodtype");
 
         /// <summary>
         /// Keeps the stories of a story_type: "photo"/"photos" are galleries and sliders (42, 43),

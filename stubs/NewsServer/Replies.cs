@@ -241,7 +241,7 @@ namespace NewsServer
                     ["key"] = "eod_subcat",
                     ["display_name"] = Str(entity, "name"),
                     ["display_name_url"] = reply["type_info"][0]["url"].ToString(),
-                    ["eodtype"] = "eod1",
+                    ["eodtype"] = data.EodType(scope, ordered.FirstOrDefault()),
                     ["display_logic"] = "latest",
                     ["card_type"] = "eod",
                     ["url_type"] = scope.Type,
@@ -420,7 +420,7 @@ namespace NewsServer
             };
         }
 
-        /// <summary>One menu entry of data/menu.json with its names, slugs and places filled in.</summary>
+        /// <summary>One menu entry of data/menu.json with its names, slugs and places filled in (a city with its state).</summary>
         JsonObject MenuEntry(JsonObject entry, bool withChildren)
         {
             string type = Str(entry, "type"), id = Str(entry, "id");
@@ -455,7 +455,7 @@ namespace NewsServer
             else if (type == "location")
             {
                 var l = data.Location(id);
-                var state = data.Location(Str(l, "parent"));
+                var state = Str(l, "level") == "city" ? data.Location(Str(l, "parent")) : null;
                 o["name"] = Str(l, "name");
                 o["slug"] = Str(l, "slug");
                 o["url"] = Str(l, "slug");

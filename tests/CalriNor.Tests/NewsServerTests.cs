@@ -137,7 +137,7 @@ namespace CalriNor.Tests
             Assert.Equal("sports/cricket", story.data.primary_category.url);
             Assert.Equal("104", story.previous_story.id);
             Assert.Equal("111", story.next_story.id);
-            Assert.Equal(new[] { "105", "106" }, Ids(story.related_stories));
+            Assert.Equal(new[] { "105", "106", "114", "115" }, Ids(story.related_stories));
             Assert.Equal("Cup Final", story.topics.Single().name);
             Assert.Equal("tag/cup-final", story.topics.Single().url);
         }
@@ -149,7 +149,7 @@ namespace CalriNor.Tests
             var latest = await Raised<CategoryPageModel>(h => vm.GetSubCategoryLatestPagingHandle += h,
                 () => vm.GetLatestStoriesforDetailsData("sports/cricket", 1, 5, "107", "StoryDetailsFolder", "latestNews_young-bowler-named-in-national-squad", ""));
 
-            Assert.Equal(new[] { "105" }, Ids(latest.data));
+            Assert.Equal(new[] { "105", "114", "115", "116", "117" }, Ids(latest.data));
         }
 
         [Fact]
@@ -207,7 +207,7 @@ namespace CalriNor.Tests
             Assert.Equal(new[] { "113" }, Ids(videos.newsDetailsModel));
             Assert.Equal("location", place.type_info.type);
             Assert.Equal("Westmarch", place.type_info.country.name);
-            Assert.Equal(new[] { "110", "108", "109", "111" }, Ids(place.newsDetailsModel));
+            Assert.Equal(new[] { "110", "108", "109", "111", "114" }, Ids(place.newsDetailsModel));
         }
 
         [Fact]
@@ -239,7 +239,7 @@ namespace CalriNor.Tests
             await Raised<CategoriesModel>(h => vm.GetCategoriesModelSettingHandle += h, () => vm.GetappSetting(device, "12", "0", "1"));
             var after = await Raised<CategoriesModel>(h => vm.GetCategoriesModelSettingHandle += h, () => vm.GetappSetting(device, "", "", ""));
 
-            Assert.Equal(new[] { "National", "World", "Sports", "State News" }, before.categoryDetails.Select(c => c.name));
+            Assert.Equal(new[] { "National", "World", "Sports", "राज्य" }, before.categoryDetails.Select(c => c.name));
             Assert.All(before.categoryDetails, c => Assert.Equal("1", c.flag));
             Assert.Equal(new[] { "1", "0", "1", "1" }, after.categoryDetails.Select(c => c.flag));
             Assert.Equal("1", after.sound);
@@ -251,10 +251,10 @@ namespace CalriNor.Tests
             var vm = new MenuViewModel();
             var menu = await Raised<MenuModel>(h => vm.GetNetworkFeedHandle += h, () => vm.GetMenuData("MenuFolder", "MenuAppPancake", "app", ""));
 
-            Assert.Equal(new[] { "Top News", "Photos", "Videos", "Live TV", "National", "World", "Sports", "State News", "Westmarch", "Larkford", "Cricket", "Elections", "Water", "E-Paper" },
+            Assert.Equal(new[] { "Top News", "Photos", "Videos", "Live TV", "National", "World", "Sports", "राज्य", "Norvale", "Westmarch", "Larkford", "Cricket", "Elections", "Water", "E-Paper" },
                 menu.apppancakeMenuModel.Select(m => m.name));
             Assert.Equal(new[] { "Courts", "Elections" }, menu.apppancakeMenuModel[4].children.Select(c => c.name));
-            Assert.Equal(new[] { "National", "World", "Sports", "State News", "Westmarch", "Larkford" }, menu.mainMenuModel.Select(m => m.name));
+            Assert.Equal(new[] { "National", "World", "Sports", "राज्य", "Norvale", "Westmarch", "Larkford" }, menu.mainMenuModel.Select(m => m.name));
         }
 
         [Fact]
@@ -265,8 +265,8 @@ namespace CalriNor.Tests
                 () => vm.GetNearbyLocationData("", "", "", "45.10", "12.20", "", "21", "NearByFeedFolder", "Location21", false, "", "", ""));
             var categories = await Raised<LocationModel>(h => vm.GetLocationCategoryHandle += h, () => vm.GetNearbyLocationCategory("category", "", "", "21", true));
 
-            Assert.Equal(new[] { "108", "110", "109", "111" }, Ids(nearby.data));
-            Assert.Equal(new[] { "All", "State News" }, categories.data.Select(c => c.name));
+            Assert.Equal(new[] { "108", "110", "109", "111", "114", "115", "116", "117", "118", "119" }, Ids(nearby.data));
+            Assert.Equal(new[] { "All", "Sports", "राज्य" }, categories.data.Select(c => c.name));
         }
 
         [Fact]

@@ -166,7 +166,7 @@ namespace CalriNor.Tests
             Tap(Icon.icon_menu);
             var menu = WaitFor(() => PageOnScreen() is CalriNor.Menu.MenuPage page && Texts(page).Any(t => t.Text == "Rate App") ? Texts(page) : null, "the menu");
 
-            Assert.Equal(new[] { "Top News", "Photos", "Videos", "Live TV", "National", "World", "Sports", "State News", "Westmarch", "Larkford",
+            Assert.Equal(new[] { "Top News", "Photos", "Videos", "Live TV", "National", "World", "Sports", "राज्य", "Norvale", "Westmarch", "Larkford",
                 "Cricket", "Elections", "Water", "E-Paper", "About", "Settings", "Help", "Legal", "Share App", "Rate App" },
                 menu.Where(t => t.Element is ExtendedLabel && t.Element.BindingContext is CalriNor.Menu.MenuItem).Select(t => t.Text));
 
@@ -314,7 +314,7 @@ namespace CalriNor.Tests
         {
             var settings = OpenFromMenu<SettingsPage>("Settings", "National");
             var rows = OnUiThread(() => Texts(settings).Where(t => t.Element is Switch).ToDictionary(t => t.Text, t => (Switch)t.Element));
-            Assert.Equal(new[] { "Notification Sound:", "National", "World", "Sports", "State News" }, rows.Keys);
+            Assert.Equal(new[] { "Notification Sound:", "National", "World", "Sports", "राज्य" }, rows.Keys);
             Assert.All(rows.Values, s => Assert.True(s.IsToggled));
 
             // A finger flips National off: the native switch reports it to the element.

@@ -49,8 +49,8 @@ namespace CalriNor.Tests
             Assert.Equal(new (string, Type)[]
             {
                 ("Top News", typeof(HomePage)), ("Photos", typeof(Photos)), ("Videos", typeof(Videos)), ("Live TV", typeof(LiveTV)),
-                ("National", typeof(CategoryPage)), ("World", typeof(CategoryPage)), ("Sports", typeof(CategoryPage)), ("State News", typeof(CategoryPage)),
-                ("Westmarch", typeof(LocationPage)), ("Larkford", typeof(LocationPage)), ("Cricket", typeof(CategoryListing)),
+                ("National", typeof(CategoryPage)), ("World", typeof(CategoryPage)), ("Sports", typeof(CategoryPage)), ("राज्य", typeof(CategoryPage)),
+                ("Norvale", typeof(LocationPage)), ("Westmarch", typeof(LocationPage)), ("Larkford", typeof(LocationPage)), ("Cricket", typeof(CategoryListing)),
                 ("Elections", typeof(TopicDetails)), ("Water", typeof(TopicDetails)), ("E-Paper", typeof(WebViewPage)),
                 ("", null), ("About", typeof(AboutUs)), ("Settings", typeof(SettingsPage)), ("Help", typeof(Help)), ("Legal", typeof(Legal)),
                 ("Share App", typeof(CategoryPage)), ("Rate App", typeof(CategoryPage)),
@@ -59,7 +59,7 @@ namespace CalriNor.Tests
             // A group's rows show once it is expanded (its arrow).
             OnUiThread(() =>
             {
-                foreach (string group in new[] { "National", "Sports", "State News" })
+                foreach (string group in new[] { "National", "Sports", "राज्य" })
                 {
                     var title = Texts(menu).First(t => t.Text == group).Element;
                     Tap(Texts(title.Parent).First(t => t.Text == Launcher.Screen.Clean(Icon.down_arrorw)).Element);
