@@ -27,6 +27,16 @@ namespace CalriNor.Tests
             this.server = server;
         }
 
+        /// <summary>
+        /// Switches the device's connection on the UI thread, where a phone's broadcast raises ConnectivityChanged: the
+        /// pages' handlers change views, which the UI thread may be measuring.
+        /// </summary>
+        static void Network(bool on) => OnUiThread(() =>
+        {
+            CrossConnectivity.SetNetwork(on);
+            return 0;
+        });
+
         static T WaitForPage<T>(string text) where T : Page =>
             WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
 
@@ -66,7 +76,7 @@ namespace CalriNor.Tests
                 OpenDrawerAndTap(master, "Cricket");
                 WaitForPage<CategoryListing>("Young bowler named in the national squad");
 
-                CrossConnectivity.SetNetwork(false);
+                Network(false);
                 OpenDrawerAndTap(master, "Cricket");
                 WaitForPage<CategoryListing>("Young bowler named in the national squad");
                 OpenDrawerAndTap(master, "Top News");
@@ -83,7 +93,7 @@ namespace CalriNor.Tests
             }
             finally
             {
-                CrossConnectivity.SetNetwork(true);
+                Network(true);
                 ServerAPIConfig.RefreshDBTime = refresh;
             }
         }
@@ -100,12 +110,12 @@ namespace CalriNor.Tests
                 store.SaveOfflineData("OfflineFolder", "reply", "{\"page\":1}");
                 Thread.Sleep(1100);
 
-                CrossConnectivity.SetNetwork(false);
+                Network(false);
                 Assert.Equal("{\"page\":1}", store.GetOfflineJsonData("OfflineFolder", "reply"));
             }
             finally
             {
-                CrossConnectivity.SetNetwork(true);
+                Network(true);
                 ServerAPIConfig.RefreshDBTime = refresh;
             }
         }
