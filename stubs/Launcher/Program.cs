@@ -52,7 +52,9 @@ namespace Launcher
                 if (line == "quit")
                     break;
                 Print("> " + line);
-                if (line.StartsWith("wait"))
+                if (line == "scroll")
+                    Scroll();
+                else if (line.StartsWith("wait"))
                 {
                     if (double.TryParse(line.Substring(4).Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double seconds))
                         Thread.Sleep(TimeSpan.FromSeconds(seconds));
@@ -159,9 +161,6 @@ namespace Launcher
                 case "back":
                     CrossCurrentActivity.Current.Activity?.OnBackPressed();
                     break;
-                case "scroll":
-                    Scroll();
-                    break;
                 case "menu":
                     Menu();
                     break;
@@ -244,10 +243,41 @@ namespace Launcher
         }
 
         /// <summary>
-        /// Scrolls the innermost vertical scroll view on screen to its end, through its native view, which tells
-        /// the scroll view where it now is, in steps as a swipe does.
+        /// Scrolls the innermost vertical scroll view on screen to the end it has now, through its native view, which tells
+        /// the scroll view where it now is: as a fling does, in steps that shrink towards the end, each given the time
+        /// the app's scroll handlers take (a fifth of a second). Runs on the input thread; each step on the UI thread.
         /// </summary>
         static void Scroll()
+        {
+            ScrollView innermost = null;
+            OnUiThread(() => innermost = InnermostScrollView());
+            if (innermost == null)
+            {
+                Print("(nothing on screen scrolls)");
+                return;
+            }
+            double end = 0, y = 0;
+            OnUiThread(() =>
+            {
+                end = Math.Max(0, innermost.ContentSize.Height - innermost.Height);
+                y = innermost.ScrollY;
+            });
+            while (y < end)
+            {
+                y = Math.Min(end, y + Math.Max(60, (end - y) / 3));
+                OnUiThread(() =>
+                {
+                    if (Platform.GetRenderer(innermost)?.View is Android.Views.View native)
+                        native.ScrollTo(0, (int)(y * native.Context.Resources.DisplayMetrics.Density));
+                    else
+                        ((IScrollViewController)innermost).SetScrolledPosition(0, y);
+                });
+                Thread.Sleep(200);
+            }
+            OnUiThread(Check);
+        }
+
+        static ScrollView InnermostScrollView()
         {
             ScrollView innermost = null;
             int depth = -1;
@@ -269,21 +299,7 @@ namespace Launcher
                     }
                 }
             }
-            if (innermost == null)
-            {
-                Print("(nothing on screen scrolls)");
-                return;
-            }
-            double end = Math.Max(0, innermost.ContentSize.Height - innermost.Height);
-            // A finger moves the view a little at a time, and each move tells the scroll view where it is.
-            for (double y = innermost.ScrollY; y < end;)
-            {
-                y = Math.Min(end, y + 80);
-                if (Platform.GetRenderer(innermost)?.View is Android.Views.View native)
-                    native.ScrollTo(0, (int)(y * native.Context.Resources.DisplayMetrics.Density));
-                else
-                    ((IScrollViewController)innermost).SetScrolledPosition(0, y);
-            }
+            return innermost;
         }
 
         /// <summary>
