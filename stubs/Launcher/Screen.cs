@@ -306,10 +306,11 @@ namespace Launcher
         {
             string file = (source as FileImageSource)?.File ?? (source as UriImageSource)?.Uri?.AbsolutePath;
             var area = picture is Button ? picture : TapArea(picture);
+            if (string.IsNullOrEmpty(file) || area == null)
+                return;
             var texts = new List<Item>();
-            if (area != null)
-                Walk(area, texts, false);
-            if (!string.IsNullOrEmpty(file) && area != null && texts.Count == 0)
+            Walk(area, texts, false);
+            if (texts.Count == 0)
                 Add(items, picture, Path.GetFileNameWithoutExtension(file), t => "[picture: " + t + "]");
         }
 

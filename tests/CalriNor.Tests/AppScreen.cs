@@ -62,6 +62,21 @@ namespace CalriNor.Tests
         }
 
         /// <summary>
+        /// Waits until the page on screen is a T that shows the text.
+        /// </summary>
+        internal static T WaitForPage<T>(string text) where T : Page =>
+            WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
+
+        /// <summary>
+        /// Opens the drawer of the flyout page as a swipe from the edge does.
+        /// </summary>
+        internal static void OpenDrawer(FlyoutPage master) => OnUiThread(() =>
+        {
+            ((IElementController)master).SetValueFromRenderer(FlyoutPage.IsPresentedProperty, true);
+            return 0;
+        });
+
+        /// <summary>
         /// The page the user sees, as the launcher's screen reads it.
         /// </summary>
         internal static Page PageOnScreen() => Screen.PageOnScreen(out _);

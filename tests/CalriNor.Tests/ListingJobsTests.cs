@@ -54,9 +54,6 @@ namespace CalriNor.Tests
             Tap(item);
         }
 
-        static T WaitForPage<T>(string text) where T : Page =>
-            WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
-
         /// <summary>
         /// Moves the vertical scroll view around the text through its native view to the offset, or else 80 further
         /// towards its end, as a finger does. Call it on the UI thread.

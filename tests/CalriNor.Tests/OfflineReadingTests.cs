@@ -37,19 +37,13 @@ namespace CalriNor.Tests
             return 0;
         });
 
-        static T WaitForPage<T>(string text) where T : Page =>
-            WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
-
         /// <summary>
         /// Opens the drawer as a swipe from the edge does, taps the item and waits for the page it puts in place.
         /// </summary>
         static void OpenDrawerAndTap(MasterPage master, string item)
         {
-            var before = OnUiThread(() =>
-            {
-                ((IElementController)master).SetValueFromRenderer(FlyoutPage.IsPresentedProperty, true);
-                return master.Detail;
-            });
+            var before = OnUiThread(() => master.Detail);
+            OpenDrawer(master);
             WaitFor(() => Texts(PageOnScreen()).Any(t => t.Text == item), item + " in the drawer");
             Tap(item);
             WaitFor(() => master.Detail != before, item + " opened");

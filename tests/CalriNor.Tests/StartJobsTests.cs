@@ -48,21 +48,6 @@ namespace CalriNor.Tests
             return WaitFor(() => Xamarin.Forms.Application.Current.MainPage as MasterPage, "MasterPage");
         }
 
-        /// <summary>
-        /// Opens the drawer as a swipe from the edge does.
-        /// </summary>
-        static void OpenDrawer(MasterPage master) => OnUiThread(() =>
-        {
-            ((IElementController)master).SetValueFromRenderer(FlyoutPage.IsPresentedProperty, true);
-            return 0;
-        });
-
-        /// <summary>
-        /// Waits until the page on screen is a T that shows the text.
-        /// </summary>
-        static T WaitForPage<T>(string text) where T : Page =>
-            WaitFor(() => PageOnScreen() is T page && Texts(page).Any(t => t.Text == text) ? page : null, typeof(T).Name + " showing \"" + text + "\"");
-
         static void Back() => OnUiThread(() =>
         {
             CrossCurrentActivity.Current.Activity.OnBackPressed();
