@@ -55,17 +55,17 @@ namespace CalriNor.Tests
         }
 
         /// <summary>
-        /// Moves the vertical scroll view around the text through its native view to the offset, or else 80 further
-        /// towards its end, as a finger does. Call it on the UI thread.
+        /// Moves the vertical scroll view around the text through its native view 80 further towards its end, as a
+        /// finger does. Call it on the UI thread.
         /// </summary>
-        static int Scroll(string anchor, double? offset = null)
+        static int Scroll(string anchor)
         {
             Element e = Texts(PageOnScreen()).First(t => t.Text == anchor).Element;
             while (!(e is ScrollView view && view.Orientation != ScrollOrientation.Horizontal))
                 e = e.Parent;
             var scroll = (ScrollView)e;
             var native = Platform.GetRenderer(scroll).View;
-            double y = offset ?? Math.Min(scroll.ContentSize.Height - scroll.Height, scroll.ScrollY + 80);
+            double y = Math.Min(scroll.ContentSize.Height - scroll.Height, scroll.ScrollY + 80);
             native.ScrollTo(0, (int)(y * native.Context.Resources.DisplayMetrics.Density));
             return 0;
         }
@@ -262,13 +262,8 @@ namespace CalriNor.Tests
             WaitForPage<Auther>("Ellenmoor ground gets new covers before the winter");
             Assert.DoesNotContain(LastStory, TextsOnScreen());
 
-            // A step down that hides the bars, then, once the bars moved, a smaller one near the end: the next page.
-            foreach (double offset in new[] { 40.0, 60.0 })
-            {
-                OnUiThread(() => Scroll("Tobias Renn", offset));
-                Thread.Sleep(200);
-            }
-            WaitForPage<Auther>(LastStory);
+            // Steps of 80, less than the 100 the page counts as a move down, reach its paging check near the end.
+            ScrollUntil("Tobias Renn", LastStory);
         }
 
         [Fact]

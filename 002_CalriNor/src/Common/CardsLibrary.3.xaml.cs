@@ -22,14 +22,14 @@ namespace CalriNor.Common
                 StackLayout _StackLayout2 = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
-                    Orientation = StackOrientation.Vertical,
+                    Orientation = StackOrientation.Horizontal,
                     VerticalOptions = LayoutOptions.StartAndExpand
                 };
                 StackLayout _StackLayout3 = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.StartAndExpand,
                     VerticalOptions = LayoutOptions.StartAndExpand,
-                    Orientation = StackOrientation.Vertical
+                    Orientation = StackOrientation.Horizontal
                 };
                 ExtendedLabel _ExtendedLabel = new ExtendedLabel
                 {
@@ -87,7 +87,7 @@ namespace CalriNor.Common
 
                 StackLayout _StackLayout5 = new StackLayout
                 {                    
-                    Orientation = StackOrientation.Horizontal,
+                    Orientation = StackOrientation.Vertical,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.StartAndExpand,
                     BackgroundColor = Color.White,
