@@ -79,10 +79,9 @@ namespace CalriNor.Common
 							VerticalOptions = LayoutOptions.Start,
 							Padding = new Thickness(0, 10, 0, 0)
 						};
-						// The image is added only if the cache invalidation task has already
-						// completed at this moment. Otherwise the 200-high grid is still added
-						// with its tap handler but holds no picture.
-						if (CachedImage.InvalidateCache(photoDetail.source, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+						// The cache entry for this source is invalidated, then the image is
+						// always added to the 200-high grid.
+						CachedImage.InvalidateCache(photoDetail.source, FFImageLoading.Cache.CacheType.All, true);
 						{
 
 							var ImagePhoto = new CachedImage
