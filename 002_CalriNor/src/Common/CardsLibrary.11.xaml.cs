@@ -278,7 +278,6 @@ namespace CalriNor.Common
                 stkShareColumn.Children.Add(lblShare);
                 MainGrid.Children.Add(stkShareColumn, 1, 0);
 
-                stkSepretor.Children.Add(MainGrid);
                 stkStatistics.Children.Add(stkSepretor);
                 stkStatistics.Children.Add(MainGrid);
 
@@ -347,10 +346,9 @@ namespace CalriNor.Common
                         Padding = new Thickness(0, 0, 0, 0),
                     };
 
-                    // The photo view is only created when the cache invalidation task has already
-                    // completed by the time it returns. If the task is still running, the grid
-                    // gets no image at all and the title block starts at the top.
-                    if (CachedImage.InvalidateCache(objTopicDetailModel.photo, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                    // The photo view is always created. Its source is set once the cache
+                    // invalidation task has finished.
+                    var invalidateTask = CachedImage.InvalidateCache(objTopicDetailModel.photo, FFImageLoading.Cache.CacheType.All, true);
                     {
                         CachedImage ImagePhoto = new CachedImage()
                         {
@@ -367,13 +365,13 @@ namespace CalriNor.Common
                         // The source is assigned later on the main thread. The CachedImage is
                         // added to the grid right away, and it stays without a source when the
                         // photo string is blank.
-                        Device.BeginInvokeOnMainThread(() =>
+                        invalidateTask.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                         {
                             if (!string.IsNullOrWhiteSpace(objTopicDetailModel.photo))
                             {
                                 ImagePhoto.Source = getImages(objTopicDetailModel.photo);
                             }
-                        });
+                        }));
 
                         _gridMainDetail.Children.Add(ImagePhoto);
                     }
