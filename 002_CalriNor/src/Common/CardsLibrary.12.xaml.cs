@@ -97,10 +97,9 @@ namespace CalriNor.Common
 					}
 					var stackImage = new StackLayout {BindingContext=item,BackgroundColor=Color.White,HorizontalOptions=LayoutOptions.FillAndExpand,VerticalOptions=LayoutOptions.FillAndExpand,HeightRequest=RPConstants._doubleOneFiftyDoubleNumber,Padding=new Thickness(RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber),Spacing=RPConstants._doubleZeroDoubleNumber};
 
-					// The image view is only created when the cache invalidation task has already
-					// completed at this point. Otherwise the card is built without an image, and
-					// only the overlay, icons and title remain.
-					if (!string.IsNullOrWhiteSpace(item.image) && CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted) {
+					// The image view is only created when the item has an image. Otherwise the
+					// card is built without an image, and only the overlay, icons and title remain.
+					if (!string.IsNullOrWhiteSpace(item.image)) {
 						var ImgVideoGallery = new CachedImage {IsOpaque=RPConstants._BooleanTrue,RetryCount=0,RetryDelay=250,CacheDuration=TimeSpan.FromDays(30),DownsampleToViewSize=RPConstants._BooleanTrue,TransparencyEnabled=RPConstants._BooleanFalse,Aspect=Aspect.Fill,LoadingPlaceholder="LoaderCard.png",HeightRequest=RPConstants._doubleNinetyFiveDoubleNumber};
 						// The source is assigned on the main thread, and any exception from
 						// getImages is swallowed so that one bad image does not stop the grid
@@ -194,9 +193,10 @@ namespace CalriNor.Common
 					var verticalStack = new StackLayout { BindingContext=item,Padding=new Thickness(0),Spacing=0,HorizontalOptions= LayoutOptions.StartAndExpand,VerticalOptions=LayoutOptions.StartAndExpand,BackgroundColor=Color.White};
 					var stackImage=new StackLayout { HorizontalOptions= LayoutOptions.Fill,VerticalOptions=LayoutOptions.StartAndExpand,Padding=new Thickness(0)};
 					var griGallery = new Grid {VerticalOptions=LayoutOptions.FillAndExpand,HorizontalOptions=LayoutOptions.FillAndExpand};
-					// The image is only added when the invalidation task is already completed. In
-					// the other case, the gallery cell shows only the overlay, icon or count.
-					if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted) {
+					// The image is only added when the item has an image. In the other case, the
+					// gallery cell shows only the overlay, icon or count.
+					if (!string.IsNullOrWhiteSpace(item.image)) {
+						CachedImage.InvalidateCache(item.image, CacheType.All, true);
 						var objImage = new CachedImage { 
 							HeightRequest=RPConstants._doubleOneFiftyDoubleNumber,
 							WidthRequest=RPConstants._doubleOneFiftyDoubleNumber,
@@ -275,12 +275,14 @@ namespace CalriNor.Common
 						// at column 0, row 0 below the ad.
 						PhotoVideobycatlocVerticlStack.Children.Add (grdMaster1);
 						PhotoVideobycatlocVerticlStack.Children.Add (CommonFunctions.AdReturn (af));
-						grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
+						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticlStack))
+							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
 						grdMaster1 = _grid ();
 						pos = 0;
 					} else if (new decimal (list.Count) == cc + GlobalVariables._decimalOne) {
 						PhotoVideobycatlocVerticlStack.Children.Add (grdMaster1);
-						grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
+						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticlStack))
+							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
 					}
 				}
 			} catch {
