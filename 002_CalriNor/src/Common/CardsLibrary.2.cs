@@ -59,11 +59,8 @@ namespace CalriNor.Common
 					gridWatchVideo.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 					Grid gridItem = new Grid { BindingContext = item, VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.End, HeightRequest = 80, Padding = new Thickness(0, 0, 0, 0) };
 					StackLayout stkImage = new StackLayout { BindingContext = item };
-					// The thumbnail is built only if the cache invalidation task for this image
-					// has already completed by the time it is checked. Otherwise the row gets no
-					// picture and no tap recognizer on the picture, though the title stays
-					// tappable.
-					if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+					// The cache entry for this image is invalidated before the thumbnail is built.
+					CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
 					{
 						CachedImage image = new CachedImage
 						{
@@ -131,11 +128,9 @@ namespace CalriNor.Common
                                     Size = AdBanner.Sizes.LargeBanner
 								};
 								stkAd.Children.Add(banner);
-								// The ad row reuses this item's separator view, and the same view
-								// is added again below the story row. A view can have only one
-								// parent in Xamarin.Forms, so the separator's final position
-								// depends on which add runs last.
-								stkAd.Children.Add(stkGridLine);
+								// The ad row gets its own separator view, because a view can have
+								// only one parent in Xamarin.Forms.
+								stkAd.Children.Add(new StackLayout { Padding = new Thickness(10, 0, 10, 0), HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, Children = { new BoxView { BackgroundColor = Color.FromHex("#ebebeb"), HeightRequest = 0.5, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand } } });
 								banner.ParentControl = stkAd;
 								// The ad row starts hidden; the banner gets its container through
 								// ParentControl.
@@ -182,10 +177,9 @@ namespace CalriNor.Common
                     tapGestureRecognizer.Tapped += Recommened_Click;
                     StackLayout rvItemList = new StackLayout { BindingContext = item, HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.StartAndExpand, BackgroundColor = Color.White, WidthRequest = 280 };
                     StackLayout stkInnerItemList = new StackLayout { HorizontalOptions = LayoutOptions.Fill, VerticalOptions = LayoutOptions.StartAndExpand, Padding = new Thickness(0, 0, 0, 0) };
-                    // The card picture is shown only when cache invalidation has already
-                    // completed, the same rule as in the vertical list. Cards without it show just
-                    // the title.
-                    if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                    // The cache entry for the card picture is invalidated before the picture is
+                    // built, the same rule as in the vertical list.
+                    CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                     {
                         Grid gridImage = new Grid { BindingContext = item, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
                         CachedImage image = new CachedImage
