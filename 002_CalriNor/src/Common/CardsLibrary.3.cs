@@ -134,11 +134,8 @@ namespace CalriNor.Common
                     stackgridInner.Children.Add(gridinnerOverlay);
 
                     // The cache entry for this image URL is invalidated before the card is built,
-                    // and the picture is only added when the returned task has already finished by
-                    // the time it is checked. If invalidation is still pending, the card is shown
-                    // with just the overlay and caption, without the picture.
+                    // and the picture's source is assigned once the returned task has finished.
                     Task task = CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
-                    if (task.IsCompleted == true)
                     {
                         // RetryCount 0 and CacheDuration of zero seconds mean a failed download is
                         // not retried and the result is not kept for later use.
@@ -153,7 +150,7 @@ namespace CalriNor.Common
                         };
                         // The source is assigned on the main thread; the image control is already
                         // in the tree by then because the add below runs synchronously first.
-                        Device.BeginInvokeOnMainThread(() =>
+                        task.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                         {
                             // Items with a blank image value keep an empty image view instead of
                             // calling getImages.
@@ -161,7 +158,7 @@ namespace CalriNor.Common
                             {
                                 ImgInner.Source = getImages(item.image);
                             }
-                        });
+                        }));
                         // Added before the overlay stack so the overlay and caption are drawn on
                         // top of the picture.
                         gridInner.Children.Add(ImgInner);
@@ -380,11 +377,10 @@ namespace CalriNor.Common
                     gridinnerOverlay.Children.Add(stackinnerlabel);
                     stackgridInner.Children.Add(gridinnerOverlay);
 
-                    // Same conditional picture load as the trending cards: the image is skipped
-                    // when invalidation has not completed synchronously.
+                    // Same picture load as the trending cards: the source is assigned once
+                    // invalidation has finished.
                     Task task = CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
 
-                    if (task.IsCompleted == true)
                     {
                         var ImgInner = new CachedImage
                         {
@@ -395,13 +391,13 @@ namespace CalriNor.Common
                             DownsampleToViewSize = true,
                             Aspect = Aspect.AspectFill
                         };
-                        Device.BeginInvokeOnMainThread(() =>
+                        task.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                         {
                             if (!String.IsNullOrWhiteSpace(item.image))
                             {
                                ImgInner.Source = getImages(item.image);
                             }
-                        });
+                        }));
                         gridInner.Children.Add(ImgInner);
                     }
 
