@@ -106,10 +106,8 @@ namespace CalriNor.Common
                     };
 
                     // The image's cache entries are invalidated before each build. The tile's
-                    // image and overlays are only added when the returned task has already
-                    // completed synchronously. Otherwise the tile shows only the title.
-                    var style1 = FFImageLoading.Forms.CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
-                    if (style1.IsCompleted)
+                    // image and overlays are added without waiting for that task to complete.
+                    FFImageLoading.Forms.CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                     {
                         var objImage = new CachedImage
                         {
@@ -349,11 +347,9 @@ namespace CalriNor.Common
                         Padding = new Thickness(0, 0, 0, 0),
                     };
 
-                    // This follows the same invalidate-then-check rule as the tiles. When the task
-                    // is not already complete, the row has an empty thumbnail column and keeps
-                    // only its title.
-                    var style = FFImageLoading.Forms.CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
-                    if (style.IsCompleted)
+                    // As with the tiles, the cache entries are invalidated and the thumbnail is
+                    // added without waiting for that task to complete.
+                    FFImageLoading.Forms.CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                     {
                         var stackLayoutForImage = new StackLayout { BindingContext = item };
 
