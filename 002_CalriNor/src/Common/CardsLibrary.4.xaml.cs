@@ -211,11 +211,10 @@ namespace CalriNor.Common
 
                     if (!string.IsNullOrWhiteSpace(item.image))
                     {
-                        // The thumbnail is added only if the cache invalidation task has already
-                        // completed when checked. Otherwise the story shows no image, and the
-                        // headline stays in column 0 without spanning.
-                        if (FFImageLoading.Forms.CachedImage.InvalidateCache(item.image,
-                                   FFImageLoading.Cache.CacheType.All, true).IsCompleted == true)
+                        // The cache entry is invalidated before the thumbnail is built, and the
+                        // thumbnail is always added. The headline stays in column 0 without spanning.
+                        FFImageLoading.Forms.CachedImage.InvalidateCache(item.image,
+                                   FFImageLoading.Cache.CacheType.All, true);
                         {
                             Grid photo_stack = new Grid
                             {
@@ -333,7 +332,22 @@ namespace CalriNor.Common
                             _adBanner.Size = AdBanner.Sizes.LargeBanner;
 
                             adbanner.Children.Add(_adBanner);
-                            adbanner.Children.Add(dirStackLayout_1);
+                            adbanner.Children.Add(new StackLayout
+                            {
+                                Padding = new Thickness(10, 10, 10, 0),
+                                HorizontalOptions = LayoutOptions.FillAndExpand,
+                                VerticalOptions = LayoutOptions.FillAndExpand,
+                                Children =
+                                {
+                                    new BoxView
+                                    {
+                                        BackgroundColor = Color.FromHex("#ebebeb"),
+                                        HeightRequest = 0.5,
+                                        HorizontalOptions = LayoutOptions.FillAndExpand,
+                                        VerticalOptions = LayoutOptions.FillAndExpand
+                                    }
+                                }
+                            });
                             // The banner gets its wrapper as ParentControl, and that wrapper
                             // starts hidden.
                             _adBanner.ParentControl = adbanner;
