@@ -104,9 +104,8 @@ namespace CalriNor.Common
                     overlayGrid.Children.Add(PhotoGalleryTitleStack);
                     bottomLayout.Children.Add(overlayGrid);
 
-                    // The tile gets an image view only if the cache invalidation task has already
-                    // completed when checked. Otherwise the tile shows no photo.
-                    if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted)
+                    // The cache entry is invalidated first, and the tile always gets an image view.
+                    CachedImage.InvalidateCache(item.image, CacheType.All, true);
                     {
                         // CacheDuration of zero and RetryCount of 0 mean a single load attempt
                         // with no lasting cache entry.
@@ -206,7 +205,7 @@ namespace CalriNor.Common
                 int i = 0;
                 foreach (var item in objVideoList)
                 {
-                    // One Auto row per item keeps row index i in step with the item's position.
+                    // One Auto row per item, plus one per ad, keeps row index i in step with the rows added.
                     RowDefinition rdefnition = new RowDefinition { Height = GridLength.Auto };
                     vgrid.RowDefinitions.Add(rdefnition);
 
@@ -227,7 +226,7 @@ namespace CalriNor.Common
                     overlayGrid.Children.Add(PhotoGalleryTitleStack);
                     bottomLayout.Children.Add(overlayGrid);
 
-                    if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted)
+                    CachedImage.InvalidateCache(item.image, CacheType.All, true);
                     {
                         CachedImage ImgInner = new CachedImage { IsOpaque = true, RetryCount = 0, RetryDelay = 250, CacheDuration = TimeSpan.FromSeconds(0), DownsampleToViewSize = true, Aspect = Aspect.AspectFill };
                         Device.BeginInvokeOnMainThread(() =>
@@ -277,13 +276,14 @@ namespace CalriNor.Common
                             nativement.ParentControl = HomeBottomAds;
                             HomeBottomAds.IsVisible = false;
 
-                            // The ad is put in row i, the same cell the tile takes next. The tile
-                            // is added later, so it draws over the ad.
+                            // The ad gets its own Auto row i, and the tile goes in the next row.
+                            vgrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                             vgrid.Children.Add(HomeBottomAds, 0, i);
+                            i++;
                         }
                     }
                     vgrid.Children.Add(photogallerycontainer, 0, i);
-                    // i advances once per item, whether or not an ad was placed.
+                    // i advances once per item, and once more for each ad row.
                     i++;
                 }
                 scrolllayout.Children.Add(vgrid);
