@@ -148,23 +148,39 @@ namespace CalriNor.Common
                 if (objList.Count > 1 && pagesCarousel != null)
                 {
                     int CurrentIndex = pagesCarousel.SelectedIndex;
+                    bool timerRunning = false;
+                    Func<bool> tick = null;
+                    tick = () =>
+                    {
+                        if (slLayout.Parent == null)
+                        {
+                            timerRunning = false;
+                            return false;
+                        }
+                        // Wraps from the last index back to 0. With 4 headlines the sequence
+                        // is 1, 2, 3, 0, 1, and so on. The value starts from the carousel's
+                        // index when the card was built, not from its current index, so a
+                        // manual swipe is overwritten on the next tick.
+                        CurrentIndex = CurrentIndex == objList.Count - 1 ? 0 : CurrentIndex + 1;
+                        pagesCarousel.SelectedIndex = CurrentIndex;
+                        return true;
+                    };
                     Device.BeginInvokeOnMainThread(
                     () =>
                     {
-                        // Fires every 3 seconds for as long as the callback returns true. Because
-                        // it always returns true, the timer keeps running and keeps a reference to
-                        // this carousel after the card leaves the screen.
-                        Device.StartTimer(new TimeSpan(0, 0, 3), () =>
-                        {
-                            // Wraps from the last index back to 0. With 4 headlines the sequence
-                            // is 1, 2, 3, 0, 1, and so on. The value starts from the carousel's
-                            // index when the card was built, not from its current index, so a
-                            // manual swipe is overwritten on the next tick.
-                            CurrentIndex = CurrentIndex == objList.Count - 1 ? 0 : CurrentIndex + 1;
-                            pagesCarousel.SelectedIndex = CurrentIndex;
-                            return true;
-                        });
+                        // Fires every 3 seconds while the card has a parent. The timer stops once
+                        // the card is removed and starts again if the card is attached again.
+                        timerRunning = true;
+                        Device.StartTimer(new TimeSpan(0, 0, 3), tick);
                     });
+                    slLayout.PropertyChanged += (s, e) =>
+                    {
+                        if (e.PropertyName == "Parent" && slLayout.Parent != null && !timerRunning)
+                        {
+                            timerRunning = true;
+                            Device.StartTimer(new TimeSpan(0, 0, 3), tick);
+                        }
+                    };
                 }
 
             }
