@@ -47,10 +47,9 @@ namespace CalriNor.Common
                     VerticalOptions = LayoutOptions.FillAndExpand
                 };
 
-                // The image is only added when InvalidateCache has already completed at this
-                // instant; if the task is still running, the lead story shows no picture but the
-                // overlay, title and icons are still built.
-                if (FFImageLoading.Forms.CachedImage.InvalidateCache(list[0].image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                // The image's cache is invalidated first; the image is added whether or not that
+                // invalidation has finished, and the overlay, title and icons are built as well.
+                FFImageLoading.Forms.CachedImage.InvalidateCache(list[0].image, FFImageLoading.Cache.CacheType.All, true);
                 {
 
                     var objImage = new FFImageLoading.Forms.CachedImage()
@@ -239,9 +238,8 @@ namespace CalriNor.Common
                         Padding = new Thickness(0, 0, 0, 0)
                     };
                     // Same rule as the lead story: a thumbnail, its photo count and its play icon
-                    // appear only when invalidation has already finished, otherwise the tile
-                    // carries the title alone.
-                    if (FFImageLoading.Forms.CachedImage.InvalidateCache(list[c].image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                    // appear whether or not invalidation has already finished.
+                    FFImageLoading.Forms.CachedImage.InvalidateCache(list[c].image, FFImageLoading.Cache.CacheType.All, true);
                     {
                         var objImage = new FFImageLoading.Forms.CachedImage()
                         {
