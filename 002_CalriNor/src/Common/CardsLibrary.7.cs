@@ -115,10 +115,10 @@ namespace CalriNor.Common
                         BackgroundColor = Color.White,
                     };
 
-                    // The picture is built only when the invalidate task has already completed by
-                    // the time this line runs. If it has not finished yet, the card is laid out
-                    // without a picture.
-                    if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted)
+                    // The cache entry for the image is invalidated without waiting for the task,
+                    // and the picture is built for every card whether or not that task has
+                    // finished yet.
+                    CachedImage.InvalidateCache(item.image, CacheType.All, true);
                     {
                         CachedImage objImage = new CachedImage
                         {
