@@ -47,10 +47,11 @@ namespace CalriNor.Common
                     VerticalOptions = LayoutOptions.FillAndExpand
                 };
 				try {
-					// The image is added only if InvalidateCache reports completion synchronously.
-					// If invalidation is still pending or throws, the lead card shows the overlay
-					// and title with no photo.
-					if (list [0] != null && list[0].image != null && CachedImage.InvalidateCache (list[0].image, CacheType.All, true).IsCompleted) {
+					// The image is added once invalidation is requested, and its source is set when
+					// that invalidation finishes. If invalidation throws, the lead card shows the
+					// overlay and title with no photo.
+					if (list [0] != null && list[0].image != null) {
+						var invalidateTask = CachedImage.InvalidateCache (list[0].image, CacheType.All, true);
 
 						// CacheDuration of zero together with the invalidation above means every
 						// build fetches the image again instead of reusing a cached copy.
@@ -66,10 +67,10 @@ namespace CalriNor.Common
 						// The URL is copied into a local before the deferred main-thread callback
 						// runs, so that callback does not read list[0] later.
 						var _Image = list [0].image;
-						Device.BeginInvokeOnMainThread (() => {
+						invalidateTask.ContinueWith (t => Device.BeginInvokeOnMainThread (() => {
 							objImage.Source = getImages (_Image);
 						}
-						);
+						));
                        
 						grdImgLogoIn.Children.Add (objImage);
 					}
@@ -219,9 +220,10 @@ namespace CalriNor.Common
 
                         Padding = new Thickness(0, 0, 0, 0),
                     };
-					// The thumbnail tap is registered only inside this branch. If the invalidation
-					// has not completed, the thumbnail is not tappable, but the title still is.
-					if (CachedImage.InvalidateCache (item.image, CacheType.All, true).IsCompleted) {
+					// The thumbnail tap is registered inside this block, and the thumbnail source is
+					// set once the invalidation has finished.
+					var invalidateInnerTask = CachedImage.InvalidateCache (item.image, CacheType.All, true);
+					{
 
 						var objImageInner = new CachedImage {
 							IsOpaque = true,
@@ -234,14 +236,14 @@ namespace CalriNor.Common
 							HorizontalOptions = LayoutOptions.FillAndExpand,
 							VerticalOptions = LayoutOptions.FillAndExpand,
 						};
-						Device.BeginInvokeOnMainThread (() => {
+						invalidateInnerTask.ContinueWith (t => Device.BeginInvokeOnMainThread (() => {
 							// A blank image URL leaves the thumbnail without a source instead of
 							// passing it to getImages.
 							if (!string.IsNullOrWhiteSpace (item.image)) {
 								objImageInner.Source = getImages (item.image);
 							}
 						}
-						);
+						));
 						
 						slAds.GestureRecognizers.Add (articleEODType5InnerdgTapped);
 						grdImgLogoInner.Children.Add (objImageInner);
