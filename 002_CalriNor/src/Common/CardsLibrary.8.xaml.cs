@@ -128,10 +128,9 @@ namespace CalriNor.Common
                     ImgInfoStackLayout.Children.Add(bg);
                     if (item.image != null)
                     {
-                        // The picture is added only if the invalidation task has already completed
-                        // when this check runs. Otherwise the card has the overlay and badges but
-                        // no image child.
-                        if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                        // The picture is always added. Its source is set once the invalidation
+                        // task has completed.
+                        var invalidateTask = CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                         {
                             CachedImage ImgInner = new CachedImage
                             {
@@ -145,13 +144,13 @@ namespace CalriNor.Common
                             // The source is set in a later main-thread pass, after the card is
                             // already in the grid. The inner check exists because the outer one
                             // lets empty and whitespace strings through.
-                            Device.BeginInvokeOnMainThread(() =>
+                            invalidateTask.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                             {
                                 if (!string.IsNullOrWhiteSpace(item.image))
                                 {
                                     ImgInner.Source = getImages(item.image);
                                 }
-                            });
+                            }));
                             ImgGrid.Children.Add(ImgInner);
                         }
                     }
@@ -301,9 +300,9 @@ namespace CalriNor.Common
                     ImgInfoStackLayout.Children.Add(bg);
                     if (item.photo != null)
                     {
-                        // As in the vertical list, the photo appears only if the invalidation task
-                        // has already completed when this check runs.
-                        if (CachedImage.InvalidateCache(item.photo, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                        // As in the vertical list, the photo is always added and its source is set
+                        // once the invalidation task has completed.
+                        var invalidateTask = CachedImage.InvalidateCache(item.photo, FFImageLoading.Cache.CacheType.All, true);
                         {
                             CachedImage ImgInner = new CachedImage
                             {
@@ -317,13 +316,13 @@ namespace CalriNor.Common
                             };
                             // Whitespace-only photo strings pass the null check above but never
                             // get a source here.
-                            Device.BeginInvokeOnMainThread(() =>
+                            invalidateTask.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                             {
                                 if (!string.IsNullOrWhiteSpace(item.photo))
                                 {
                                     ImgInner.Source = getImages(item.photo);
                                 }
-                            });
+                            }));
                             ImgGrid.Children.Add(ImgInner);
                         }
                     }
