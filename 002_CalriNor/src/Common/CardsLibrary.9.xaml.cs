@@ -104,10 +104,9 @@ namespace CalriNor.Common
                             VerticalOptions = LayoutOptions.Start,
                         };
 
-                        // The icon view is created only if the invalidation task has already
-                        // completed when this check runs. Otherwise that cell shows only its
-                        // caption.
-                        if (CachedImage.InvalidateCache(item.horoscope_icon, FFImageLoading.Cache.CacheType.Disk, true).IsCompleted)
+                        // The icon view is always created. Its source is set once the
+                        // invalidation task has completed.
+                        var iconInvalidation = CachedImage.InvalidateCache(item.horoscope_icon, FFImageLoading.Cache.CacheType.Disk, true);
                         {
                             var CircleImg = new CachedImage()
                             {
@@ -125,12 +124,12 @@ namespace CalriNor.Common
                             // The source is set later on the main thread. A null or blank icon
                             // path leaves the image with no source, though it still takes its 70
                             // or 76 square.
-                            Device.BeginInvokeOnMainThread( () =>{
+                            iconInvalidation.ContinueWith(_ => Device.BeginInvokeOnMainThread( () =>{
                                 if (!string.IsNullOrWhiteSpace(item.horoscope_icon))
                                 {
                                     CircleImg.Source =  getImages(item.horoscope_icon);
                                 }
-                            });
+                            }));
                             imgStack.Children.Add(CircleImg);
                         }
 
@@ -217,7 +216,7 @@ namespace CalriNor.Common
                         VerticalOptions = LayoutOptions.Start
                     };
                     // image content
-                    if (CachedImage.InvalidateCache(objAutherDetailsModel.info.photo, FFImageLoading.Cache.CacheType.Disk, true).IsCompleted)
+                    CachedImage.InvalidateCache(objAutherDetailsModel.info.photo, FFImageLoading.Cache.CacheType.Disk, true);
                     {
                         var ImagePhoto = new CachedImage
                         {
@@ -288,7 +287,7 @@ namespace CalriNor.Common
             {
                 var MainLayout = new StackLayout
                 {
-                    Orientation = StackOrientation.Horizontal,
+                    Orientation = StackOrientation.Vertical,
                     HorizontalOptions = LayoutOptions.Fill,
                     VerticalOptions = LayoutOptions.StartAndExpand,
                     Spacing = 10,                    
@@ -329,9 +328,9 @@ namespace CalriNor.Common
                     };
                    
 
-                    // As above, the thumbnail is created only when invalidation has already
-                    // completed. Otherwise the slot stays empty.
-                    if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.Disk, true).IsCompleted)
+                    // As above, the thumbnail is always created, and its source is set once
+                    // invalidation has completed.
+                    var imageInvalidation = CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.Disk, true);
                     {
                         var objImage = new CachedImage()
                         {
@@ -344,12 +343,12 @@ namespace CalriNor.Common
                             HorizontalOptions = LayoutOptions.FillAndExpand,
                             VerticalOptions = LayoutOptions.FillAndExpand,
                         };
-                        Device.BeginInvokeOnMainThread(() => {
+                        imageInvalidation.ContinueWith(_ => Device.BeginInvokeOnMainThread(() => {
                             if (!string.IsNullOrWhiteSpace(item.image))
                             {
                                 objImage.Source = getImages(item.image);
                             }
-                        });
+                        }));
                         txtimgPanel_stack.Children.Add(objImage);        
                     }
                    
