@@ -155,10 +155,9 @@ namespace CalriNor.Common
                     };
 
 
-                    // The image and its photo-count or video badge are added only if the cache
-                    // invalidation task has already finished at this moment. If it is still
-                    // running, the card keeps an empty image grid and shows only its title.
-                    if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted)
+                    // The cache invalidation is started without waiting for it, and the image and
+                    // its photo-count or video badge are always added.
+                    CachedImage.InvalidateCache(item.image, CacheType.All, true);
                     {
 
                         var objImage = new CachedImage
@@ -438,10 +437,9 @@ namespace CalriNor.Common
                     _grdImage_video.Children.Add(TitleContainer);
                     stkVideo.Children.Add(_grdImage_video);
 
-                    // As in the section strip, the thumbnail is added only if invalidation has
-                    // already completed; otherwise the tile shows the overlay and title with no
-                    // picture.
-                    if (CachedImage.InvalidateCache(item.image, CacheType.All, true).IsCompleted)
+                    // As in the section strip, invalidation is started without waiting for it,
+                    // and the thumbnail is always added.
+                    CachedImage.InvalidateCache(item.image, CacheType.All, true);
                     {
                         var ImgInner = new CachedImage
                         {
