@@ -65,6 +65,10 @@ namespace CalriNor.Controls
                 // The tap handler is read here, so sTapGestureRecognizer must be assigned before
                 // Segments. Buttons built earlier keep whatever handler was set at the time.
                 _segments = value;
+                foreach (var oldButton in _buttons)
+                {
+                    Children.Remove(oldButton);
+                }
                 _buttons.Clear();
                 if (_segments == null)
                 {
