@@ -79,10 +79,12 @@ namespace CalriNor.Pages
             {
                 ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
 
-                // Handlers are attached on every appearance and detached in OnDisappearing, so
-                // each is attached exactly once while the page is visible.
+                // Connectivity is attached on every appearance and detached in OnDisappearing. The
+                // view-model handler stays while the page is hidden, so a response still arrives; it
+                // is removed before it is added, so it runs once per response.
                 CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
 
+                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
                 objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
                 // The content is built and data is fetched only on the first appearance.
@@ -139,7 +141,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
                 _OnAppearing = false;
 
@@ -342,6 +343,10 @@ namespace CalriNor.Pages
                             txtNoInternet.Text = CommonFunctions.ErrorMessage;
                             stkNoInternet.IsVisible = true;
                             prgHomeSlider.IsVisible = false;
+
+                            isPullToRefresh = false;
+                            prg.IsVisible = false;
+                            IsBusy = false;
                         }
                     }
                 }
