@@ -69,9 +69,6 @@ namespace CalriNor.Pages
             //set page design
             this.Content = pageContent();
 
-            //check Connectivity
-            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
-
             //add google analytics implementation
             try
             {
@@ -219,6 +216,8 @@ namespace CalriNor.Pages
             // Clearing the flag lets one footer button work again after coming back to this page.
             // Each footer handler sets it so that repeated taps push only one page.
             isFooterClick = false;
+            //check Connectivity
+            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
             //track app screen
             try
             {
@@ -233,8 +232,8 @@ namespace CalriNor.Pages
             ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
 
             // The header, footer and data request are built only on the first appearance. After
-            // OnDisappearing clears the flag, later appearances just reveal the content already
-            // built.
+            // OnDisappearing clears the flag, later appearances reveal the content already built,
+            // or request the data again if it never arrived.
             if (_OnAppearing)
             {
                 try
@@ -249,6 +248,11 @@ namespace CalriNor.Pages
                     NavigationPage.SetHasBackButton(this, false);
                 }
                 catch { }
+            }
+            else if (stkAll == null)
+            {
+                objStaticPagesViewModel.GetStaticAboutHandle += objStaticPagesViewModel_GetStaticAboutHandle;
+                objStaticPagesViewModel.GetStaticPages("about");
             }
             else
             {
@@ -350,8 +354,9 @@ namespace CalriNor.Pages
             try
             {
                 objStaticPagesViewModel.GetStaticAboutHandle -= objStaticPagesViewModel_GetStaticAboutHandle;
+                CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
                 // Clearing the flag means that later appearances skip rebuilding the header and
-                // footer and skip requesting the data again.
+                // footer, and request the data again only if it never arrived.
                 _OnAppearing = false;
                 this.BindingContext = null;
 
