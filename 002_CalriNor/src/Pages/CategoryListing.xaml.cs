@@ -126,11 +126,15 @@ namespace CalriNor.Pages
             {
                 ((MasterDetailPage)App.Current.MainPage).IsGestureEnabled = true;
 
-                // These handlers are added on every appearance and removed in OnDisappearing, so
-                // each appearance has exactly one subscription.
+                // Connectivity is added on every appearance and removed in OnDisappearing. The
+                // view-model handlers stay while the page is hidden, so responses still arrive; each
+                // is removed before it is added, so it runs once per response.
                 CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+                objCategoryViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
                 objCategoryViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
+                objCategoryViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
                 objCategoryViewModel.GetSubCategoryLatestPagingHandle += objCategoryViewModel_GetSubCategoryLatestPagingHandle;
+                objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 objHomePageViewModel.GetVideoPhotoGalleryHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
                 // This is true only until the first OnDisappearing. On later appearances, such as
@@ -165,9 +169,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objCategoryViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
-                objCategoryViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
-                objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 _OnAppearing = false;
                 // pullToRefresh had its BindingContext set explicitly to this page, and an
                 // explicit value is not replaced by inheritance. Clearing the page's context
@@ -544,7 +545,7 @@ namespace CalriNor.Pages
                 {
                     // This matches the same way as the photo lookup, against the video data kept
                     // from the second gallery response.
-                    Data data = objVideoGalleryModel.Where(x => x.key.ToLower() == objCat.name.ToLower()).FirstOrDefault();
+                    Data data = objVideoGalleryModel?.Where(x => x.key.ToLower() == objCat.name.ToLower()).FirstOrDefault();
                     if (data != null)
                     {
                         stkVideoGallery.Children.Clear();
@@ -805,6 +806,9 @@ namespace CalriNor.Pages
 
                             txtNoInternet.Text = CommonFunctions.ErrorMessage;
                             stkNoInternet.IsVisible = true;
+                            prg.IsVisible = false;
+                            IsBusy = false;
+                            isPullToRefresh = false;
                             return;
                         }
                         if (objHomeModel.eod_subcat.data == null || objHomeModel.eod_subcat.data.Count == 0)
@@ -814,6 +818,9 @@ namespace CalriNor.Pages
 
                                 txtNoInternet.Text = CommonFunctions.ErrorMessage;
                                 stkNoInternet.IsVisible = true;
+                                prg.IsVisible = false;
+                                IsBusy = false;
+                                isPullToRefresh = false;
                                 return;
                             }
                         }
@@ -822,6 +829,9 @@ namespace CalriNor.Pages
 
                             txtNoInternet.Text = objHomeModel.msg;
                             stkNoInternet.IsVisible = true;
+                            prg.IsVisible = false;
+                            IsBusy = false;
+                            isPullToRefresh = false;
                             return;
                         }
 
@@ -1237,6 +1247,7 @@ namespace CalriNor.Pages
                             stkNoInternet.IsVisible = false;
 
                             _start = 1;
+                            filter_stories = "";
                             GetData();
                         }
                         else
