@@ -161,10 +161,13 @@ namespace CalriNor.Pages
                 ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
 
-                // Subscriptions are added on every appearance and removed in OnDisappearing. Keep
-                // the two lists identical, or a handler will run twice per response.
+                // View-model subscriptions stay while the page is hidden, so responses still
+                // arrive. Each is removed before it is added, so a handler runs once per response.
+                objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
                 objMenuViewModel.GetNetworkFeedHandle += objMenuViewModel_GetNetworkFeedHandle;
+                objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
                 objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
+                objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 objHomePageViewModel.GetVideoPhotoGalleryHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
                 // The header, footer and data are built only on the first appearance; later
@@ -199,10 +202,6 @@ namespace CalriNor.Pages
             {
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
 
-                objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
-                objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
-                objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
-
                 // This makes the next OnAppearing skip rebuilding, so returning to this page shows
                 // what was already loaded.
                 _OnAppearing = false;
@@ -224,14 +223,14 @@ namespace CalriNor.Pages
                 {
                     stkNoInternet.IsVisible = false;
 
-                    // This restarts the scroll-load stages from the photo gallery.
-                    _i = 0;
                     isPullToRefresh = false;
 
                     // A reload happens only when nothing has been shown yet; a page with content
                     // keeps it. catJson is cleared so no cached JSON is handed to the new request.
                     if (stkContents.Children.Count <= 0)
                     {
+                        // This restarts the scroll-load stages from the photo gallery.
+                        _i = 0;
                         prgHomeSlider.IsVisible = true;
                         stkMainView.IsVisible = false;
                         CommonFunctions.catJson = "";
@@ -576,6 +575,9 @@ namespace CalriNor.Pages
             {
                 prgHomeSlider.IsVisible = false;
                 stkMainView.IsVisible = true;
+                prg.IsVisible = false;
+                isPullToRefresh = false;
+                IsBusy = false;
             }
             // The same applies as in the gallery handler: the gate reopens before bindData's
             // queued work has run.
@@ -588,7 +590,7 @@ namespace CalriNor.Pages
             {
                 try
                 {
-                    if (objHomePageModel != null)
+                    if (objHomePageModel != null && objHomePageModel.sectionsModel != null)
                     {
                         // This runs before the sections so the spacer and head banner stay at the
                         // top of stkContents.
