@@ -103,6 +103,7 @@ namespace CalriNor.Pages
             else
             {
 
+                objHomePageViewModel.GetHoroscopeDetalsHandle += objHomePageViewModel_GetHoroscopeDetalsHandle;
                 prgHomeSlider.IsVisible = false;
                 stkMainView.IsVisible = true;
             }
@@ -113,9 +114,8 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                // The view-model handler is detached here but only attached on the first
-                // appearance, so after returning to this page, data results are no longer
-                // received.
+                // The view-model handler is detached here and attached again on every later
+                // appearance, so data results are received only while the page is visible.
                 objHomePageViewModel.GetHoroscopeDetalsHandle -= objHomePageViewModel_GetHoroscopeDetalsHandle;
                 // From here on, OnAppearing takes the branch that skips setup, so the header and
                 // footer aren't added twice.
@@ -342,9 +342,8 @@ namespace CalriNor.Pages
             try
             {
                 Grid grdImg = new Grid { VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand };
-                // The check passes only when cache invalidation has already finished by the time
-                // it returns; if it is still pending, no image is added and the grid stays empty.
-                if (CachedImage.InvalidateCache(objHoroscopeModel.featured_image, CacheType.All, true).IsCompleted)
+                // The cache entry is invalidated first, and the image is always added.
+                CachedImage.InvalidateCache(objHoroscopeModel.featured_image, CacheType.All, true);
                 {
                     var img = ImageBind(objHoroscopeModel.featured_image);
                     img.BackgroundColor = Color.FromHex("#fff");
