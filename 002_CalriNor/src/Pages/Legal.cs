@@ -187,10 +187,10 @@ namespace CalriNor.Pages {
                 }
 
                 stkAll.Children.Clear();
+                stkMainView.Children.Clear();
                 scrPage.Content = mainStack;
                 stkAll.Children.Add(scrPage);
-                // stkAll is added to stkMainView on every call without clearing stkMainView first,
-                // so a second call adds it again.
+                // stkMainView is cleared above, so stkAll is added to it only once per call.
                 stkMainView.Children.Add(stkAll);
 
                 prgHomeSlider.IsVisible = false;
