@@ -70,6 +70,8 @@ namespace CalriNor.Pages
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
+            Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
             // Reset on each appearance so the footer accepts exactly one navigation tap per visit.
             // The handlers below set it and never clear it, so taps after the first are ignored
             // until the page appears again.
@@ -91,7 +93,10 @@ namespace CalriNor.Pages
             }
             else
             {
-
+                if (web != null)
+                {
+                    loadVideoData();
+                }
                 prgHomeSlider.IsVisible = false;
                 stkMainView.IsVisible = true;
             }
@@ -114,9 +119,8 @@ namespace CalriNor.Pages
                 }
 
                 IsBackButtonPressed = false;
-                // Unsubscribing here pairs with the constructor's subscription. The constructor is
-                // not run again on reappearing, so after leaving and coming back connectivity
-                // changes no longer reach this page.
+                // Unsubscribing here pairs with the constructor's subscription. OnAppearing
+                // subscribes again, so connectivity changes reach this page whenever it is shown.
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
                 _Navigation = null;
                 if (web != null)
