@@ -242,7 +242,10 @@ namespace CalriNor.Pages
                             { }
                             // Breaking news is always placed before the sections, so it sits at
                             // the top of the feed.
-                            stkContents.Children.Add(stkBreakingNews);
+                            if (!stkContents.Children.Contains(stkBreakingNews))
+                            {
+                                stkContents.Children.Add(stkBreakingNews);
+                            }
                             if (home.sectionsModel != null)
                             {
                                 foreach (var homeData in home.sectionsModel)
