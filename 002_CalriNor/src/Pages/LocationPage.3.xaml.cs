@@ -88,7 +88,7 @@ namespace CalriNor.Pages
                         y =>
                         {
                             stkTopHeight.HeightRequest = y;
-                        });
+                        }, "ScrollViewHeightAnimation");
                 }
 
             }
@@ -114,7 +114,7 @@ namespace CalriNor.Pages
                     {
                         stkTopHeight.HeightRequest = y;
 
-                    });
+                    }, "ScrollViewHeightAnimation");
 
             }
 
@@ -125,10 +125,15 @@ namespace CalriNor.Pages
             start = (double)(start);
             end = (double)(end);
             Animation animation = new Animation(callback, start, end);
-            // Every animation uses the same handle name on this page, so a new commit replaces any
-            // running one, and the TranslationY and HeightRequest animations can replace each
-            // other.
+            // The TranslationY animations share this handle name, so a new commit replaces a
+            // running one; the HeightRequest animations use their own handle.
             animation.Commit(this, "ScrollViewAnimation", 16, length, Easing.Linear);
+        }
+
+        private void AnimationWhenScrolled(double start, double end, uint length, Action<double> callback, string handle)
+        {
+            Animation animation = new Animation(callback, start, end);
+            animation.Commit(this, handle, 16, length, Easing.Linear);
         }
 
         public double TopWidth
