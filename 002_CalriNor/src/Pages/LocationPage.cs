@@ -219,9 +219,9 @@ namespace CalriNor.Pages
                 // data.
                 if (ServerAPIConfig.RefreshDBTime > 0 || !CrossConnectivity.Current.IsConnected)
                 {
-                    // When a state id is present it is used as the cache key, because the request
-                    // below then lists that state's cities.
-                    if (!string.IsNullOrWhiteSpace(_sStateId))
+                    // When a state id is present and the caller is not LocationPage, it is used as
+                    // the cache key, because the request below then lists that state's cities.
+                    if (!string.IsNullOrWhiteSpace(_sStateId) && callingPageName != "LocationPage")
                     {
                         currentStateId = _sStateId;
                     }
