@@ -36,8 +36,8 @@ namespace CalriNor.Pages
         string _img;
 
         /// <summary>
-        /// Index into objTravelNewsList of the photo shown in the top image section. Only
-        /// PrevItemClick and NextItemClick change it.
+        /// Index into objTravelNewsList of the photo shown in the top image section.
+        /// PrevItemClick and NextItemClick change it, and GetDetails resets it to the first photo.
         /// </summary>
         int current = 0;
         /// <summary>
@@ -291,14 +291,18 @@ namespace CalriNor.Pages
             // page appears again.
             isFooterClick = false;
             ((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage).IsGestureEnabled = true;
-            // Every handler attached here is detached in OnDisappearing. Without that pairing,
-            // each return to the page would add another subscription and run each callback once
-            // more.
+            // Connectivity is detached in OnDisappearing. The view-model handlers stay while the
+            // page is hidden, so responses still arrive; each is removed before it is added, so no
+            // callback runs once more on each return to the page.
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
 
+            objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
             objStoryDetailsViewModel.GetNetworkFeedHandle += objStoryDetailsViewModel_GetNetworkFeedHandle;
+            objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
             objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle += objCategoryViewModel_GetSubCategoryLatestPagingHandle;
+            objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
             objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
+            objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
             objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
 
@@ -334,10 +338,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
-                objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
-                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 // Marks that the initial load has happened. Later OnAppearing calls skip GetData.
                 _OnAppearing = false;
                 base.BindingContext = null;
@@ -529,6 +529,11 @@ namespace CalriNor.Pages
             var storyDetalsModel = e as StoryDetalsModel;
             if (storyDetalsModel != null)
             {
+                if (storyDetalsModel.data == null || storyDetalsModel.data.id == null)
+                {
+                    base.CurrentPageChanged -= StoryDetails_CurrentPageChanged;
+                    base.CurrentPageChanged += StoryDetails_CurrentPageChanged;
+                }
                 if (CrossConnectivity.Current.IsConnected && storyDetalsModel.data == null)
                 {
                     ((ExtendedLabel)((StackLayout)stkNoInternet.Children[0]).Children[0]).Text = CommonFunctions.ErrorMessage;
@@ -554,8 +559,8 @@ namespace CalriNor.Pages
                     this.permalink_type = storyDetalsModel.permalink_type;
                     try
                     {
-                        // primary_category can be null. The category URL is optional here, but
-                        // GetDetails reads it again without this guard.
+                        // primary_category can be null. The category URL is optional here, and
+                        // GetDetails keeps the last one when it is missing.
                         _slugPagging = storyDetalsModel.data.primary_category.url;
                     }
                     catch
@@ -1197,8 +1202,9 @@ namespace CalriNor.Pages
 
                 data.Children.Add(CommonFunctions.AdReturn("belowpagination"));
 
-                // The slider is drawn at the current index with the entry passed in (the first
+                // The index is reset and the slider is drawn with the entry passed in (the first
                 // photo). Prev/Next redraw it from objTravelNewsList.
+                current = 0;
                 this.stkTopImageSections.Children.Add(objCardsLibrary.PhotoDetail_Multiple(photoDetail, current, PhotoDetailItem_Click, PrevItemClick, NextItemClick));
 
                 if (storyDetalsModel.related_stories!=null && storyDetalsModel.related_stories.Count > 0)
@@ -1236,7 +1242,7 @@ namespace CalriNor.Pages
                 // next first page.
                 stkDescription.Children.Add(stkLatestPaging);
 
-                _slugPagging = _objMOdel.primary_category.url;
+                _slugPagging = _objMOdel.primary_category?.url ?? _slugPagging;
                 // The first latest-news page is requested here, once the category URL is known.
                 // permalink_type must already be set, which the story callback does before
                 // CardBinding.
