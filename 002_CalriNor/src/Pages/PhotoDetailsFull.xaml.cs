@@ -113,10 +113,10 @@ namespace CalriNor.Pages
             switch (e.StatusType)
             {
                 case GestureStatus.Running:
-                    // TranslationX stays between 0 and -|Content.Width - screen width|. With
-                    // content 1080 wide and a 720 screen, it stays between 0 and -360.
-                    Content.TranslationX = Math.Max(Math.Min(0, x + e.TotalX), -Math.Abs(Content.Width - App.ScreenSize.Width));
-                    Content.TranslationY = Math.Max(Math.Min(0, y + e.TotalY), -Math.Abs(Content.Height - App.ScreenSize.Height));
+                    // TranslationX stays between 0 and -|Content.Width * Content.Scale - screen width|. With
+                    // content 1080 wide at scale 1 and a 720 screen, it stays between 0 and -360.
+                    Content.TranslationX = Math.Max(Math.Min(0, x + e.TotalX), -Math.Abs(Content.Width * Content.Scale - App.ScreenSize.Width));
+                    Content.TranslationY = Math.Max(Math.Min(0, y + e.TotalY), -Math.Abs(Content.Height * Content.Scale - App.ScreenSize.Height));
                     break;
                 case GestureStatus.Completed:
                     // The end translation is stored so the next pan adds its TotalX and TotalY to
