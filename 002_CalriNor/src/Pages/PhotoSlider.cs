@@ -229,8 +229,8 @@ namespace CalriNor.Pages
         }
 
         /// <summary>
-        /// Handlers are attached on every appearance and detached in OnDisappearing, so each pair
-        /// stays balanced. The story is loaded only on the first appearance.
+        /// Handlers are attached on every appearance; the view-model ones are removed just before,
+        /// so each exists once and still gets responses while the page is hidden. The story is loaded only on the first appearance.
         /// </summary>
         protected override void OnAppearing()
         {
@@ -241,9 +241,13 @@ namespace CalriNor.Pages
             isFooterClick = false;
             ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+            objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
             objStoryDetailsViewModel.GetNetworkFeedHandle += objStoryDetailsViewModel_GetNetworkFeedHandle;
+            objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
             objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle += objCategoryViewModel_GetSubCategoryLatestPagingHandle;
+            objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
             objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
+            objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
             objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
             if (_OnAppearing)
             {
@@ -273,10 +277,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
-                objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
-                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 _OnAppearing = false;
                 BindingContext = null;
                 base.OnDisappearing();
@@ -474,6 +474,8 @@ namespace CalriNor.Pages
                     CommonFunctions.adModels = storyDetalsModel.adModels;
                      CardBinding(storyDetalsModel);
                 } else {
+                    this.CurrentPageChanged -= StoryDetails_CurrentPageChanged;
+                    this.CurrentPageChanged += StoryDetails_CurrentPageChanged;
                     if(CrossConnectivity.Current.IsConnected) { 
 
                     ((ExtendedLabel)((StackLayout)stkNoInternet.Children[0]).Children[0]).Text = CommonFunctions.ErrorMessage;
@@ -738,6 +740,7 @@ namespace CalriNor.Pages
                 // StoryDetails_CurrentPageChanged has already detached itself before calling
                 // GetData, and it is attached again at the end of this method.
                 this.Children.Clear();
+                StackLayout curHeader = null, curBottomBar = null, curNoInternet = null;
                 for (int i = 0; i < lstNewsDetailsModel.Count; i++)
                 {
                     try
@@ -902,9 +905,9 @@ namespace CalriNor.Pages
                          
 
                         // Header, bottom bar and no-internet bar are created again for every page
-                        // and stored in the same fields. After the loop, those fields refer to the
-                        // bars of the last page built, and the scroll animation and connectivity
-                        // messages act on those.
+                        // and stored in the same fields. After the loop, those fields are set back
+                        // to the bars of the current story's page, and the scroll animation and
+                        // connectivity messages act on those.
                         stkHeader = new StackLayout
                         {
                             VerticalOptions = LayoutOptions.Start,
@@ -986,6 +989,10 @@ namespace CalriNor.Pages
                         stkBottomBar.Children.Add(stkNoInternet);
                         stkBottomBar.Children.Add(objCardsLibrary.FooterMenu1(StkHome_Click, StkTrending_Click, AddPost_Click, UserProfile_Click, Notification_Click));
                         story_detail.Children.Add(stkBottomBar);
+                        if (lstNewsDetailsModel[i] == storyDetalsModel.data)
+                        {
+                            curHeader = stkHeader; curBottomBar = stkBottomBar; curNoInternet = stkNoInternet;
+                        }
 
 
 
@@ -997,6 +1004,10 @@ namespace CalriNor.Pages
                     catch (Exception ex)
                     {
                     }
+                }
+                if (curHeader != null)
+                {
+                    stkHeader = curHeader; stkBottomBar = curBottomBar; stkNoInternet = curNoInternet;
                 }
                 // With a previous story, the current one sits at index 1; otherwise it sits at 0.
                 // A single page needs no selection.
@@ -1113,9 +1124,8 @@ namespace CalriNor.Pages
 
                 //Latest
                 stkInnerImage.Children.Add(stkLatestPaging);
-                // This throws if the story has no primary category. The latest list is then not
-                // requested.
-                _slugPagging = _objMOdel.primary_category.url;
+                // A missing primary_category leaves _slugPagging as it was.
+                _slugPagging = _objMOdel.primary_category?.url ?? _slugPagging;
                 GetLatestNewsData(_slugPagging);
 
             }
