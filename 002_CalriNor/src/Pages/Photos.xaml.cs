@@ -100,11 +100,14 @@ namespace CalriNor.Pages
             try
             {
                 ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
-                // These subscriptions are added on every appearance and removed in OnDisappearing,
-                // so each handler stays attached once while the page is visible.
+                // Connectivity is added on every appearance and removed in OnDisappearing. The
+                // view-model handlers stay while the page is hidden, so responses still arrive; each
+                // is removed before it is added, so it runs once per response.
                 CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+                objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
                 objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
 
+                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 // Header, footer and first load are built only on the first appearance. Later
                 // appearances reuse the existing views and just reveal them.
@@ -138,9 +141,7 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
 
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 // After the first disappearance, returning to the page no longer rebuilds the
                 // header and footer or reloads the data.
                 _OnAppearing = false;
@@ -422,6 +423,9 @@ namespace CalriNor.Pages
                     stkMainView.IsVisible = true;
                 }
 
+                prg.IsVisible = false;
+                IsBusy = false;
+                isPullToRefresh = false;
                 // Re-enables paging even after an error, so the next near-bottom scroll can
                 // request the following stage.
                 _IsVisible = true;
@@ -535,7 +539,7 @@ namespace CalriNor.Pages
             // its own page.
             if (catdetails != null && catdetails.id == "#")
             {
-                var eod_top = objVideoGalleryModel.Where(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
+                var eod_top = objVideoGalleryModel?.Where(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
                 if (eod_top != null)
                 {
                     stkVideoGallery.Children.Clear();
