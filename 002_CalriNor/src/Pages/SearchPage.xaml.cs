@@ -74,8 +74,8 @@ namespace CalriNor.Pages
         }
 
         /// <summary>
-        /// Handlers are attached on every appearance and detached in OnDisappearing. Keeping both
-        /// lists identical stops events from firing twice after returning from a detail page.
+        /// Handlers are attached on every appearance; the search handler is removed just before, so
+        /// it fires once after returning from a detail page and still gets results while hidden.
         /// </summary>
         protected override void OnAppearing()
         {
@@ -97,6 +97,7 @@ namespace CalriNor.Pages
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
             scrPage.Scrolled += scrPage_Scrolled;
             txtSearch.Completed += txtSearch_Completed;
+            objSearchViewModel.GetSearchHandle -= objSearchViewModel_GetSearchHandle;
             objSearchViewModel.GetSearchHandle += objSearchViewModel_GetSearchHandle;
 
             // The header and recent list are built only on the first appearance. When returning
@@ -129,7 +130,6 @@ namespace CalriNor.Pages
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
                 scrPage.Scrolled -= scrPage_Scrolled;
                 txtSearch.Completed -= txtSearch_Completed;
-                objSearchViewModel.GetSearchHandle -= objSearchViewModel_GetSearchHandle;
 
                 // Marks that the page has been shown once, so the next OnAppearing skips
                 // rebuilding the header. Rebuilding would add a second header to stkHeader.
@@ -301,17 +301,17 @@ namespace CalriNor.Pages
 
         /// <summary>
         /// Starts a fresh result page for the current word. The tab whose button has opacity 1 is
-        /// the selected one; the other tabs sit at 0.5. That opacity picks which saved start offset
-        /// to send, so every tab switch must keep exactly one button at opacity 1.
+        /// the selected one; the other tabs sit at 0.5. That opacity picks which tab's start offset
+        /// is reset and sent, so every tab switch must keep exactly one button at opacity 1.
         /// </summary>
         protected void GetSearchNewData(string _SearchText, string StoryType, string folderName, string fileName, string offlineData)
         {
             try
             {
                 stkContents.Children.Clear();
-                if (btnTop.Opacity == 1) { this._start = _startTop; }
-                else if (btnPhoto.Opacity == 1) { this._start = _startPhoto; }
-                else if (btnVideo.Opacity == 1) { this._start = _startVideo; }
+                if (btnTop.Opacity == 1) { _startTop = 1; this._start = _startTop; }
+                else if (btnPhoto.Opacity == 1) { _startPhoto = 1; this._start = _startPhoto; }
+                else if (btnVideo.Opacity == 1) { _startVideo = 1; this._start = _startVideo; }
                 objSearchViewModel.GetSearchResultData(_SearchText, this._start, _limit, StoryType, folderName, fileName, offlineData);
             }
             catch
