@@ -38,8 +38,8 @@ namespace CalriNor.Pages {
                 }
             } catch { }
             // _OnAppearing starts true and OnDisappearing sets it false, so the header, footer,
-            // sound hook and first load happen only on the first appearance; later appearances
-            // just hide the spinner and show the content already built.
+            // sound hook and first load happen on the first appearance; later appearances hook
+            // the sound switch again, hide the spinner and show the content already built.
             if(_OnAppearing) {
                 try {
                     stkHeader.Children.Add(objCardsLibrary.Header("Settings", pageName, false, LeftMenu_Click, null));
@@ -55,13 +55,16 @@ namespace CalriNor.Pages {
                 }
             }
             else {
+                if (Device.OS == TargetPlatform.Android) {
+                    soundSwitch.Toggled += _SwitchSound_Toggled;
+                }
                 prgHomeSlider.IsVisible = false;
                 stkMainView.IsVisible = true;
             }
         }
         protected override void OnDisappearing() {
             try {
-                // Unhooked here because OnAppearing hooks it only once; without this the handler
+                // Unhooked here and hooked again when the page reappears; without this the handler
                 // would stay attached after the page leaves.
                 soundSwitch.Toggled -= _SwitchSound_Toggled;
                 _OnAppearing = false;
@@ -98,8 +101,9 @@ namespace CalriNor.Pages {
                 Device.BeginInvokeOnMainThread(() => {
                     var _response = e as CategoriesModel;
                     if (_response != null) {
-                        // An error reply still goes on to set the sound switch and hide the
-                        // spinner, so the page never stays on the loading indicator.
+                        // An error reply still goes on to hide the spinner, and sets the sound
+                        // switch only if it carries a sound value, so the page never stays on
+                        // the loading indicator.
                         if(_response.status == "error") {
                             txtNoInternet.Text = _response.msg;
                             stkNoInternet.IsVisible = true;
@@ -107,7 +111,9 @@ namespace CalriNor.Pages {
                         // Only "0" turns the sound switch off; any other value, null included,
                         // leaves it on. Setting IsToggled here can raise Toggled and send the
                         // sound value back to the server.
-                        soundSwitch.IsToggled = _response.sound == "0" ? false : true;
+                        if (_response.status != "error" || _response.sound != null) {
+                            soundSwitch.IsToggled = _response.sound == "0" ? false : true;
+                        }
                         // With a null or empty category list the rows already on screen are kept
                         // instead of being cleared.
                         if(_response.categoryDetails != null && _response.categoryDetails.Count > 0) {
