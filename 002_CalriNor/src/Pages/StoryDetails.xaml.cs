@@ -243,8 +243,8 @@ namespace CalriNor.Pages
 
         #region.OnAppearing:-
         /// <summary>
-        /// Handlers are attached on every appearance and detached in OnDisappearing, so each
-        /// subscription exists exactly once while the page is visible. The data load runs only on
+        /// Handlers are attached on every appearance; the view-model ones are removed just before,
+        /// so each exists once and still gets responses while the page is hidden. The data load runs only on
         /// the first appearance; on later returns the saved web view sources are put back instead.
         /// </summary>
         protected override void OnAppearing()
@@ -260,10 +260,14 @@ namespace CalriNor.Pages
 
             Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged1;
 
+            objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
             objStoryDetailsViewModel.GetNetworkFeedHandle += objStoryDetailsViewModel_GetNetworkFeedHandle;
+            objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
             objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle += objCategoryViewModel_GetSubCategoryLatestPagingHandle;
+            objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
             objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
+            objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
             objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
             // Restores the sources that OnDisappearing saved and blanked, which resumes the video
             // and body web views without rebuilding the page.
@@ -293,11 +297,7 @@ namespace CalriNor.Pages
 
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged1;
 
-                objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
-                objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
-                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
                 // After this, GetData is never called again from OnAppearing; only a reconnect
                 // with an empty page reloads.
                 _OnAppearing = false;
@@ -1031,16 +1031,15 @@ namespace CalriNor.Pages
                 else if (!string.IsNullOrWhiteSpace(_img))
                 {
                     // Every cached copy of the image is removed before showing it, and it is added
-                    // only when that removal has already finished by this point; otherwise no
-                    // image is shown.
+                    // on the main thread once that removal has finished.
                     var invalidCache = CachedImage.InvalidateCache(_img, FFImageLoading.Cache.CacheType.All, true);
 
-                    if (invalidCache.IsCompleted)
+                    invalidCache.ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
                     {
                         var imgCover = ImageBind(_img);
                         imgCover.BackgroundColor = Color.FromHex("fff");
                         dataLayout.Children.Add(imgCover);
-                    }
+                    }));
                 }
                 var lblTitle = new ExtendedLabel
                 {
@@ -1274,9 +1273,8 @@ namespace CalriNor.Pages
                 // The list is added empty here and filled later by the paging handlers.
                 scrContent2.Children.Add(stkLatestPaging);
 
-                // Reads _objMOdel.primary_category without a null check, so a story with no
-                // primary category throws here and the loader stays visible.
-                _slugPagging = _objMOdel.primary_category.url;
+                // A missing primary_category leaves _slugPagging as it was.
+                _slugPagging = _objMOdel.primary_category?.url ?? _slugPagging;
                 GetLatestNewsData(_slugPagging);
 
 
@@ -1621,9 +1619,8 @@ namespace CalriNor.Pages
                     {
                         objNewsDetailsOfflineModel.primary_locationName = currentStoryDetalsModelToBookMark.data.primary_location.name;
                     }
-                    // primary_category is read without a null check, unlike primary_location
-                    // above; a missing category throws into the outer catch.
-                    if (currentStoryDetalsModelToBookMark.data.primary_category.name != null)
+                    // primary_category is checked for null like primary_location above.
+                    if (currentStoryDetalsModelToBookMark.data.primary_category != null && currentStoryDetalsModelToBookMark.data.primary_category.name != null)
                     {
                         objNewsDetailsOfflineModel.primary_categoryName = currentStoryDetalsModelToBookMark.data.primary_category.name;
                     }
