@@ -169,13 +169,18 @@ namespace CalriNor.Pages
 
             ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
 
-            // Every subscription here is removed in OnDisappearing. Appearing again must not add a
-            // second copy of any handler.
+            // Connectivity is removed in OnDisappearing. The view-model handlers stay while the page
+            // is hidden, so responses still arrive; each is removed before it is added, so
+            // appearing again adds no second copy.
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+            objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
             objStoryDetailsViewModel.GetNetworkFeedHandle += objStoryDetailsViewModel_GetNetworkFeedHandle;
+            objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
             objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle += objCategoryViewModel_GetSubCategoryLatestPagingHandle;
+            objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
             objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
+            objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
             objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
 
@@ -219,11 +224,7 @@ namespace CalriNor.Pages
             {
                 base.OnDisappearing();
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objStoryDetailsViewModel.GetNetworkFeedHandle -= objStoryDetailsViewModel_GetNetworkFeedHandle;
-                objStoryDetailsViewModel.GetSubCategoryLatestPagingHandle -= objCategoryViewModel_GetSubCategoryLatestPagingHandle;
-                objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
 
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
                 _OnAppearing = false;
                 // The web view sources are saved and then blanked so that video and body playback
@@ -424,7 +425,14 @@ namespace CalriNor.Pages
 
                     // The embed HTML is wrapped in a fixed-width, non-zoomable viewport so the
                     // player fits the screen width.
-                    _videohtml = "<html><head><meta name='viewport' content='width=device-width initial-scale=1.0, maximum-scale=1.0, user-scalable=0' /></head><body>" + data.data.featured_video_properties.video_app_html + "</body></html>";
+                    if (data.data.featured_video_properties != null && !string.IsNullOrWhiteSpace(data.data.featured_video_properties.video_app_html))
+                    {
+                        _videohtml = "<html><head><meta name='viewport' content='width=device-width initial-scale=1.0, maximum-scale=1.0, user-scalable=0' /></head><body>" + data.data.featured_video_properties.video_app_html + "</body></html>";
+                    }
+                    else
+                    {
+                        _videohtml = "";
+                    }
 
                     permalink_type = data.permalink_type;
 
@@ -762,8 +770,9 @@ namespace CalriNor.Pages
                                 mainWarpper.Children.Add(grdVideo);
                             }
                         }
-                        else if (_img != null && _img.Trim() != "" && CachedImage.InvalidateCache(_img, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                        else if (_img != null && _img.Trim() != "")
                         {
+                            CachedImage.InvalidateCache(_img, FFImageLoading.Cache.CacheType.All, true);
                             CachedImage StkImage = ImageBind(_img);
                             mainWarpper.Children.Add(StkImage);
                         }
@@ -1070,8 +1079,8 @@ namespace CalriNor.Pages
                 stkContents.Children.Add(stkLatestPaging);
 
                 // Paging of the latest news follows the story's primary category URL. A missing
-                // category ends the build here through the catch.
-                _slugPagging = _objMOdel.primary_category.url;
+                // category leaves _slugPagging as it was.
+                _slugPagging = _objMOdel.primary_category?.url ?? _slugPagging;
                 GetLatestNewsData(_slugPagging);
             }
             catch
