@@ -92,11 +92,15 @@ namespace CalriNor.Pages
                 catch { }
 
                 ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
-                // Subscribed on every appearance and removed in OnDisappearing, so handlers are
-                // never attached twice across navigation.
+                // Connectivity is subscribed on every appearance and removed in OnDisappearing.
+                // The feed handlers are attached once and kept for the page's life, so a response
+                // that arrives while another page is shown is still handled.
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
-                objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
-                objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
+                if (_OnAppearing)
+                {
+                    objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
+                    objHomePageViewModel.GetMostReadStoriesHandle += objHomePageViewModel_GetVideoPhotoGalleryHandle;
+                }
 
                 // Header, footer and the first fetch are built only on the first appearance. When
                 // the page is shown again the existing content is kept and only the loader is
@@ -130,8 +134,6 @@ namespace CalriNor.Pages
             try
             {
                 Plugin.Connectivity.CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
-                objHomePageViewModel.GetMostReadStoriesHandle -= objHomePageViewModel_GetVideoPhotoGalleryHandle;
 
                 // Marks that the page has already been built, so the next OnAppearing does not add
                 // a second header, footer or fetch.
@@ -425,6 +427,9 @@ namespace CalriNor.Pages
                     prgHomeSlider.IsVisible = false;
                     stkMainView.IsVisible = true;
                 }
+                prg.IsVisible = false;
+                IsBusy = false;
+                isPullToRefresh = false;
                 // Reopens scroll paging whether or not the response rendered, so a failed batch
                 // does not stall later ones.
                 _IsVisible = true;
@@ -922,9 +927,13 @@ namespace CalriNor.Pages
 
                             Device.BeginInvokeOnMainThread(() =>
                             {
-                                // The shared gallery container goes into the page now and is
-                                // filled later by the gallery handler.
-                                stkContents.Children.Add(stkPhotoGallery);
+                                // The shared gallery container goes into the page now, unless the
+                                // recommended section already holds it, and is filled later by the
+                                // gallery handler.
+                                if (stkPhotoGallery.Parent == null)
+                                {
+                                    stkContents.Children.Add(stkPhotoGallery);
+                                }
                             });
 
                             key = "large_vertical_engage_video_2,full_horizontal_video_2,small_horizontal_video";
