@@ -53,10 +53,9 @@ namespace CalriNor.Template
                     HorizontalOptions = Xamarin.Forms.LayoutOptions.FillAndExpand,
                     Padding = new Thickness(0, 0, 0, 0),
                 };
-                // The two images are added only if the task returned here has already finished
-                // when it is checked. Otherwise the grid gets just the text and icon layers and no
-                // picture.
-                if (FFImageLoading.Forms.CachedImage.InvalidateCache("ImageSourceHome", FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                // The "ImageSourceHome" cache entry is invalidated, and the two images are always
+                // added to the grid.
+                FFImageLoading.Forms.CachedImage.InvalidateCache("ImageSourceHome", FFImageLoading.Cache.CacheType.All, true);
                 {
                     // Grid children added later draw on top of earlier ones. So the
                     // "ImageSourcebg" image covers the headline image, and the title, gallery
