@@ -54,9 +54,8 @@ namespace CalriNor.Template
                     Padding = new Thickness(0, 0, 0, 0),
                     Spacing = 0
                 };
-                // The picture is added only if the cache-invalidation task has already finished
-                // when this line runs. If it has not, this item shows no picture.
-                if (CachedImage.InvalidateCache("ImageTemp", CacheType.All, true).IsCompleted)
+                // The cache is invalidated, and the picture is always added.
+                CachedImage.InvalidateCache("ImageTemp", CacheType.All, true);
                 {
                     slayout.Children.Add(Image1);
                 }
