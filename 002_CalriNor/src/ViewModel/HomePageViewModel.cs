@@ -1402,10 +1402,6 @@ namespace CalriNor.ViewModel
                             }
                         }
                     }
-                    // This call sits inside the outer try. An exception that escapes the inner
-                    // catches, for example from parsing a null response_str above, skips the event
-                    // entirely. GetTagStoriesData raises its event after the try instead.
-                    GetTopicData(objTopicDetailModel);
                     try
                     {
                         // Caches only text that came from the network (offlineData blank), only
@@ -1423,6 +1419,9 @@ namespace CalriNor.ViewModel
                 {
                     objTopicDetailModel.msg = outex.Message;
                 }
+                // Raised after the try, as in GetTagStoriesData, so subscribers get a model on
+                // every path.
+                GetTopicData(objTopicDetailModel);
             }
         }
 
@@ -1704,12 +1703,13 @@ namespace CalriNor.ViewModel
                         }
                     }
                 }
-                catch
+                catch (Exception outex)
                 {
+                    objTopicDetailModel.msg = outex.Message;
                 }
                 // Raised outside every try, so subscribers get a model on every path. Failures
-                // caught by the empty outer catch above, such as a top-level array, arrive with
-                // msg unset.
+                // caught by the outer catch above, such as a top-level array, arrive with
+                // msg set.
                 GetTagData(objTopicDetailModel);
                 try
                 {
@@ -1918,19 +1918,19 @@ namespace CalriNor.ViewModel
                     {
                         if (!string.IsNullOrWhiteSpace(folderName) && ServerAPIConfig.RefreshMostRead && !string.IsNullOrWhiteSpace(response_str))
                         {
-                            // The write comes before the event and sits inside the same try. If
+                            // The write comes before the event and sits inside the try. If
                             // SaveOfflineData throws, the catch sets msg and
-                            // GetMostReadStoriesHandle is not raised for this call.
+                            // GetMostReadStoriesHandle is still raised after it.
                             _sessionService.SaveOfflineData(folderName, fileName, response_str);
                         }
                     }
-                    // Resolves to the private overload from its MostReadStoriesModel argument.
-                    GetMostReadStoriesData(objMostReadStoriesModel);
                 }
                 catch (Exception ex)
                 {
                     objMostReadStoriesModel.msg = ex.Message;
                 }
+                // Resolves to the private overload from its MostReadStoriesModel argument.
+                GetMostReadStoriesData(objMostReadStoriesModel);
             }
         }
 
