@@ -45,15 +45,29 @@ namespace CalriNor.ViewModel
             string response = string.Empty;
             if (!string.IsNullOrEmpty(offlineData))
             {
-                objLocationModel = JsonConvert.DeserializeObject<LocationModel>(offlineData);                
+                try
+                {
+                    objLocationModel = JsonConvert.DeserializeObject<LocationModel>(offlineData);
+                }
+                catch (JsonException)
+                {
+                    objLocationModel = null;
+                }
             }
             if (objLocationModel == null)
             {
                 string action = string.Format(Constants.LOCATION_MASTER, from, to, filter, lat, lon, cid, lid);
 
-                var result = await client.GetAsync(AppSettings.RequestPath + action);
+                try
+                {
+                    var result = await client.GetAsync(AppSettings.RequestPath + action);
 
-                response = await result.Content.ReadAsStringAsync();
+                    response = await result.Content.ReadAsStringAsync();
+                }
+                catch (HttpRequestException)
+                {
+                    response = string.Empty;
+                }
                 if (!string.IsNullOrEmpty(response))
                 {
                     if (doSave)
@@ -123,9 +137,16 @@ namespace CalriNor.ViewModel
             {
                 string action = string.Format(Constants.NEARBY_CATEGORY_FILTER, filter);
 
-                var result = await client.GetAsync(AppSettings.RequestPath + action);
+                try
+                {
+                    var result = await client.GetAsync(AppSettings.RequestPath + action);
 
-                response = await result.Content.ReadAsStringAsync();
+                    response = await result.Content.ReadAsStringAsync();
+                }
+                catch (HttpRequestException)
+                {
+                    response = null;
+                }
 
                 if (response != null)
                 {
