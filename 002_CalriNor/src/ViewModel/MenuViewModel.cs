@@ -40,9 +40,10 @@ namespace CalriNor.ViewModel
         public async void GetMenuData(string folderName, string fileName, string device, string offlineData)
         {
             string response = string.Empty;
+            bool feedRaised = false;
 
-            // An exception from the request or from parsing ends the call without raising
-            // GetNetworkFeedHandle.
+            // An exception from the request or from parsing falls back to offlineData and still
+            // raises GetNetworkFeedHandle.
             try
             {
                 MenuModel objMenuModel = null;
@@ -78,11 +79,34 @@ namespace CalriNor.ViewModel
 
                 // Raised with null when neither source gives a model, so listeners must handle
                 // null.
+                feedRaised = true;
                 this.GetNetworkFeedData(objMenuModel);
             }
 
             catch (Exception)
             {
+                if (!feedRaised)
+                {
+                    MenuModel objOfflineModel = null;
+                    try
+                    {
+                        if (!string.IsNullOrEmpty(offlineData))
+                        {
+                            objOfflineModel = JsonConvert.DeserializeObject<MenuModel>(offlineData);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+
+                    try
+                    {
+                        this.GetNetworkFeedData(objOfflineModel);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
         }
 
