@@ -25,6 +25,10 @@ namespace CalriNor.Droid
             if (Control != null)
             {
                 Control.SetBackgroundColor(Color.Transparent);
+                if (e.NewElement != null)
+                {
+                    OnElementPropertyChanged(e.NewElement, new PropertyChangedEventArgs(Entry.FontFamilyProperty.PropertyName));
+                }
             }
         }
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
