@@ -19,7 +19,7 @@ namespace CalriNor.Droid
             {
                 // Html.FromHtml drops markup, so the control shows formatted text rather than the
                 // raw tags.
-                Control.SetText(Html.FromHtml(Element.Text), TextView.BufferType.Spannable);
+                Control.SetText(Html.FromHtml(Element.Text ?? string.Empty), TextView.BufferType.Spannable);
             }
         }
         protected override void OnElementPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -32,7 +32,7 @@ namespace CalriNor.Droid
             {
                 if (Control != null)
                 {
-                    Control.SetText(Html.FromHtml(Element.Text), TextView.BufferType.Spannable);
+                    Control.SetText(Html.FromHtml(Element.Text ?? string.Empty), TextView.BufferType.Spannable);
                 }
             }
         }
