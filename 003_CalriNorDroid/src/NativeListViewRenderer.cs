@@ -18,6 +18,7 @@ namespace CalriNor.Droid
 
 		protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
+			base.OnElementPropertyChanged(sender, e);
 			try
 			{
 
