@@ -170,11 +170,8 @@ namespace CalriNor.Common
 
                     if (!string.IsNullOrWhiteSpace(item.image))
                     {                        
-                       // The thumbnail cell is built only if this cache invalidation task has
-                       // already completed at this point. If it is still running, the row keeps
-                       // its text in column 0 and leaves column 1 empty without spanning.
-                       var task = FFImageLoading.Forms.CachedImage.InvalidateCache(item.image ,FFImageLoading.Cache.CacheType.All, true) ;
-                        if (task.IsCompleted)
+                       // The cache entry is invalidated, and the thumbnail cell is always built.
+                       FFImageLoading.Forms.CachedImage.InvalidateCache(item.image ,FFImageLoading.Cache.CacheType.All, true) ;
                         {
                             Grid _Grid2 = new Grid
                             {
