@@ -180,10 +180,8 @@ public partial class CardsLibrary:ContentPage
 
 
 
-				// The tile image is added only when the Task returned by InvalidateCache has
-				// already completed at this point; if it is still running, the tile gets no image
-				// and shows just its title. The image is never added later for that tile.
-				if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+				// The cache entry is invalidated, and the tile image is always added.
+				CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                 {
                     CachedImage objImage = new CachedImage()
                     {
@@ -447,9 +445,9 @@ public partial class CardsLibrary:ContentPage
 					HorizontalOptions = LayoutOptions.FillAndExpand,
 				};
 
-                // If the Task returned by InvalidateCache is not yet complete, only the overlay
-                // and the icon are shown, with no picture under them.
-                if (CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true).IsCompleted)
+                // The cache entry is invalidated, and the picture is always added under the
+                // overlay and the icon.
+                CachedImage.InvalidateCache(item.image, FFImageLoading.Cache.CacheType.All, true);
                 {
                     CachedImage objImage = new CachedImage()
                     {
