@@ -89,9 +89,12 @@ namespace CalriNor.Pages
             }
             catch { }
             ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
-            // These handlers are added on every appearance and removed in OnDisappearing. Keeping
-            // the two in step stops each event from running twice after returning to the page.
+            // Connectivity is added on every appearance and removed in OnDisappearing. The
+            // view-model handlers stay while the page is hidden, so responses still arrive; each
+            // is removed before it is added, so no event runs twice after returning to the page.
+            objHomePageViewModel.GetTopicDetailHandle -= objHomePageViewModel_GetTopicDetailHandle;
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged; objHomePageViewModel.GetTopicDetailHandle += objHomePageViewModel_GetTopicDetailHandle;
+            objHomePageViewModel.GetTagDetailHandle -= objHomePageViewModel_GetTagDetailHandle;
             objHomePageViewModel.GetTagDetailHandle += objHomePageViewModel_GetTagDetailHandle;
             // Header, footer and content are built only on the first appearance. After a pushed
             // page is popped, the existing content is kept and only shown again.
@@ -115,8 +118,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objHomePageViewModel.GetTopicDetailHandle -= objHomePageViewModel_GetTopicDetailHandle;
-                objHomePageViewModel.GetTagDetailHandle -= objHomePageViewModel_GetTagDetailHandle;
                 // The next OnAppearing skips the rebuild and keeps the loaded stories.
                 _OnAppearing = false;
                 BindingContext = null;
