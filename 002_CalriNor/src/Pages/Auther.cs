@@ -124,8 +124,8 @@ namespace CalriNor.Pages
         #endregion
         #region Override Methods
         /// <summary>
-        /// Handlers are attached on each appearance and removed in OnDisappearing, so they are
-        /// never subscribed twice. The header, footer, scroll handler and first load run only on
+        /// The paging handler is removed and attached again on each appearance, and the view-model
+        /// handlers stay while the page is hidden, so they are never subscribed twice. The header, footer, scroll handler and first load run only on
         /// the first appearance. After that the existing content is simply shown again.
         /// </summary>
         protected override void OnAppearing()
@@ -145,6 +145,7 @@ namespace CalriNor.Pages
             CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
             ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
 
+            AutherVm.GetStorylistPagingByAuthorHandle -= AutherVm_GetStorylistPagingByAuthorHandle;
             AutherVm.GetStorylistPagingByAuthorHandle += AutherVm_GetStorylistPagingByAuthorHandle;
             if (_OnAppearing)
             {
@@ -178,8 +179,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                AutherVm.GetNetworkFeedHandle -= AutherVm_GetNetworkFeedHandle;
-                AutherVm.GetStorylistPagingByAuthorHandle -= AutherVm_GetStorylistPagingByAuthorHandle;
                 _OnAppearing = false;
                 BindingContext = null;
                 base.OnDisappearing();
