@@ -203,18 +203,27 @@ namespace CalriNor.Pages
 			#endregion
 
 			((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
-			// These subscriptions are made on every appearance and removed in OnDisappearing. The
-			// two methods must stay paired, or a handler would run once for each extra
-			// subscription.
+			// Connectivity is subscribed on every appearance and removed in OnDisappearing. The
+			// view-model handlers stay while the page is hidden, so responses still arrive; each
+			// is removed before it is added, so it runs once per response.
 			CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+			objHomePageViewModel.GetBreakingNewsHandle -= objHomePageViewModel_GetBreakingNewsHandle;
 			objHomePageViewModel.GetBreakingNewsHandle += objHomePageViewModel_GetBreakingNewsHandle;
+			objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
 			objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
+			searchVM.GetNetworkFeedHandle -= searchVM_GetNetworkFeedHandle1;
 			searchVM.GetNetworkFeedHandle += searchVM_GetNetworkFeedHandle1;
+			objLocationViewModel.GetLocationHandle -= objLocationViewModel_GetLocationHandle;
 			objLocationViewModel.GetLocationHandle += objLocationViewModel_GetLocationHandle;
+			objLocationViewModel.GetLocationCategoryHandle -= objLocationViewModel_GetLocationCategoryHandle;
 			objLocationViewModel.GetLocationCategoryHandle += objLocationViewModel_GetLocationCategoryHandle;
+			objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetPhotoGalleryHandle;
 			objHomePageViewModel.GetVideoPhotoGalleryHandle += objHomePageViewModel_GetPhotoGalleryHandle;
+			objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
 			objCategoryPageViewModel.GetphotovideobycatlocHandle += objCategoryPageViewModel_GetphotovideobycatlocHandle;
+			objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
 			objMenuViewModel.GetNetworkFeedHandle += objMenuViewModel_GetNetworkFeedHandle;
+			searchVM.GetWeatherHandle -= searchVM_GetWeatherHandle;
 			searchVM.GetWeatherHandle += searchVM_GetWeatherHandle;
 
 			// Only the first appearance builds the header, footer and loader and requests data.
@@ -258,15 +267,6 @@ namespace CalriNor.Pages
 				base.OnDisappearing();
 				CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
 				CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-				objHomePageViewModel.GetBreakingNewsHandle -= objHomePageViewModel_GetBreakingNewsHandle;
-				objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
-				searchVM.GetNetworkFeedHandle -= searchVM_GetNetworkFeedHandle1;
-				objLocationViewModel.GetLocationHandle -= objLocationViewModel_GetLocationHandle;
-				objLocationViewModel.GetLocationCategoryHandle -= objLocationViewModel_GetLocationCategoryHandle;
-				objHomePageViewModel.GetVideoPhotoGalleryHandle -= objHomePageViewModel_GetPhotoGalleryHandle;
-				objCategoryPageViewModel.GetphotovideobycatlocHandle -= objCategoryPageViewModel_GetphotovideobycatlocHandle;
-				objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
-				searchVM.GetWeatherHandle -= searchVM_GetWeatherHandle;
 				// Stops the next OnAppearing from adding a second header, footer and loader
 				// indicator.
 				_OnAppearing = false;
