@@ -110,11 +110,13 @@ namespace CalriNor.Pages
             {
                 ((MasterDetailPage)Application.Current.MainPage).IsGestureEnabled = true;
 
-                // Handlers are attached here and removed in OnDisappearing. The two lists must
-                // stay paired, or each return to the page adds another handler and responses are
-                // handled twice.
+                // Connectivity is attached here and removed in OnDisappearing. The view-model
+                // handlers stay while the page is hidden, so responses still arrive; each is removed
+                // before it is added, so no response is handled twice.
                 CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+                objCategoryPageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
                 objCategoryPageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
+                objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
                 objMenuViewModel.GetNetworkFeedHandle += objMenuViewModel_GetNetworkFeedHandle;
 
                 // This is true only on the first appearance; OnDisappearing clears it. Coming back
@@ -155,8 +157,6 @@ namespace CalriNor.Pages
             try
             {
                 CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
-                objCategoryPageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
-                objMenuViewModel.GetNetworkFeedHandle -= objMenuViewModel_GetNetworkFeedHandle;
                 _OnAppearing = false;
                 // pullToRefresh keeps its bindings because its BindingContext was set directly in
                 // the constructor.
@@ -355,6 +355,10 @@ namespace CalriNor.Pages
                             txtNoInternet.Text = CommonFunctions.ErrorMessage;
                             stkNoInternet.IsVisible = true;
                             prgHomeSlider.IsVisible = false;
+
+                            isPullToRefresh = false;
+                            prg.IsVisible = false;
+                            IsBusy = false;
                         }
                     }
                 }
