@@ -280,6 +280,10 @@ namespace CalriNor.Tests
 
             Tap("Photos");
             WaitFor(() => TextsOnScreen() is var t && t.Contains("Ellenmoor flower show in pictures") && !t.Contains("Ellenmoor council approves new bus lanes"), "the photo results");
+
+            // Back on the scrolled tab, the same word lists from its first page again.
+            Tap("Top News");
+            WaitForPage<SearchPage>("Ellenmoor ground gets new covers before the winter");
         }
 
         [Fact]
