@@ -94,15 +94,17 @@ namespace CalriNor.Tests
             WaitForTexts<PhotoDetails>("Crowds on the quay", "Families wait for the signal to light up.", "2 of 4");
             Tap(Icon.left_arrow);
             WaitForTexts<PhotoDetails>("Lanterns on the water", "1 of 4");
+            Tap(Icon.right_arrow);
+            WaitForTexts<PhotoDetails>("2 of 4");
 
-            // A swipe to the next page of the carousel, as the platform sets it.
+            // A swipe to the next page of the carousel, as the platform sets it; the next story starts at its first photo.
             OnUiThread(() =>
             {
                 var gallery = (PhotoDetails)PageOnScreen().Parent;
                 gallery.CurrentPage = gallery.Children.Last();
                 return 0;
             });
-            WaitForTexts<PhotoDetails>("Ellenmoor flower show in pictures", "RELATED STORY");
+            WaitForTexts<PhotoDetails>("Ellenmoor flower show in pictures", "Rose tent", "1 of 3", "RELATED STORY");
         }
 
         /// <summary>
