@@ -11,8 +11,8 @@ using static NewsServer.NewsData;
 namespace NewsServer
 {
     /// <summary>
-    /// One method per endpoint family (B1-B20 of the team's server map). Each reads the query,
-    /// filters and pages the data, and returns the JSON the app's parser of that endpoint reads.
+    /// One method per endpoint family. Each reads the query, filters and pages the data, and returns
+    /// the JSON the app's parser of that endpoint reads.
     /// A reply whose status is "error" is sent with HTTP 404. Lists page with start counted from 1
     /// (the app sends 1, 11, 21, ...) except the home feed, whose start is 0-based.
     /// </summary>
@@ -42,7 +42,7 @@ namespace NewsServer
 
         JsonArray Items(IEnumerable<JsonObject> stories) => StoryJson.Array(stories.Select(json.ListItem));
 
-        /// <summary>B1 /api/v3/home: one section per key of "keys", in the order asked.</summary>
+        /// <summary>/api/v3/home: one section per key of "keys", in the order asked.</summary>
         public JsonObject Home()
         {
             var keys = P("keys").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
@@ -64,7 +64,7 @@ namespace NewsServer
             };
         }
 
-        /// <summary>B2 /api/v3/breaking-news: the stories flagged breaking, newest first.</summary>
+        /// <summary>/api/v3/breaking-news: the stories flagged breaking, newest first.</summary>
         public JsonObject Breaking() => new JsonObject
         {
             ["status"] = "success",
@@ -74,7 +74,7 @@ namespace NewsServer
         };
 
         /// <summary>
-        /// B3 /api/v3/multimedia: a key with "video" lists videos, any other galleries and
+        /// /api/v3/multimedia: a key with "video" lists videos, any other galleries and
         /// sliders, of the scope slug names (a location first when source=location). data has one
         /// group "All"; categories offers it ("#", switched in the app) and every category that has
         /// such stories (opened through photo-video).
@@ -97,7 +97,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B4 /api/v3/horoscope: every sign, or the sign of "id". Authors are arrays here, as the
+        /// /api/v3/horoscope: every sign, or the sign of "id". Authors are arrays here, as the
         /// hand-written parser reads them. An unknown id answers data {"msg"}.
         /// </summary>
         public JsonObject Horoscope()
@@ -110,7 +110,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B5 /api/v3/tag-stories: the topic or tag of "slug" (tag[] holds its header) and its
+        /// /api/v3/tag-stories: the topic or tag of "slug" (tag[] holds its header) and its
         /// stories (data[], image as {"280_183_m": url}), of story_type if given, paged by
         /// start/limit (10).
         /// </summary>
@@ -130,7 +130,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B6 /api/v3/most-read: stories of story_type (photos: 42/43, videos: 44, else all),
+        /// /api/v3/most-read: stories of story_type (photos: 42/43, videos: 44, else all),
         /// ordered by view count, highest first; limit (10).
         /// </summary>
         public JsonObject MostRead()
@@ -145,7 +145,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B7 /api/v3/story: the story of "slug" with its neighbours of the same content type
+        /// /api/v3/story: the story of "slug" with its neighbours of the same content type
         /// (previous_story newer, next_story older), up to 4 related stories of its category, its
         /// topics and tags, and the ads of a details page.
         /// </summary>
@@ -174,7 +174,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B8 /api/v3/category: the latest stories of the category or location of slug (or
+        /// /api/v3/category: the latest stories of the category or location of slug (or
         /// detailSlug), without filter_stories, paged by offset (from 1) and limit (5).
         /// </summary>
         public JsonObject Category()
@@ -193,11 +193,11 @@ namespace NewsServer
             };
         }
 
-        /// <summary>B9 /api/v3/sub-category: the listing of B10, its key in the "key" parameter.</summary>
+        /// <summary>/api/v3/sub-category: the listing of /api/v3/category-news, its key in the "key" parameter.</summary>
         public JsonObject SubCategory() => CategoryNews(P("key"));
 
         /// <summary>
-        /// B10 /api/v3/category-news/{keys}: the listing of the category, subcategory or location
+        /// /api/v3/category-news/{keys}: the listing of the category, subcategory or location
         /// of slug, without filter_stories.
         /// With eod_logic present (paging): data is one page by start (from 1) and limit (5).
         /// With key eod_subcat (first load): eod_subcat holds the 3 lead-first stories, data the
@@ -270,7 +270,7 @@ namespace NewsServer
         };
 
         /// <summary>
-        /// B11 /api/v3/states: for a state's id, its cities (level "city"); for a city's id, no
+        /// /api/v3/states: for a state's id, its cities (level "city"); for a city's id, no
         /// list and an empty level; otherwise every state (level "state"). q keeps the names that
         /// contain it. data.Level repeats the level.
         /// </summary>
@@ -303,7 +303,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B12 /api/v3/weather: the weather of the city named by "location" (any case), else of the
+        /// /api/v3/weather: the weather of the city named by "location" (any case), else of the
         /// city with weather nearest to lat/lon. data holds main, wind, clouds and a single
         /// weather object with icon_url.
         /// </summary>
@@ -347,7 +347,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B13 /api/v3/photo-video: stories of the category or location of slug or cid (a location
+        /// /api/v3/photo-video: stories of the category or location of slug or cid (a location
         /// first when source=location; neither means all), of story_type (photos, videos or any),
         /// without filter_stories, paged by start (from 1) and limit (10).
         /// </summary>
@@ -381,7 +381,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B14 /api/v3/author: the author of "id" (info) and the stories they wrote (data, and the
+        /// /api/v3/author: the author of "id" (info) and the stories they wrote (data, and the
         /// same list in item, which the app's view model checks), paged by start (from 1) and
         /// limit (10).
         /// </summary>
@@ -401,7 +401,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B15 /api/v3/network-feed (level=search): stories whose title or description contains
+        /// /api/v3/network-feed (level=search): stories whose title or description contains
         /// q, ignoring case, of story_type (photo, video or any), paged by start (from 1) and
         /// limit (10). searchText echoes the trimmed q, as the search page compares it.
         /// </summary>
@@ -480,7 +480,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B17 /api/v3/menu: apppancakeMenuModel is the whole drawer of data/menu.json;
+        /// /api/v3/menu: apppancakeMenuModel is the whole drawer of data/menu.json;
         /// mainMenuModel (the sub-menu strips) is its category and location entries.
         /// </summary>
         public JsonObject Menu() => new JsonObject
@@ -492,7 +492,7 @@ namespace NewsServer
         };
 
         /// <summary>
-        /// B18 /api/v3/nearby: stories with a place, within 50 km of lat/lon (nearest first) or,
+        /// /api/v3/nearby: stories with a place, within 50 km of lat/lon (nearest first) or,
         /// without a position, of location lid (a state with its cities); cid keeps one category
         /// (with its subcategories). loc_points are the places of the stories listed.
         /// </summary>
@@ -522,7 +522,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B18 /api/v3/nearby-categories: "#" (all) and each top-level category that has stories
+        /// /api/v3/nearby-categories: "#" (all) and each top-level category that has stories
         /// with a place, as {id, name, slug}.
         /// </summary>
         public JsonObject NearbyCategories()
@@ -534,7 +534,7 @@ namespace NewsServer
             return new JsonObject { ["status"] = "success", ["msg"] = "", ["filter"] = P("filter"), ["data"] = StoryJson.Array(items) };
         }
 
-        /// <summary>B19 /api/v3/static-pages: the HTML of page (about, legal) as the data string.</summary>
+        /// <summary>/api/v3/static-pages: the HTML of page (about, legal) as the data string.</summary>
         public JsonObject StaticPage()
         {
             var html = data.Pages[P("page")];
@@ -543,7 +543,7 @@ namespace NewsServer
         }
 
         /// <summary>
-        /// B20 /app/api/v3/extra/app-configuration: data/config.json, with APIServer and the live
+        /// /app/api/v3/extra/app-configuration: data/config.json, with APIServer and the live
         /// TV pages on this server, and the AdMob ids nested in "data".
         /// </summary>
         public JsonObject AppConfiguration()
