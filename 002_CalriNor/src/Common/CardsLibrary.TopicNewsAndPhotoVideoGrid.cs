@@ -31,23 +31,23 @@ namespace CalriNor.Common
 			};
 			try{
 				grp_News_Grid.Padding = new Thickness(0,0,10,0);
-				StackLayout strack_News_Headeer = new StackLayout {Orientation = StackOrientation.Horizontal,HorizontalOptions = LayoutOptions.StartAndExpand,VerticalOptions = LayoutOptions.StartAndExpand,BackgroundColor=Color.Transparent};
+				StackLayout stkNewsHeader = new StackLayout {Orientation = StackOrientation.Horizontal,HorizontalOptions = LayoutOptions.StartAndExpand,VerticalOptions = LayoutOptions.StartAndExpand,BackgroundColor=Color.Transparent};
 				ExtendedLabel lblTopicHeaderText = new ExtendedLabel{Text=TopicTitle, BackgroundColor=Color.Transparent,FontAttributes=FontAttributes.Bold,HorizontalOptions=LayoutOptions.Fill,TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(12,14,14)
 					,FontFamily="Montserrat-Regular",VerticalOptions=LayoutOptions.End
 				};
-				TapGestureRecognizer thikanaHeaderTapped = new TapGestureRecognizer();
-				strack_News_Headeer.Children.Add(lblTopicHeaderText);
-				thikanaHeaderTapped.Tapped += Header_Click;
-				strack_News_Headeer.GestureRecognizers.Add(thikanaHeaderTapped);
+				TapGestureRecognizer headerTapped = new TapGestureRecognizer();
+				stkNewsHeader.Children.Add(lblTopicHeaderText);
+				headerTapped.Tapped += Header_Click;
+				stkNewsHeader.GestureRecognizers.Add(headerTapped);
 
 
 				var grdMaster = new Grid {VerticalOptions = LayoutOptions.FillAndExpand,HorizontalOptions = LayoutOptions.FillAndExpand,RowSpacing=GlobalVariables._doubleTen,ColumnSpacing=GlobalVariables._doubleTen};
 
 				//Define Columns
-				ColumnDefinition thikanaColum0 = new ColumnDefinition { Width = new GridLength(GlobalVariables._doubleOne, GridUnitType.Star) };
-				ColumnDefinition thikanaColum1 = new ColumnDefinition { Width = new GridLength(GlobalVariables._doubleOne, GridUnitType.Star)};
-				grdMaster.ColumnDefinitions.Add(thikanaColum0);
-				grdMaster.ColumnDefinitions.Add(thikanaColum1);
+				ColumnDefinition column0 = new ColumnDefinition { Width = new GridLength(GlobalVariables._doubleOne, GridUnitType.Star) };
+				ColumnDefinition column1 = new ColumnDefinition { Width = new GridLength(GlobalVariables._doubleOne, GridUnitType.Star)};
+				grdMaster.ColumnDefinitions.Add(column0);
+				grdMaster.ColumnDefinitions.Add(column1);
 
 				// The row count is Count divided by two, rounded up, so each pair of items shares
 				// one row. For example, 5 items give 5/2 = 2 rows plus 1 for the remainder, which
@@ -61,8 +61,8 @@ namespace CalriNor.Common
 					}
 				} 
 				for (int j = 0; j < rowCount; j++) {
-					RowDefinition thikanaRow0 = new RowDefinition { Height = GridLength.Auto};
-					grdMaster.RowDefinitions.Add(thikanaRow0);
+					RowDefinition row0 = new RowDefinition { Height = GridLength.Auto};
+					grdMaster.RowDefinitions.Add(row0);
 				}
 				int count = 0;
 				foreach (NewsDetailsModel item in list) {
@@ -70,12 +70,12 @@ namespace CalriNor.Common
 					// views, so a tap on the image, title or card raises NewsItem_Click. Each of
 					// those views carries the item as BindingContext, so the handler can recover
 					// the tapped story from the sender.
-					var timaDetailTapped = new TapGestureRecognizer();
-					timaDetailTapped.Tapped += NewsItem_Click;
+					var itemTapped = new TapGestureRecognizer();
+					itemTapped.Tapped += NewsItem_Click;
 					//*********************************grid
 					var grdMaster1 = new Grid {BindingContext=item,BackgroundColor=Color.White,HorizontalOptions = LayoutOptions.FillAndExpand,VerticalOptions=LayoutOptions.FillAndExpand,WidthRequest=RPConstants._doubleTwoFiftyDoubleNumber};
 					var videoIcon = new StackLayout {BindingContext=item,VerticalOptions=LayoutOptions.End,HorizontalOptions=LayoutOptions.FillAndExpand};
-					var strackGalleryIcon=new StackLayout (){VerticalOptions=LayoutOptions.Center,HorizontalOptions=LayoutOptions.Center};
+					var stkGalleryIcon=new StackLayout (){VerticalOptions=LayoutOptions.Center,HorizontalOptions=LayoutOptions.Center};
 					// Content type "44" gets the play icon and the overlay image. Types "43" and
 					// "42" get the photo count further down.
 					if(item.content_type_id=="44"){
@@ -88,12 +88,12 @@ namespace CalriNor.Common
 							VerticalOptions=LayoutOptions.Center,
 							FontFamily="fontello"
 						};
-						strackGalleryIcon.Children.Add (lblVideoGallery);
-						var ImgVideoGalleryOerlay=new Grid {VerticalOptions=LayoutOptions.FillAndExpand,HorizontalOptions=LayoutOptions.FillAndExpand};
+						stkGalleryIcon.Children.Add (lblVideoGallery);
+						var gridVideoOverlay=new Grid {VerticalOptions=LayoutOptions.FillAndExpand,HorizontalOptions=LayoutOptions.FillAndExpand};
 						var ImgVideoGalleryOverlayLoaded=new Image { Source="overlay.png",Aspect=Aspect.AspectFill};
-						ImgVideoGalleryOerlay.Children.Add (ImgVideoGalleryOverlayLoaded);
-						videoIcon.Children.Add(ImgVideoGalleryOerlay);
-						videoIcon.GestureRecognizers.Add(timaDetailTapped);
+						gridVideoOverlay.Children.Add (ImgVideoGalleryOverlayLoaded);
+						videoIcon.Children.Add(gridVideoOverlay);
+						videoIcon.GestureRecognizers.Add(itemTapped);
 					}
 					var stackImage = new StackLayout {BindingContext=item,BackgroundColor=Color.White,HorizontalOptions=LayoutOptions.FillAndExpand,VerticalOptions=LayoutOptions.FillAndExpand,HeightRequest=RPConstants._doubleOneFiftyDoubleNumber,Padding=new Thickness(RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber,RPConstants._doubleZeroDoubleNumber),Spacing=RPConstants._doubleZeroDoubleNumber};
 
@@ -112,7 +112,7 @@ namespace CalriNor.Common
 
 							}return;
 						});
-						ImgVideoGallery.GestureRecognizers.Add(timaDetailTapped);
+						ImgVideoGallery.GestureRecognizers.Add(itemTapped);
 						grdMaster1.Children.Add (ImgVideoGallery);
 					}
 					if (item.content_type_id == "43" || item.content_type_id == "42") {
@@ -123,31 +123,31 @@ namespace CalriNor.Common
 					// Grid children without a row or column share one cell, and later children
 					// draw above earlier ones. Adding the icon and overlay after the image keeps
 					// them on top of it.
-					grdMaster1.Children.Add (strackGalleryIcon);
+					grdMaster1.Children.Add (stkGalleryIcon);
 					grdMaster1.Children.Add (videoIcon);
 					grdMaster1.BindingContext=item;
-					var StracColorContainor = new StackLayout {BindingContext=item,BackgroundColor = Color.White,HorizontalOptions=LayoutOptions.FillAndExpand,HeightRequest=RPConstants._doubleFiftyFive,VerticalOptions=LayoutOptions.FillAndExpand,Padding=new Thickness(RPConstants._doubleTen,RPConstants._doubleFive,RPConstants._doubleTen,RPConstants._doubleTen)};
-					var nmblRecommended = new ExtendedLabel{BindingContext=item,Text = item.title,Lines=RPConstants._IntThree,BackgroundColor = Color.Transparent,FontAttributes=FontAttributes.None,HorizontalOptions=LayoutOptions.Fill,TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(14,16,16),FontFamily="k010"};
-					nmblRecommended.GestureRecognizers.Add(timaDetailTapped);
-					StracColorContainor.Children.Add(nmblRecommended);
-					StracColorContainor.GestureRecognizers.Add(timaDetailTapped);
+					var stkTitleContainer = new StackLayout {BindingContext=item,BackgroundColor = Color.White,HorizontalOptions=LayoutOptions.FillAndExpand,HeightRequest=RPConstants._doubleFiftyFive,VerticalOptions=LayoutOptions.FillAndExpand,Padding=new Thickness(RPConstants._doubleTen,RPConstants._doubleFive,RPConstants._doubleTen,RPConstants._doubleTen)};
+					var lblRecommended = new ExtendedLabel{BindingContext=item,Text = item.title,Lines=RPConstants._IntThree,BackgroundColor = Color.Transparent,FontAttributes=FontAttributes.None,HorizontalOptions=LayoutOptions.Fill,TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(14,16,16),FontFamily="k010"};
+					lblRecommended.GestureRecognizers.Add(itemTapped);
+					stkTitleContainer.Children.Add(lblRecommended);
+					stkTitleContainer.GestureRecognizers.Add(itemTapped);
 					stackImage.Children.Add(grdMaster1);
-					stackImage.Children.Add(StracColorContainor);
+					stackImage.Children.Add(stkTitleContainer);
 					stackImage.BindingContext=item;
-					stackImage.GestureRecognizers.Add(timaDetailTapped);
-					grdMaster1.GestureRecognizers.Add(timaDetailTapped);
+					stackImage.GestureRecognizers.Add(itemTapped);
+					grdMaster1.GestureRecognizers.Add(itemTapped);
 					// Items fill the grid left to right, then top to bottom: the column is count %
 					// 2 and the row is count / 2. For example, the fourth item (count 3) lands in
 					// column 1, row 1.
-					int dumr = count % 2;
-					int intNUmberr = count / 2;
-					grdMaster.Children.Add(stackImage, dumr, intNUmberr);
+					int col = count % 2;
+					int rowIndex = count / 2;
+					grdMaster.Children.Add(stackImage, col, rowIndex);
 					count++;
 				}
 				// The header is only shown for a non-blank title, and it always sits above the
 				// cards.
 				if (!string.IsNullOrWhiteSpace (TopicTitle)) {
-					grp_News_Grid.Children.Add(strack_News_Headeer);
+					grp_News_Grid.Children.Add(stkNewsHeader);
 				}
 				grp_News_Grid.Children.Add(grdMaster);
 			}
@@ -169,30 +169,29 @@ namespace CalriNor.Common
 			var grp_News_Grid = new StackLayout{Padding=new Thickness(0,0,10,0),Spacing=0};
 
 			try {
-				var strack_News_Headeer_Image = new StackLayout { HorizontalOptions= LayoutOptions.FillAndExpand,Orientation=StackOrientation.Horizontal,VerticalOptions=LayoutOptions.StartAndExpand};
-				var strack_News_Headeer_Left= new StackLayout { HorizontalOptions= LayoutOptions.StartAndExpand,VerticalOptions=LayoutOptions.StartAndExpand,Orientation=StackOrientation.Horizontal};
+				var stkNewsHeaderImage = new StackLayout { HorizontalOptions= LayoutOptions.FillAndExpand,Orientation=StackOrientation.Horizontal,VerticalOptions=LayoutOptions.StartAndExpand};
+				var stkNewsHeaderLeft= new StackLayout { HorizontalOptions= LayoutOptions.StartAndExpand,VerticalOptions=LayoutOptions.StartAndExpand,Orientation=StackOrientation.Horizontal};
 				ExtendedLabel lblTopicHeaderText = new ExtendedLabel{Text=Cardtitle, BackgroundColor=Color.Transparent,FontAttributes=FontAttributes.Bold,HorizontalOptions=LayoutOptions.Fill,TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(12,14,14),
 				FontFamily="Montserrat-Regular",VerticalOptions=LayoutOptions.End,LetterSpacing=true
 				};
-				strack_News_Headeer_Left.Children.Add (lblTopicHeaderText);
-				var strack_News_Headeer_right= new StackLayout {Padding=new Thickness(0,0,10,0),HorizontalOptions= LayoutOptions.End,VerticalOptions=LayoutOptions.StartAndExpand,Orientation=StackOrientation.Horizontal};
+				stkNewsHeaderLeft.Children.Add (lblTopicHeaderText);
+				var stkNewsHeaderRight= new StackLayout {Padding=new Thickness(0,0,10,0),HorizontalOptions= LayoutOptions.End,VerticalOptions=LayoutOptions.StartAndExpand,Orientation=StackOrientation.Horizontal};
 				if (!string.IsNullOrWhiteSpace (Cardtitle)) {
-					strack_News_Headeer_Image.Children.Add (strack_News_Headeer_Left);
-					strack_News_Headeer_Image.Children.Add (strack_News_Headeer_right);
+					stkNewsHeaderImage.Children.Add (stkNewsHeaderLeft);
+					stkNewsHeaderImage.Children.Add (stkNewsHeaderRight);
 				}
-				var PhotoVideobycatlocHorizontaStack = new StackLayout { HorizontalOptions= LayoutOptions.Fill,VerticalOptions=LayoutOptions.StartAndExpand,Padding=new Thickness(0),Spacing=0,Orientation=StackOrientation.Horizontal};
 				int pos = 0;
 				Grid grdMaster1 = _grid ();
-				var PhotoVideobycatlocVerticlStack = new StackLayout { VerticalOptions= LayoutOptions.Fill,HorizontalOptions=LayoutOptions.FillAndExpand};
+				var PhotoVideobycatlocVerticalStack = new StackLayout { VerticalOptions= LayoutOptions.Fill,HorizontalOptions=LayoutOptions.FillAndExpand};
 				// The header stack is always added, but it only has children when Cardtitle is
 				// non-blank, so a blank title leaves an empty row above the cards.
-				grp_News_Grid.Children.Add (strack_News_Headeer_Image);
+				grp_News_Grid.Children.Add (stkNewsHeaderImage);
 				foreach (NewsDetailsModel item in list) {
-					var timaDetailTapped = new TapGestureRecognizer();
-					timaDetailTapped.Tapped += PhotoVideobycatlocItem_Click;
+					var itemTapped = new TapGestureRecognizer();
+					itemTapped.Tapped += PhotoVideobycatlocItem_Click;
 					var verticalStack = new StackLayout { BindingContext=item,Padding=new Thickness(0),Spacing=0,HorizontalOptions= LayoutOptions.StartAndExpand,VerticalOptions=LayoutOptions.StartAndExpand,BackgroundColor=Color.White};
 					var stackImage=new StackLayout { HorizontalOptions= LayoutOptions.Fill,VerticalOptions=LayoutOptions.StartAndExpand,Padding=new Thickness(0)};
-					var griGallery = new Grid {VerticalOptions=LayoutOptions.FillAndExpand,HorizontalOptions=LayoutOptions.FillAndExpand};
+					var gridGallery = new Grid {VerticalOptions=LayoutOptions.FillAndExpand,HorizontalOptions=LayoutOptions.FillAndExpand};
 					// The image is only added when the item has an image. In the other case, the
 					// gallery cell shows only the overlay, icon or count.
 					if (!string.IsNullOrWhiteSpace(item.image)) {
@@ -210,22 +209,22 @@ namespace CalriNor.Common
 								objImage.Source = getImages (item.image);
 							}return;	
 						});
-						griGallery.Children.Add (objImage);
+						gridGallery.Children.Add (objImage);
 					}
-					var StracColorContainorMain = new StackLayout {HorizontalOptions=LayoutOptions.Fill,VerticalOptions=LayoutOptions.Start,Padding=new Thickness(10,5,10,5)};
+					var stkTitleContainerMain = new StackLayout {HorizontalOptions=LayoutOptions.Fill,VerticalOptions=LayoutOptions.Start,Padding=new Thickness(10,5,10,5)};
 					// The title is limited to three lines and given a fixed height, so the cards
 					// in a row keep an even height.
-					var lblsecTopicTitle = new ExtendedLabel{Text = item.title,Lines=3,BackgroundColor = Color.Transparent,FontAttributes=FontAttributes.None,HorizontalOptions=LayoutOptions.Fill,HeightRequest=Device.OnPlatform<int>(55,60,60),TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(14,16,16),FontFamily="k010"};
+					var lblTopicTitle = new ExtendedLabel{Text = item.title,Lines=3,BackgroundColor = Color.Transparent,FontAttributes=FontAttributes.None,HorizontalOptions=LayoutOptions.Fill,HeightRequest=Device.OnPlatform<int>(55,60,60),TextColor=Color.FromHex("000"),FontSize=Device.OnPlatform<int>(14,16,16),FontFamily="k010"};
 
-					verticalStack.GestureRecognizers.Add(timaDetailTapped);
+					verticalStack.GestureRecognizers.Add(itemTapped);
 					var lineSeperator4 = new BoxView () {BackgroundColor=Color.Transparent,HeightRequest=GlobalVariables._doubleTwo,HorizontalOptions=LayoutOptions.FillAndExpand,VerticalOptions=LayoutOptions.FillAndExpand};
 					// Videos get the overlay and play icon. Types "43" and "42" get the overlay
-					// plus an optional photo count. Every branch adds griGallery to stackImage
+					// plus an optional photo count. Every branch adds gridGallery to stackImage
 					// exactly once, above the title.
 					if (item.content_type_id == "44") {
 						var ImgVideoGalleryOverlay=new CachedImage { IsOpaque=RPConstants._BooleanTrue,Source="overlay.png",Aspect=Aspect.AspectFill};
-						griGallery.Children.Add (ImgVideoGalleryOverlay);
-						var strackGalleryIcon=new  FontAwesomeLabel ()
+						gridGallery.Children.Add (ImgVideoGalleryOverlay);
+						var stkGalleryIcon=new  FontAwesomeLabel ()
 						{
 							Text = Controls.Icon.video_player,
 							TextColor = Color.White,
@@ -234,55 +233,55 @@ namespace CalriNor.Common
 							VerticalOptions=LayoutOptions.Center,
 							FontFamily="fontello"
 						};
-						griGallery.Children.Add (strackGalleryIcon);
-						stackImage.Children.Add (griGallery);
+						gridGallery.Children.Add (stkGalleryIcon);
+						stackImage.Children.Add (gridGallery);
 					}
 					else if (item.content_type_id == "43" || item.content_type_id == "42") {
 						var ImgVideoGalleryOverlay=new CachedImage { IsOpaque=RPConstants._BooleanTrue,Source="overlay.png",Aspect=Aspect.AspectFill};
-						griGallery.Children.Add (ImgVideoGalleryOverlay);
+						gridGallery.Children.Add (ImgVideoGalleryOverlay);
 						if (! string.IsNullOrWhiteSpace (item.photo_gallery_count)) {
-							griGallery.Children.Add (GetPhotoCount (item.photo_gallery_count));
+							gridGallery.Children.Add (GetPhotoCount (item.photo_gallery_count));
 						}
-						stackImage.Children.Add (griGallery);
+						stackImage.Children.Add (gridGallery);
 					} else {
-						stackImage.Children.Add (griGallery);
+						stackImage.Children.Add (gridGallery);
 					}
-					StracColorContainorMain.Children.Add(lblsecTopicTitle);
-					stackImage.Children.Add(StracColorContainorMain);
+					stkTitleContainerMain.Children.Add(lblTopicTitle);
+					stackImage.Children.Add(stkTitleContainerMain);
 					verticalStack.Children.Add(stackImage);
 					verticalStack.Children.Add(lineSeperator4);
-					int dumr = pos % 2;
-					int intNUmber = pos / 2;
-					grdMaster1.Children.Add(verticalStack, dumr, intNUmber);
-					// cc is the item's zero-based index in the list and ff is its one-based
-					// position. An ad follows when ff is exactly 4 or exactly 10, so at most two
+					int col = pos % 2;
+					int rowIndex = pos / 2;
+					grdMaster1.Children.Add(verticalStack, col, rowIndex);
+					// itemIndex is the item's zero-based index in the list and itemPosition is its one-based
+					// position. An ad follows when itemPosition is exactly 4 or exactly 10, so at most two
 					// ads are inserted however long the list is.
-					decimal cc = list.IndexOf (item);
-					decimal ff = cc + GlobalVariables._decimalOne;
+					decimal itemIndex = list.IndexOf (item);
+					decimal itemPosition = itemIndex + GlobalVariables._decimalOne;
 					pos++;
-					if ((ff/new decimal(4)==GlobalVariables._decimalOne||ff/new decimal(10)==GlobalVariables._decimalOne) && ff>GlobalVariables._decimalZero) {
-						string af = "";
+					if ((itemPosition/new decimal(4)==GlobalVariables._decimalOne||itemPosition/new decimal(10)==GlobalVariables._decimalOne) && itemPosition>GlobalVariables._decimalZero) {
+						string adPosition = "";
 						// Index 3 is the fourth item. The only other value that reaches this
 						// branch is index 9, the tenth item.
-						if (cc == new decimal (3)) {
-							af = "after4articles";
+						if (itemIndex == new decimal (3)) {
+							adPosition = "after4articles";
 
 						} else {
-							af = "after10articles";
+							adPosition = "after10articles";
 						}
 						// The current grid is flushed into the vertical stack together with its
 						// ad. A new grid is then started and pos is reset, so the next item begins
 						// at column 0, row 0 below the ad.
-						PhotoVideobycatlocVerticlStack.Children.Add (grdMaster1);
-						PhotoVideobycatlocVerticlStack.Children.Add (CommonFunctions.AdReturn (af));
-						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticlStack))
-							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
+						PhotoVideobycatlocVerticalStack.Children.Add (grdMaster1);
+						PhotoVideobycatlocVerticalStack.Children.Add (CommonFunctions.AdReturn (adPosition));
+						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticalStack))
+							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticalStack);
 						grdMaster1 = _grid ();
 						pos = 0;
-					} else if (new decimal (list.Count) == cc + GlobalVariables._decimalOne) {
-						PhotoVideobycatlocVerticlStack.Children.Add (grdMaster1);
-						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticlStack))
-							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticlStack);
+					} else if (new decimal (list.Count) == itemIndex + GlobalVariables._decimalOne) {
+						PhotoVideobycatlocVerticalStack.Children.Add (grdMaster1);
+						if (!grp_News_Grid.Children.Contains (PhotoVideobycatlocVerticalStack))
+							grp_News_Grid.Children.Add (PhotoVideobycatlocVerticalStack);
 					}
 				}
 			} catch {
