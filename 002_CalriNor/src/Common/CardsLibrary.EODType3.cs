@@ -25,7 +25,7 @@ namespace CalriNor.Common
             try
             {
 
-                StackLayout sTACK1 = new StackLayout
+                StackLayout sectionStack = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.StartAndExpand,
@@ -33,7 +33,7 @@ namespace CalriNor.Common
                     Spacing = 0
                 };
 
-                StackLayout sTACK7 = new StackLayout
+                StackLayout leadCard = new StackLayout
                 {
                     BindingContext = list[0],
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -41,7 +41,7 @@ namespace CalriNor.Common
                     Padding = new Thickness(0, 0, 0, 0)
                 };
 
-                Grid gRID1 = new Grid
+                Grid leadImageGrid = new Grid
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.FillAndExpand
@@ -77,7 +77,7 @@ namespace CalriNor.Common
                         catch { }
                     });
 
-                    gRID1.Children.Add(objImage);
+                    leadImageGrid.Children.Add(objImage);
                 }
                 var objImage2 = new FFImageLoading.Forms.CachedImage()
                 {
@@ -85,19 +85,19 @@ namespace CalriNor.Common
                     Source = "overlay.png",
                     Aspect = Aspect.AspectFill
                 };
-                StackLayout sTACK5 = new StackLayout
+                StackLayout leadTitleOverlay = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.EndAndExpand,
                     Padding = new Thickness(5, 0, 5, 5)
                 };
-                StackLayout sTACK6 = new StackLayout
+                StackLayout leadTitleRow = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.Fill,
                     VerticalOptions = LayoutOptions.End,
                     Padding = new Thickness(0, 0, 0, 0)
                 };
-                ExtendedLabel exteNDEDLABEL1 = new ExtendedLabel
+                ExtendedLabel lblLeadTitle = new ExtendedLabel
                 {
                     Text = list[0].title,
                     Lines = 3,
@@ -108,24 +108,24 @@ namespace CalriNor.Common
                     FontSize = Device.OnPlatform<int>(14, 16, 16),
                     FontFamily = "k010"
                 };
-                sTACK6.Children.Add(exteNDEDLABEL1);
+                leadTitleRow.Children.Add(lblLeadTitle);
 
-                sTACK5.Children.Add(sTACK6);
+                leadTitleOverlay.Children.Add(leadTitleRow);
 
                 // Children of a Grid with no row or column set stack in the same cell, so the
                 // order of adding is the drawing order: picture, overlay, photo count, play icon,
                 // then the title on top.
-                gRID1.Children.Add(objImage2);
+                leadImageGrid.Children.Add(objImage2);
                 // Content types "43" and "42" are the ones that get a photo count, and only when
                 // the count text is not blank.
                 if (list[0].content_type_id == "43" || list[0].content_type_id == "42")
                 {
                     if (!string.IsNullOrWhiteSpace(list[0].photo_gallery_count))
                     {
-                        gRID1.Children.Add(GetPhotoCount(list[0].photo_gallery_count));
+                        leadImageGrid.Children.Add(GetPhotoCount(list[0].photo_gallery_count));
                     }
                 }
-                FontAwesomeLabel icn = new FontAwesomeLabel
+                FontAwesomeLabel lblPlayIcon = new FontAwesomeLabel
                 {
                     Text = Controls.Icon.video_player,
                     TextColor = Color.White,
@@ -138,22 +138,22 @@ namespace CalriNor.Common
                 // IsVisibleVideoIcon do.
                 if (sPage.Trim() == "videopage" || list[0].IsVisibleVideoIcon)
                 {
-                    gRID1.Children.Add(icn);
+                    leadImageGrid.Children.Add(lblPlayIcon);
                 }
 
-                gRID1.Children.Add(sTACK5);
+                leadImageGrid.Children.Add(leadTitleOverlay);
 
-                sTACK7.Children.Add(gRID1);
+                leadCard.Children.Add(leadImageGrid);
                 var tapGestureRecognizer1 = new TapGestureRecognizer();
                 // The same handler serves the lead story and every grid story; the tapped layout's
                 // BindingContext tells the handler which story was tapped.
                 tapGestureRecognizer1.Tapped += EODType2Item_Click;
-                sTACK7.GestureRecognizers.Add(tapGestureRecognizer1);
-                sTACK1.Children.Add(sTACK7);
+                leadCard.GestureRecognizers.Add(tapGestureRecognizer1);
+                sectionStack.Children.Add(leadCard);
 
 
 
-                StackLayout sTACK8 = new StackLayout
+                StackLayout gridHolder = new StackLayout
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.StartAndExpand,
@@ -164,7 +164,7 @@ namespace CalriNor.Common
 
                 // Two equal star columns; rows beyond the two declared Auto rows are added by the
                 // grid itself when a child is placed in a higher row.
-                Grid gRID2 = new Grid
+                Grid storyGrid = new Grid
                 {
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -187,9 +187,9 @@ namespace CalriNor.Common
                 };
 
 
-                gRID2.ColumnDefinitions.Add(colFirst);
+                storyGrid.ColumnDefinitions.Add(colFirst);
 
-                gRID2.ColumnDefinitions.Add(colThird);
+                storyGrid.ColumnDefinitions.Add(colThird);
 
                 RowDefinition rowFirst = new RowDefinition
                 {
@@ -201,9 +201,9 @@ namespace CalriNor.Common
                     Height = GridLength.Auto
                 };
 
-                gRID2.RowDefinitions.Add(rowFirst);
+                storyGrid.RowDefinitions.Add(rowFirst);
 
-                gRID2.RowDefinitions.Add(rowSecond);
+                storyGrid.RowDefinitions.Add(rowSecond);
 
                 int count = 0;
                 // Starts at 1 because list[0] is the lead story; with a single story the grid
@@ -213,7 +213,7 @@ namespace CalriNor.Common
                     var tapGestureRecognizer = new TapGestureRecognizer();
                     tapGestureRecognizer.Tapped += EODType2Item_Click;
 
-                    StackLayout sTACK2 = new StackLayout
+                    StackLayout storyTile = new StackLayout
                     {
                         BindingContext = list[c],
                         Padding = new Thickness(0, 0, 0, 0),
@@ -224,14 +224,14 @@ namespace CalriNor.Common
 
                     };
 
-                    StackLayout sTACK3 = new StackLayout
+                    StackLayout tileBody = new StackLayout
                     {
                         HorizontalOptions = LayoutOptions.Fill,
                         VerticalOptions = LayoutOptions.StartAndExpand,
                         Padding = new Thickness(0, 0, 0, 0),
                         Spacing = 0
                     };
-                    Grid gRID3 = new Grid
+                    Grid tileImageGrid = new Grid
                     {
                         VerticalOptions = LayoutOptions.FillAndExpand,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -263,17 +263,17 @@ namespace CalriNor.Common
                         }
                         catch { }
 
-                        gRID3.Children.Add(objImage);
+                        tileImageGrid.Children.Add(objImage);
                         // The photo count and play icon are added after the image so they draw
                         // over it in the same cell.
                         if (list[c].content_type_id == "43" || list[c].content_type_id == "42")
                         {
                             if (!string.IsNullOrWhiteSpace(list[c].photo_gallery_count))
                             {
-                                gRID3.Children.Add(GetPhotoCount(list[c].photo_gallery_count));
+                                tileImageGrid.Children.Add(GetPhotoCount(list[c].photo_gallery_count));
                             }
                         }
-                        FontAwesomeLabel icn1 = new FontAwesomeLabel
+                        FontAwesomeLabel lblTilePlayIcon = new FontAwesomeLabel
                         {
                             Text = Controls.Icon.video_player,
                             TextColor = Color.White,
@@ -284,11 +284,11 @@ namespace CalriNor.Common
                         };
                         if (sPage.Trim() == "videopage" || list[c].IsVisibleVideoIcon)
                         {
-                            gRID3.Children.Add(icn1);
+                            tileImageGrid.Children.Add(lblTilePlayIcon);
                         }
-                        sTACK3.Children.Add(gRID3);
+                        tileBody.Children.Add(tileImageGrid);
                     }
-                    StackLayout sTACK4 = new StackLayout
+                    StackLayout tileTitleRow = new StackLayout
                     {
                         HorizontalOptions = LayoutOptions.Fill,
                         VerticalOptions = LayoutOptions.Start,
@@ -309,35 +309,35 @@ namespace CalriNor.Common
                         FontSize = Device.OnPlatform<int>(14, 16, 16),
                         FontFamily = "k010"
                     };
-                    sTACK2.GestureRecognizers.Add(tapGestureRecognizer);
+                    storyTile.GestureRecognizers.Add(tapGestureRecognizer);
                     // A transparent 2-unit spacer below each tile.
-                    BoxView newview = new BoxView
+                    BoxView tileSeparator = new BoxView
                     {
                         BackgroundColor = Color.Transparent,
                         HeightRequest = 2,
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         VerticalOptions = LayoutOptions.FillAndExpand,
                     };
-                    sTACK4.Children.Add(News_Title);
-                    sTACK3.Children.Add(sTACK4);
+                    tileTitleRow.Children.Add(News_Title);
+                    tileBody.Children.Add(tileTitleRow);
 
-                    sTACK2.Children.Add(sTACK3);
-                    sTACK2.Children.Add(newview);
+                    storyTile.Children.Add(tileBody);
+                    storyTile.Children.Add(tileSeparator);
 
                     // Fills the grid left to right, then down: count 0 goes to (0,0), 1 to (1,0),
                     // 2 to (0,1), 3 to (1,1).
                     var colIndex = count % 2;
                     var rowIndex = count / 2;
-                    gRID2.Children.Add(sTACK2, colIndex, rowIndex);
+                    storyGrid.Children.Add(storyTile, colIndex, rowIndex);
                     count = count + 1;
                 }
-                // Repeats the top padding already set when gRID2 was created.
-                gRID2.Padding = new Thickness(0, 10, 0, 0);
-                sTACK8.Children.Add(gRID2);
+                // Repeats the top padding already set when storyGrid was created.
+                storyGrid.Padding = new Thickness(0, 10, 0, 0);
+                gridHolder.Children.Add(storyGrid);
 
-                sTACK1.Children.Add(sTACK8);
+                sectionStack.Children.Add(gridHolder);
 
-                mainStack.Children.Add(sTACK1);
+                mainStack.Children.Add(sectionStack);
             }
             catch { }
             // Whatever was built before an exception is lost unless it had already been added to
