@@ -1282,48 +1282,48 @@ namespace CalriNor.ViewModel
                                                         foreach (var itemDetails in (JContainer)rows)
                                                         {
                                                             JToken o = (JObject)itemDetails;
-                                                            var objSymbols = new NewsDetailsModel();
+                                                            var objStory = new NewsDetailsModel();
 
                                                             foreach (JProperty prop in o)
                                                             {
                                                                 if (prop.Name != null && prop.Name.ToString() == "id")
                                                                 {
-                                                                    objSymbols.id = prop.Value.ToString();
+                                                                    objStory.id = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "title")
                                                                 {
-                                                                    objSymbols.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
+                                                                    objStory.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "slug")
                                                                 {
-                                                                    objSymbols.slug = prop.Value.ToString();
+                                                                    objStory.slug = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "published_date")
                                                                 {
-                                                                    objSymbols.published_date = prop.Value.ToString();
+                                                                    objStory.published_date = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "content_type_id")
                                                                 {
-                                                                    objSymbols.content_type_id = prop.Value.ToString();
+                                                                    objStory.content_type_id = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "primary_category")
                                                                 {
                                                                     try
                                                                     {
-                                                                        objSymbols.primary_category = new CategoryDetails();
+                                                                        objStory.primary_category = new CategoryDetails();
                                                                         // Same re-parse as the author field.
                                                                         // primary_category must be an array of objects. A
                                                                         // plain object or any other value is swallowed and
                                                                         // leaves an empty, non-null CategoryDetails.
-                                                                        dynamic warMobility = JsonConvert.DeserializeObject(prop.Value.ToString());
-                                                                        foreach (var itemWarMobility in warMobility)
+                                                                        dynamic primaryCategory = JsonConvert.DeserializeObject(prop.Value.ToString());
+                                                                        foreach (var itemCategory in primaryCategory)
                                                                         {
-                                                                            JToken warMobilityRows = (JObject)itemWarMobility;
-                                                                            foreach (JProperty prop1 in warMobilityRows)
+                                                                            JToken categoryRows = (JObject)itemCategory;
+                                                                            foreach (JProperty prop1 in categoryRows)
                                                                             {
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "id")
                                                                                 {
-                                                                                    objSymbols.primary_category.id = prop1.Value.ToString();
+                                                                                    objStory.primary_category.id = prop1.Value.ToString();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "name")
                                                                                 {
@@ -1331,15 +1331,15 @@ namespace CalriNor.ViewModel
                                                                                     // follows the current culture, in topic and
                                                                                     // most-read stories. GetTagStoriesData keeps the
                                                                                     // server's casing.
-                                                                                    objSymbols.primary_category.name = prop1.Value.ToString().ToUpper();
+                                                                                    objStory.primary_category.name = prop1.Value.ToString().ToUpper();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "url")
                                                                                 {
-                                                                                    objSymbols.primary_category.url = prop1.Value.ToString();
+                                                                                    objStory.primary_category.url = prop1.Value.ToString();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "slug")
                                                                                 {
-                                                                                    objSymbols.primary_category.slug = prop1.Value.ToString();
+                                                                                    objStory.primary_category.slug = prop1.Value.ToString();
                                                                                 }
                                                                             }
                                                                         }
@@ -1350,7 +1350,7 @@ namespace CalriNor.ViewModel
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "url")
                                                                 {
-                                                                    objSymbols.url = prop.Value.ToString();
+                                                                    objStory.url = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "image")
                                                                 {
@@ -1369,7 +1369,7 @@ namespace CalriNor.ViewModel
                                                                                 // size parameter does not change which key is taken.
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "280_183_m")
                                                                                 {
-                                                                                    objSymbols.image = prop1.Value.ToString();
+                                                                                    objStory.image = prop1.Value.ToString();
                                                                                 }
                                                                             }
                                                                         }
@@ -1380,7 +1380,7 @@ namespace CalriNor.ViewModel
                                                                 }
                                                             }
                                                             // Each story is added even if no field matched.
-                                                            objTopicDetailModel.topicData.Add(objSymbols);
+                                                            objTopicDetailModel.topicData.Add(objStory);
                                                         }
                                                     }
                                                 }
@@ -1598,58 +1598,58 @@ namespace CalriNor.ViewModel
                                                     foreach (var itemDetails in (JContainer)rows)
                                                     {
                                                         JToken o = (JObject)itemDetails;
-                                                        var objSymbols = new NewsDetailsModel();
+                                                        var objStory = new NewsDetailsModel();
 
                                                         foreach (JProperty prop in o)
                                                         {
                                                             if (prop.Name != null && prop.Name.ToString() == "id")
                                                             {
-                                                                objSymbols.id = prop.Value.ToString();
+                                                                objStory.id = prop.Value.ToString();
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "title")
                                                             {
-                                                                objSymbols.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
+                                                                objStory.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "slug")
                                                             {
-                                                                objSymbols.slug = prop.Value.ToString();
+                                                                objStory.slug = prop.Value.ToString();
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "published_date")
                                                             {
-                                                                objSymbols.published_date = prop.Value.ToString();
+                                                                objStory.published_date = prop.Value.ToString();
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "content_type_id")
                                                             {
-                                                                objSymbols.content_type_id = prop.Value.ToString();
+                                                                objStory.content_type_id = prop.Value.ToString();
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "primary_category")
                                                             {
                                                                 try
                                                                 {
-                                                                    objSymbols.primary_category = new CategoryDetails();
-                                                                    dynamic warMobility = JsonConvert.DeserializeObject(prop.Value.ToString());
-                                                                    foreach (var itemWarMobility in warMobility)
+                                                                    objStory.primary_category = new CategoryDetails();
+                                                                    dynamic primaryCategory = JsonConvert.DeserializeObject(prop.Value.ToString());
+                                                                    foreach (var itemCategory in primaryCategory)
                                                                     {
-                                                                        JToken warMobilityRows = (JObject)itemWarMobility;
-                                                                        foreach (JProperty prop1 in warMobilityRows)
+                                                                        JToken categoryRows = (JObject)itemCategory;
+                                                                        foreach (JProperty prop1 in categoryRows)
                                                                         {
                                                                             if (prop1.Name != null && prop1.Name.ToString() == "id")
                                                                             {
-                                                                                objSymbols.primary_category.id = prop1.Value.ToString();
+                                                                                objStory.primary_category.id = prop1.Value.ToString();
                                                                             }
                                                                             if (prop1.Name != null && prop1.Name.ToString() == "name")
                                                                             {
                                                                                 // Not upper-cased here, unlike the topic and
                                                                                 // most-read parsers.
-                                                                                objSymbols.primary_category.name = prop1.Value.ToString();
+                                                                                objStory.primary_category.name = prop1.Value.ToString();
                                                                             }
                                                                             if (prop1.Name != null && prop1.Name.ToString() == "url")
                                                                             {
-                                                                                objSymbols.primary_category.url = prop1.Value.ToString();
+                                                                                objStory.primary_category.url = prop1.Value.ToString();
                                                                             }
                                                                             if (prop1.Name != null && prop1.Name.ToString() == "slug")
                                                                             {
-                                                                                objSymbols.primary_category.slug = prop1.Value.ToString();
+                                                                                objStory.primary_category.slug = prop1.Value.ToString();
                                                                             }
                                                                         }
                                                                     }
@@ -1660,7 +1660,7 @@ namespace CalriNor.ViewModel
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "url")
                                                             {
-                                                                objSymbols.url = prop.Value.ToString();
+                                                                objStory.url = prop.Value.ToString();
                                                             }
                                                             if (prop.Name != null && prop.Name.ToString() == "image")
                                                             {
@@ -1672,7 +1672,7 @@ namespace CalriNor.ViewModel
                                                                         {
                                                                             if (prop1.Name != null && prop1.Name.ToString() == "280_183_m")
                                                                             {
-                                                                                objSymbols.image = prop1.Value.ToString();
+                                                                                objStory.image = prop1.Value.ToString();
                                                                             }
                                                                         }
                                                                     }
@@ -1683,7 +1683,7 @@ namespace CalriNor.ViewModel
                                                             }
 
                                                         }
-                                                        objTopicDetailModel.topicData.Add(objSymbols);
+                                                        objTopicDetailModel.topicData.Add(objStory);
                                                     }
                                                 }
                                             }
@@ -1808,56 +1808,56 @@ namespace CalriNor.ViewModel
                                                         foreach (var itemDetails in (JContainer)rows)
                                                         {
                                                             JToken o = (JObject)itemDetails;
-                                                            var objSymbols = new NewsDetailsModel();
+                                                            var objStory = new NewsDetailsModel();
 
                                                             foreach (JProperty prop in o)
                                                             {
                                                                 if (prop.Name != null && prop.Name.ToString() == "id")
                                                                 {
-                                                                    objSymbols.id = prop.Value.ToString();
+                                                                    objStory.id = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "title")
                                                                 {
-                                                                    objSymbols.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
+                                                                    objStory.title = CommonFunctions.GetHTMLfreeStringWithSpace(prop.Value.ToString());
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "slug")
                                                                 {
-                                                                    objSymbols.slug = prop.Value.ToString();
+                                                                    objStory.slug = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "published_date")
                                                                 {
-                                                                    objSymbols.published_date = prop.Value.ToString();
+                                                                    objStory.published_date = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "content_type_id")
                                                                 {
-                                                                    objSymbols.content_type_id = prop.Value.ToString();
+                                                                    objStory.content_type_id = prop.Value.ToString();
                                                                 }
                                                                 if (prop.Name != null && prop.Name.ToString() == "primary_category")
                                                                 {
                                                                     try
                                                                     {
-                                                                        objSymbols.primary_category = new CategoryDetails();
-                                                                        dynamic warMobility = JsonConvert.DeserializeObject(prop.Value.ToString());
-                                                                        foreach (var itemWarMobility in warMobility)
+                                                                        objStory.primary_category = new CategoryDetails();
+                                                                        dynamic primaryCategory = JsonConvert.DeserializeObject(prop.Value.ToString());
+                                                                        foreach (var itemCategory in primaryCategory)
                                                                         {
-                                                                            JToken warMobilityRows = (JObject)itemWarMobility;
-                                                                            foreach (JProperty prop1 in warMobilityRows)
+                                                                            JToken categoryRows = (JObject)itemCategory;
+                                                                            foreach (JProperty prop1 in categoryRows)
                                                                             {
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "id")
                                                                                 {
-                                                                                    objSymbols.primary_category.id = prop1.Value.ToString();
+                                                                                    objStory.primary_category.id = prop1.Value.ToString();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "name")
                                                                                 {
-                                                                                    objSymbols.primary_category.name = prop1.Value.ToString().ToUpper();
+                                                                                    objStory.primary_category.name = prop1.Value.ToString().ToUpper();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "url")
                                                                                 {
-                                                                                    objSymbols.primary_category.url = prop1.Value.ToString();
+                                                                                    objStory.primary_category.url = prop1.Value.ToString();
                                                                                 }
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "slug")
                                                                                 {
-                                                                                    objSymbols.primary_category.slug = prop1.Value.ToString();
+                                                                                    objStory.primary_category.slug = prop1.Value.ToString();
                                                                                 }
                                                                             }
                                                                         }
@@ -1869,7 +1869,7 @@ namespace CalriNor.ViewModel
 
                                                                 if (prop.Name != null && prop.Name.ToString() == "url")
                                                                 {
-                                                                    objSymbols.url = prop.Value.ToString();
+                                                                    objStory.url = prop.Value.ToString();
                                                                 }
 
                                                                 if (prop.Name != null && prop.Name.ToString() == "image")
@@ -1882,7 +1882,7 @@ namespace CalriNor.ViewModel
                                                                             {
                                                                                 if (prop1.Name != null && prop1.Name.ToString() == "280_183_m")
                                                                                 {
-                                                                                    objSymbols.image = prop1.Value.ToString();
+                                                                                    objStory.image = prop1.Value.ToString();
                                                                                 }
                                                                             }
                                                                         }
@@ -1893,7 +1893,7 @@ namespace CalriNor.ViewModel
                                                                     }
                                                                 }
                                                             }
-                                                            objMostReadStoriesModel.data.Add(objSymbols);
+                                                            objMostReadStoriesModel.data.Add(objStory);
                                                         }
                                                     }
                                                 }
