@@ -479,7 +479,7 @@ namespace CalriNor.Common
 
 				foreach (MainMenuModel objModel in listMenu)
 				{
-					StackLayout stkChide = new StackLayout
+					StackLayout stkMenuItem = new StackLayout
 					{
 						HorizontalOptions = LayoutOptions.Start,
 						VerticalOptions = LayoutOptions.Center,
@@ -517,9 +517,9 @@ namespace CalriNor.Common
 						HeightRequest = 2,
 						BackgroundColor = Color.Transparent
 					};
-					stkChide.Children.Add(objbtn);
-					stkChide.Children.Add(oview);
-					HeaderMenu.Children.Add(stkChide);
+					stkMenuItem.Children.Add(objbtn);
+					stkMenuItem.Children.Add(oview);
+					HeaderMenu.Children.Add(stkMenuItem);
 				}
 				scrollView.Content = HeaderMenu;
 				stkMain.Children.Add(scrollView);

@@ -296,10 +296,10 @@ namespace CalriNor.Common
                 // children.
                 foreach (var item in objAutherDetailsModel.data)
                 {
-                    var AncestorGesture = new TapGestureRecognizer();
+                    var rowTap = new TapGestureRecognizer();
                     // The handler gets the row Grid as sender, and its BindingContext is set to
                     // the article below.
-                    AncestorGesture.Tapped += AuthorListItem_Click;
+                    rowTap.Tapped += AuthorListItem_Click;
                     var Item = new Grid
                     {
                         VerticalOptions = LayoutOptions.FillAndExpand,
@@ -385,7 +385,7 @@ namespace CalriNor.Common
                     Item.Children.Add(TextLayout, 0, 0);
                     Item.Children.Add(txtimgPanel, 1, 0);
                     Item.BindingContext = item;
-                    Item.GestureRecognizers.Add(AncestorGesture);
+                    Item.GestureRecognizers.Add(rowTap);
 
                     var break_line = new StackLayout
                     {

@@ -93,8 +93,8 @@ namespace CalriNor.Common
 
                 foreach (NewsDetailsModel item in list)
                 {
-                    TapGestureRecognizer openNodeGesture = new TapGestureRecognizer();
-                    openNodeGesture.Tapped += OpinionItem_Click;
+                    TapGestureRecognizer itemTap = new TapGestureRecognizer();
+                    itemTap.Tapped += OpinionItem_Click;
 
                     StackLayout stkChild = new StackLayout
                     {
@@ -334,9 +334,9 @@ namespace CalriNor.Common
                     lblCardInnerText1.FontSize = Device.OnPlatform(14, 16, 16);
                     lblCardInnerText1.FontFamily = "k010";
 
-                    // One openNodeGesture instance is shared by the title container and the whole
+                    // One itemTap instance is shared by the title container and the whole
                     // card container below. A tap on either one raises OpinionItem_Click.
-                    innercontainer.GestureRecognizers.Add(openNodeGesture);
+                    innercontainer.GestureRecognizers.Add(itemTap);
 
                     innercontainer.Children.Add(lblCardInnerText1);
 
@@ -346,7 +346,7 @@ namespace CalriNor.Common
                     stkUserContainer.Children.Add(innercontainer);
                     grdContainer.Children.Add(stkUserContainer, 1, 0);
 
-                    stkChildMainContainer.GestureRecognizers.Add(openNodeGesture);
+                    stkChildMainContainer.GestureRecognizers.Add(itemTap);
                     stkChildMainContainer.Children.Add(grdContainer);
 
                     stkChild.Children.Add(stkChildMainContainer);

@@ -280,8 +280,8 @@ namespace CalriNor.Common
 				// The carousel built below is expected to bind to the Pages and CurrentPage of
 				// this view model through the inherited context.
 				stackLayout.BindingContext = viewModel;
-				CarouselMethod CM = new CarouselMethod();
-				var pagesCarousel = CM.CreatePagesCarouselPhotoSlider();
+				CarouselMethod carouselBuilder = new CarouselMethod();
+				var pagesCarousel = carouselBuilder.CreatePagesCarouselPhotoSlider();
 				var leftView = new StackLayout
 				{
 					HorizontalOptions = LayoutOptions.StartAndExpand,

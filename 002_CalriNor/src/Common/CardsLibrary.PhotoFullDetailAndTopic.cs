@@ -270,9 +270,9 @@ namespace CalriNor.Common
                 // handler is given.
                 if (Share_Click != null)
                 {
-                    var tapGestureSmshan = new TapGestureRecognizer();
-                    tapGestureSmshan.Tapped += Share_Click;
-                    stkShareColumn.GestureRecognizers.Add(tapGestureSmshan);
+                    var tapShare = new TapGestureRecognizer();
+                    tapShare.Tapped += Share_Click;
+                    stkShareColumn.GestureRecognizers.Add(tapShare);
                 }
 
                 stkShareColumn.Children.Add(lblShare);

@@ -268,12 +268,12 @@ namespace CalriNor.Common
                         if (CrossConnectivity.Current.IsConnected)
                         {
                             StackLayout HomeBottomAds = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.Start };
-                            var nativement = new AdBanner();
-                            nativement.unitId = String.Empty;
-                            nativement.Size = AdBanner.Sizes.LargeBanner;
-                            HomeBottomAds.Children.Add(nativement);
+                            var adBanner = new AdBanner();
+                            adBanner.unitId = String.Empty;
+                            adBanner.Size = AdBanner.Sizes.LargeBanner;
+                            HomeBottomAds.Children.Add(adBanner);
                             // The banner is handed its parent stack, which starts hidden.
-                            nativement.ParentControl = HomeBottomAds;
+                            adBanner.ParentControl = HomeBottomAds;
                             HomeBottomAds.IsVisible = false;
 
                             // The ad gets its own Auto row i, and the tile goes in the next row.

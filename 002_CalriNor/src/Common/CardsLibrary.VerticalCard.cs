@@ -64,12 +64,12 @@ namespace CalriNor.Common
                 {
                     // The tap hands storyId to the handler as CommandParameter, and the header's
                     // BindingContext is set to the front-visibility flag.
-                    var gesturm = new TapGestureRecognizer()
+                    var headerTap = new TapGestureRecognizer()
                     {
                         CommandParameter = storyId,
                     };
-                    gesturm.Tapped += Header_Click;
-                _StackLayout3.GestureRecognizers.Add(gesturm);
+                    headerTap.Tapped += Header_Click;
+                _StackLayout3.GestureRecognizers.Add(headerTap);
                 _StackLayout3.BindingContext = _is_visible_on_front;
                         FontAwesomeLabel _FontAwesomeLabel = new FontAwesomeLabel
                         {

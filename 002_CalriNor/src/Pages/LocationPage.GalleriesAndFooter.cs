@@ -34,8 +34,8 @@ namespace CalriNor.Pages
                 // queuing the delegate, not exceptions thrown inside it.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    VideoPhotoGalleryModel tepObject = e as VideoPhotoGalleryModel;
-                    if (tepObject != null)
+                    VideoPhotoGalleryModel galleryModel = e as VideoPhotoGalleryModel;
+                    if (galleryModel != null)
                     {
                         // The loader is removed once, on the first result that carries data.
                         // Contains is checked first so a second callback doesn't try to remove a
@@ -45,10 +45,10 @@ namespace CalriNor.Pages
                         {
                             // The full data list is kept so the category popup can later switch
                             // the gallery by matching Data.key, without another request.
-                            objPhotoGalleryModel = tepObject.data;
-                            if (tepObject.data != null && tepObject.data.Count > 0)
+                            objPhotoGalleryModel = galleryModel.data;
+                            if (galleryModel.data != null && galleryModel.data.Count > 0)
                             {
-                                if (tepObject.data[0] != null)
+                                if (galleryModel.data[0] != null)
                                 {
                                     if (CrossConnectivity.Current.IsConnected) { stkNoInternet.IsVisible = false; }
 
@@ -65,9 +65,9 @@ namespace CalriNor.Pages
                                     }
                                     // Only the first Data entry is shown at first; the other
                                     // entries are reached through the category popup.
-                                    stkPhotoGallery.Children.Add(objCardsLibrary.PhotoGallery_Horizontal("PHOTO GALLERY", null, null, EodListItem_Click, null, PhotoGalleryCategory_Click, tepObject.data[0].item, tepObject.data[0].key));
+                                    stkPhotoGallery.Children.Add(objCardsLibrary.PhotoGallery_Horizontal("PHOTO GALLERY", null, null, EodListItem_Click, null, PhotoGalleryCategory_Click, galleryModel.data[0].item, galleryModel.data[0].key));
                                 }
-                                if (tepObject.categories != null && tepObject.categories.Count > 0)
+                                if (galleryModel.categories != null && galleryModel.categories.Count > 0)
                                 {
                                     // The category list is rebuilt from scratch on every result,
                                     // so repeated loads don't duplicate the entries.
@@ -75,7 +75,7 @@ namespace CalriNor.Pages
 
                                     if (CrossConnectivity.Current.IsConnected) { stkNoInternet.IsVisible = false; }
 
-                                    foreach (CategoryDetails cat in tepObject.categories)
+                                    foreach (CategoryDetails cat in galleryModel.categories)
                                     {
                                         // Each category row carries its CategoryDetails as
                                         // BindingContext. The tap handler reads it back from the
@@ -114,8 +114,8 @@ namespace CalriNor.Pages
                             // Unlike the photo branch, there is no null check on data[0] here, so
                             // a null first entry makes the Video_Horizontal call throw inside the
                             // main-thread delegate.
-                            objVideoGalleryModel = tepObject.data;
-                            if (tepObject.data != null && tepObject.data.Count > 0)
+                            objVideoGalleryModel = galleryModel.data;
+                            if (galleryModel.data != null && galleryModel.data.Count > 0)
                             {
                                 if (CrossConnectivity.Current.IsConnected) { stkNoInternet.IsVisible = false; }
 
@@ -127,15 +127,15 @@ namespace CalriNor.Pages
                                 {
                                     stkVideoGallery.Children.Clear();
                                 }
-                                stkVideoGallery.Children.Add(objCardsLibrary.Video_Horizontal("VIDEOS", null, EodListItem_Click, null, VideoGalleryCategory_Click, tepObject.data[0].item, tepObject.data[0].key));
+                                stkVideoGallery.Children.Add(objCardsLibrary.Video_Horizontal("VIDEOS", null, EodListItem_Click, null, VideoGalleryCategory_Click, galleryModel.data[0].item, galleryModel.data[0].key));
                             }
-                            if (tepObject.categories != null && tepObject.categories.Count > 0)
+                            if (galleryModel.categories != null && galleryModel.categories.Count > 0)
                             {
                                 stkVideoGalleryCat.Children.Clear();
 
                                 if (CrossConnectivity.Current.IsConnected) { stkNoInternet.IsVisible = false; }
 
-                                foreach (CategoryDetails cat in tepObject.categories)
+                                foreach (CategoryDetails cat in galleryModel.categories)
                                 {
                                     StackLayout _stkPhotoGalleryCat = new StackLayout
                                     {
@@ -207,13 +207,13 @@ namespace CalriNor.Pages
             // a CategoryPage for that id instead.
             if (catdetails != null && catdetails.id == "#")
             {
-                Data tepData = objPhotoGalleryModel.Where<Data>(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
+                Data categoryData = objPhotoGalleryModel.Where<Data>(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
 
                 // If no entry matches the key, the current gallery stays as it is.
-                if (tepData != null)
+                if (categoryData != null)
                 {
                     stkPhotoGallery.Children.Clear();
-                    stkPhotoGallery.Children.Add(objCardsLibrary.PhotoGallery_Horizontal("PHOTO GALLERY", null, null, EodListItem_Click, null, PhotoGalleryCategory_Click, tepData.item, tepData.key));
+                    stkPhotoGallery.Children.Add(objCardsLibrary.PhotoGallery_Horizontal("PHOTO GALLERY", null, null, EodListItem_Click, null, PhotoGalleryCategory_Click, categoryData.item, categoryData.key));
                 }
             }
             else
@@ -249,12 +249,12 @@ namespace CalriNor.Pages
 
             if (catdetails != null && catdetails.id == "#")
             {
-                Data tepData = objVideoGalleryModel.Where<Data>(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
+                Data categoryData = objVideoGalleryModel.Where<Data>(x => x.key.ToLower() == catdetails.name.ToLower()).FirstOrDefault();
 
-                if (tepData != null)
+                if (categoryData != null)
                 {
                     stkVideoGallery.Children.Clear();
-                    stkVideoGallery.Children.Add(objCardsLibrary.Video_Horizontal("VIDEOS", null, EodListItem_Click, null, VideoGalleryCategory_Click, tepData.item, lblCatName.Text));
+                    stkVideoGallery.Children.Add(objCardsLibrary.Video_Horizontal("VIDEOS", null, EodListItem_Click, null, VideoGalleryCategory_Click, categoryData.item, lblCatName.Text));
                 }
             }
             else

@@ -36,7 +36,7 @@ namespace CalriNor.Pages
         string _img;
 
         /// <summary>
-        /// Index into objTravelNewsList of the photo shown in the top image section.
+        /// Index into photoList of the photo shown in the top image section.
         /// PrevItemClick and NextItemClick change it, and GetDetails resets it to the first photo.
         /// </summary>
         int current = 0;
@@ -125,7 +125,7 @@ namespace CalriNor.Pages
         StackLayout stkHeader;
         private string filter_stories = "";
         bool isPagingEnable = true;
-        List<PhotoDetailsModel> objTravelNewsList = new List<PhotoDetailsModel>();
+        List<PhotoDetailsModel> photoList = new List<PhotoDetailsModel>();
         StackLayout stkTopImageSections = new StackLayout
         {
             HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -880,12 +880,12 @@ namespace CalriNor.Pages
                         catch
                         { }
 
-                        // objTravelNewsList and stkTopImageSections are page-level fields reused
+                        // photoList and stkTopImageSections are page-level fields reused
                         // on every rebuild. Without clearing them, photos from the previously
                         // shown story would stay in the slider.
-                        if (objTravelNewsList != null)
+                        if (photoList != null)
                         {
-                            objTravelNewsList.Clear();
+                            photoList.Clear();
                         }
                         if (stkTopImageSections.Children != null && stkTopImageSections.Children.Count > 0)
                         {
@@ -897,7 +897,7 @@ namespace CalriNor.Pages
                             {
                                 // One slider entry per gallery photo. The share, comment and like
                                 // counts are fixed strings, not values from the response.
-                                objTravelNewsList.Add(new PhotoDetailsModel
+                                photoList.Add(new PhotoDetailsModel
                                 {
                                     title = items.title,
                                     source = items.url,
@@ -915,7 +915,7 @@ namespace CalriNor.Pages
                         }
                         else if (lstNewsDetailsModel[a] != null)
                         {
-                            objTravelNewsList.Add(new PhotoDetailsModel
+                            photoList.Add(new PhotoDetailsModel
                             {
                                 title = lstNewsDetailsModel[a].title,
                                 source = "",
@@ -929,7 +929,7 @@ namespace CalriNor.Pages
                             });
                         }
                         // The slider opens on the first photo.
-                        stkAllContentHolder.Children.Add(GetDetails(storyDetalsModel, objTravelNewsList[0]));
+                        stkAllContentHolder.Children.Add(GetDetails(storyDetalsModel, photoList[0]));
 
                         scrPage.Content = stkAllContentHolder;
                         stkContents.Children.Add(scrPage);
@@ -1203,7 +1203,7 @@ namespace CalriNor.Pages
                 data.Children.Add(CommonFunctions.AdReturn("belowpagination"));
 
                 // The index is reset and the slider is drawn with the entry passed in (the first
-                // photo). Prev/Next redraw it from objTravelNewsList.
+                // photo). Prev/Next redraw it from photoList.
                 current = 0;
                 this.stkTopImageSections.Children.Add(objCardsLibrary.PhotoDetail_Multiple(photoDetail, current, PhotoDetailItem_Click, PrevItemClick, NextItemClick));
 
@@ -1312,7 +1312,7 @@ namespace CalriNor.Pages
                 current--;
                 stkTopImageSections.Children.Clear();
 
-                var content = objTravelNewsList[current];
+                var content = photoList[current];
                 stkTopImageSections.Children.Add(objCardsLibrary.PhotoDetail_Multiple(content, current, PhotoDetailItem_Click, PrevItemClick, NextItemClick));
             }
         }
@@ -1320,12 +1320,12 @@ namespace CalriNor.Pages
         private void NextItemClick(object sender, EventArgs e)
         {
             // Clamped to the last photo. With an empty list, Count - 1 is -1 and nothing happens.
-            if (current < objTravelNewsList.Count - 1)
+            if (current < photoList.Count - 1)
             {
                 current++;
                 stkTopImageSections.Children.Clear();
 
-                var content = objTravelNewsList[current];
+                var content = photoList[current];
                 stkTopImageSections.Children.Add(objCardsLibrary.PhotoDetail_Multiple(content, current, PhotoDetailItem_Click, PrevItemClick, NextItemClick));
             }
         }

@@ -25,10 +25,10 @@ namespace CalriNor.Pages
         PhotoDetailsModel photoDetail;
         CardsLibrary objCardsLibrary = new CardsLibrary();
         /// <summary>
-        /// One-based position in objTravelNewsList; the list index is always current - 1.
+        /// One-based position in photoList; the list index is always current - 1.
         /// </summary>
         int current = 1;
-        List<PhotoDetailsModel> objTravelNewsList = new List<PhotoDetailsModel>();
+        List<PhotoDetailsModel> photoList = new List<PhotoDetailsModel>();
         public PhotoDetailsFull(PhotoDetailsModel photoDetail)
         {
 
@@ -175,7 +175,7 @@ namespace CalriNor.Pages
         {
             try
             {
-                var ItemSelected = objTravelNewsList[current - 1];
+                var ItemSelected = photoList[current - 1];
             }
             catch { return; }
         }
@@ -197,13 +197,13 @@ namespace CalriNor.Pages
         void NextItemClick(object sender, EventArgs e)
         {
             // At the last item nothing happens; current never goes past Count.
-            if (current < objTravelNewsList.Count)
+            if (current < photoList.Count)
             {
                 current = current + 1;
-                var ItemSeleceted = objTravelNewsList[current - 1];
+                var ItemSeleceted = photoList[current - 1];
                 this.stkContents.Children.Clear();
                 // The last item gets a null next handler, so no next action is offered.
-                if (objTravelNewsList.Count == current)
+                if (photoList.Count == current)
                     this.stkContents.Children.Add(objCardsLibrary.PhotoFullDetail_Multiple(ItemSeleceted, current, BackNavClick, PrevItemClick, null, StkLike_Click, StkComment_Click, Share_Click, pinch_PinchUpdated, pan_PanUpdated));
                 else
                     this.stkContents.Children.Add(objCardsLibrary.PhotoFullDetail_Multiple(ItemSeleceted, current, BackNavClick, PrevItemClick, NextItemClick, StkLike_Click, StkComment_Click, Share_Click, pinch_PinchUpdated, pan_PanUpdated));
@@ -214,7 +214,7 @@ namespace CalriNor.Pages
             if (current > 1)
             {
                 current = current - 1;
-                var ItemSeleceted = objTravelNewsList[current - 1];
+                var ItemSeleceted = photoList[current - 1];
                 this.stkContents.Children.Clear();
                 // The first item gets a null previous handler.
                 if (current == 1)

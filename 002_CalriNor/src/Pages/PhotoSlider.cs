@@ -88,7 +88,7 @@ namespace CalriNor.Pages
         string filter_stories = "";
         bool isPagingEnable = true;
         StoryDetalsModel objStoryDetalsModel;
-        List<PhotoDetailsModel> objTravelNewsList = new List<PhotoDetailsModel>();
+        List<PhotoDetailsModel> photoList = new List<PhotoDetailsModel>();
         StackLayout stkTopImageSections = new StackLayout
         {
             HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -826,12 +826,12 @@ namespace CalriNor.Pages
                                 {
                                 }
 
-                                // objTravelNewsList and stkTopImageSections are fields shared by
+                                // photoList and stkTopImageSections are fields shared by
                                 // every build, so they are emptied before the current story fills
                                 // them.
-                                if (objTravelNewsList != null)
+                                if (photoList != null)
                                 {
-                                    objTravelNewsList.Clear();
+                                    photoList.Clear();
                                 }
                                 if (stkTopImageSections.Children != null && stkTopImageSections.Children.Count > 0)
                                 {
@@ -844,7 +844,7 @@ namespace CalriNor.Pages
                                 {
                                     foreach (PhotoDetailsModel item in lstNewsDetailsModel[i].photo_gallery)
                                     {
-                                        objTravelNewsList.Add(
+                                        photoList.Add(
                                             new PhotoDetailsModel
                                             {
                                                 title = item.title,
@@ -863,7 +863,7 @@ namespace CalriNor.Pages
                                 }
                                 else if (lstNewsDetailsModel[i] != null)
                                 {
-                                    objTravelNewsList.Add(
+                                    photoList.Add(
                                             new PhotoDetailsModel
                                             {
                                                 title = lstNewsDetailsModel[i].title,
@@ -878,7 +878,7 @@ namespace CalriNor.Pages
                                             }
                                         );
                                 }
-                                stkPage.Children.Add(GetDetails(storyDetalsModel, objTravelNewsList));
+                                stkPage.Children.Add(GetDetails(storyDetalsModel, photoList));
                                 scrPage.Content = stkPage;
                                 stkContents.Children.Add(scrPage);
                                 story_detail.Children.Add(stkContents);
@@ -1064,27 +1064,27 @@ namespace CalriNor.Pages
                     LineHeight = 4
                 };
                 stkcompleteDetails.Children.Add(lblTopTitle);
-                string _petDetailDate = string.Empty;
+                string detailDate = string.Empty;
                 if (photoDetail != null)
                 {
                     // The modified date wins over the published date. Blank or whitespace-only
                     // values are skipped.
                     if (!string.IsNullOrEmpty(storyDetalsModel.data.modified_date) && storyDetalsModel.data.modified_date.Trim() != "")
                     {
-                        _petDetailDate = storyDetalsModel.data.modified_date;
+                        detailDate = storyDetalsModel.data.modified_date;
                     }
                     else if (!string.IsNullOrEmpty(storyDetalsModel.data.published_date) && storyDetalsModel.data.published_date.Trim() != "")
                     {
-                        _petDetailDate = storyDetalsModel.data.published_date;
+                        detailDate = storyDetalsModel.data.published_date;
                     }
                 }
 
-                if (!string.IsNullOrEmpty(_petDetailDate))
+                if (!string.IsNullOrEmpty(detailDate))
                 {
                     // Convert.ToDateTime throws on text it cannot parse. The catch then skips the
                     // rest of this method, including the related sections and the latest-news
                     // request.
-                    DateTime dt = Convert.ToDateTime(_petDetailDate);
+                    DateTime dt = Convert.ToDateTime(detailDate);
                     // Example output: "Mon, 3 June 2019, 14:05 PM". HH is the 24-hour clock, and
                     // the AM/PM designator is added next to it.
                     string date = string.Format("{0:ddd, d MMMM yyyy, HH:mm tt}", dt);
@@ -1291,7 +1291,7 @@ namespace CalriNor.Pages
                 isFooterClick = true;
                 try
                 {
-                    var details = objTravelNewsList[index];
+                    var details = photoList[index];
                     Navigation.PushModalAsync(new PhotoDetailsFull(details));
                 }
                 catch { }

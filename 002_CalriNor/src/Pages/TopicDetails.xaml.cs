@@ -308,7 +308,7 @@ namespace CalriNor.Pages
             {
                 StackLayout slWatchSticky = sender as StackLayout;
                 string catName = string.Empty;
-                try { var labelressourceYoutubeCartSticky = slWatchSticky.Children[0] as Label; catName = labelressourceYoutubeCartSticky.Text; } catch { }
+                try { var lblCategory = slWatchSticky.Children[0] as Label; catName = lblCategory.Text; } catch { }
                 Navigation.PushAsync(new CategoryListing("", catName, true, "", pageName + "_"));
             }
             catch { }
@@ -410,7 +410,7 @@ namespace CalriNor.Pages
                 // The tapped item's BindingContext may be a HomeModel or a NewsDetailsModel. With
                 // neither, the id and slug stay empty and the default story route is used.
                 HomeModel _homeTabbedViewListingModel = ((dynamic)sender).BindingContext as HomeModel; if (_homeTabbedViewListingModel != null) { content_type_id = _homeTabbedViewListingModel.content_type_id; slug = _homeTabbedViewListingModel.Slug; }
-                else { NewsDetailsModel _objHomeTelevisionModel = ((dynamic)sender).BindingContext as NewsDetailsModel; if (_objHomeTelevisionModel != null) { content_type_id = _objHomeTelevisionModel.content_type_id; slug = _objHomeTelevisionModel.slug; } }
+                else { NewsDetailsModel story = ((dynamic)sender).BindingContext as NewsDetailsModel; if (story != null) { content_type_id = story.content_type_id; slug = story.slug; } }
                 try { DependencyService.Get<IGTManager>().Track_App_Event("Story_list", "Story Detail"); } catch { }
                 // Content type 41 opens a story, 42 a photo page, 43 a photo slider and 44 a
                 // video. Any other id opens a story.

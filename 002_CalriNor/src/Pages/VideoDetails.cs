@@ -970,7 +970,7 @@ namespace CalriNor.Pages
 
                 StackLayout _stkSelecteddate = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, Spacing = 0 };
 
-                StackLayout _actionbarstoryBond = new StackLayout { Padding = new Thickness(0, 2, 0, 0), HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
+                StackLayout stkDate = new StackLayout { Padding = new Thickness(0, 2, 0, 0), HorizontalOptions = LayoutOptions.StartAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
 
                 if (!string.IsNullOrWhiteSpace(data.show_datetime))
                 {
@@ -979,10 +979,10 @@ namespace CalriNor.Pages
                         // The published date is shown only when show_datetime is "yes" or "true",
                         // in any case. A date that cannot be parsed throws and aborts the rest of
                         // the details build.
-                        DateTime dateet = Convert.ToDateTime(data.published_date);
-                        string dt = " | " + string.Format("{0:ddd, d MMMM yyyy, HH:mm tt}", dateet);
+                        DateTime publishedDate = Convert.ToDateTime(data.published_date);
+                        string dt = " | " + string.Format("{0:ddd, d MMMM yyyy, HH:mm tt}", publishedDate);
                         ExtendedLabel lbldt = new ExtendedLabel { TextColor = Color.FromHex("555555"), FontFamily = "Montserrat-Light", Text = dt, LineBreakMode = LineBreakMode.WordWrap, FontSize = 10 };
-                        _actionbarstoryBond.Children.Add(lbldt);
+                        stkDate.Children.Add(lbldt);
                     }
                 }
 
@@ -1022,7 +1022,7 @@ namespace CalriNor.Pages
 
 
                     stkMoreBy.Children.Add(lblmb);
-                    stkMoreBy.Children.Add(_actionbarstoryBond);
+                    stkMoreBy.Children.Add(stkDate);
                 }
 
                 stkAll.Children.Add(stkTitleContainer);

@@ -104,15 +104,15 @@ namespace CalriNor.ViewModel
                 {
                     // Parsed into an untyped token tree so each property can be matched by name
                     // below. The root must be a JSON object.
-                    dynamic stuff = JsonConvert.DeserializeObject(strData);
+                    dynamic parsed = JsonConvert.DeserializeObject(strData);
 
                     // An empty object skips parsing, and listeners get the model with only the
                     // fields set above. A root that parses to a bare value is not a container, so
                     // the cast throws into the catch below. (A dynamic .Count on a JObject would read
                     // a JSON property named "Count" instead, and skip every reply.)
-                    if (stuff != null && ((JContainer)stuff).Count > 0)
+                    if (parsed != null && ((JContainer)parsed).Count > 0)
                     {
-                        foreach (var item in stuff)
+                        foreach (var item in parsed)
                         {
                             // This cast sits outside the per-property try. A root array makes it
                             // throw, which ends the loop and lands in the outer parse catch,
@@ -286,10 +286,10 @@ namespace CalriNor.ViewModel
                 }
                 try
                 {
-                    dynamic stuff = JsonConvert.DeserializeObject(strData);
-                    if (stuff != null && ((JContainer)stuff).Count > 0)
+                    dynamic parsed = JsonConvert.DeserializeObject(strData);
+                    if (parsed != null && ((JContainer)parsed).Count > 0)
                     {
-                        foreach (var item in stuff)
+                        foreach (var item in parsed)
                         {
                             // Same rule as in the states lookup: a root that is not an object
                             // fails this cast outside the per-property try.
@@ -511,10 +511,10 @@ namespace CalriNor.ViewModel
                 }
                 try
                 {
-                    dynamic stuff = JsonConvert.DeserializeObject(strData);
-                    if (stuff != null && ((JContainer)stuff).Count > 0)
+                    dynamic parsed = JsonConvert.DeserializeObject(strData);
+                    if (parsed != null && ((JContainer)parsed).Count > 0)
                     {
-                        foreach (var item in stuff)
+                        foreach (var item in parsed)
                         {
                             // Same rule as above: the root must be an object for this cast to
                             // succeed.
