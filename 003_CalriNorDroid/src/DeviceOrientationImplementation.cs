@@ -24,18 +24,18 @@ namespace CalriNor.Droid
         }
         public void GetOrientation()
         {
-            var myOrientation = (MainActivity)Xamarin.Forms.Forms.Context;
+            var activity = (MainActivity)Xamarin.Forms.Forms.Context;
             // Follows the sensor when the app setting allows rotation, otherwise locks to
             // portrait.
             if (App.DeviceScreenOrientation)
-                ((Android.App.Activity)myOrientation).RequestedOrientation = Android.Content.PM.ScreenOrientation.Sensor;
+                activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Sensor;
             else
-                ((Android.App.Activity)myOrientation).RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
+                activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
         }
         public void SetPortraitOrientation()
         {
-            var myOrientation = (MainActivity)Xamarin.Forms.Forms.Context;
-            ((Android.App.Activity)myOrientation).RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
+            var activity = (MainActivity)Xamarin.Forms.Forms.Context;
+            activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.Portrait;
             ShowStatusBar();
         }
         public void SetLandscapeOrientation()
@@ -43,8 +43,8 @@ namespace CalriNor.Droid
             // Fullscreen is set before rotating so the status bar is already hidden when landscape
             // is drawn.
             HideStatusBar();
-            var myOrientation = (MainActivity)Xamarin.Forms.Forms.Context;
-            ((Android.App.Activity)myOrientation).RequestedOrientation = Android.Content.PM.ScreenOrientation.SensorLandscape;
+            var activity = (MainActivity)Xamarin.Forms.Forms.Context;
+            activity.RequestedOrientation = Android.Content.PM.ScreenOrientation.SensorLandscape;
         }
         public void HideStatusBar()
         {

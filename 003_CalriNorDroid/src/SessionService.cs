@@ -295,8 +295,8 @@ namespace CalriNor.Droid
                 TimeSpan ts = new TimeSpan(dt.Day, dt.Hour, dt.Minute, dt.Second);
                 // GetOfflineJsonData parses this string back as a double and recomputes it the
                 // same way. Both sides must keep this exact format for comparisons to hold.
-                var year = dt.Year.ToString() + dt.Month.ToString() + ts.TotalMinutes.ToString();
-                string fileName = fileNameId + "_" + year + ".txt";
+                var stamp = dt.Year.ToString() + dt.Month.ToString() + ts.TotalMinutes.ToString();
+                string fileName = fileNameId + "_" + stamp + ".txt";
 
                 // OpenWrite does not truncate. This is a new file name per minute, so it normally
                 // starts empty.
