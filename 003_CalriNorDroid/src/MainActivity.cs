@@ -87,7 +87,7 @@ namespace CalriNor.Droid
             App.ScreenHeight = (int)(Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density);
 
             // Status bar colouring needs API 21 or later.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 RunOnUiThread(() =>
                 {
@@ -114,7 +114,6 @@ namespace CalriNor.Droid
             {
 
             }
-            var yield = Task.Yield();
             Task.Run(() =>
             {
                 try

@@ -244,7 +244,7 @@ namespace CalriNor.Common
                         Slug = obj.slug,
                         content_type_id = obj.content_type_id,
                         sPageName = sPage,
-                        photo_gallery_count = Convert.ToString("+" + iCount),
+                        photo_gallery_count = "+" + iCount,
                         VisibilityPhotoGalleryCount = bGallayCount,
                         VisibilityVideoThumbnail = bVideoThumb,
                         GASource = GAsource

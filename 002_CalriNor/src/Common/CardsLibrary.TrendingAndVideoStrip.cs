@@ -334,7 +334,7 @@ namespace CalriNor.Common
                     {
                         Text = Controls.Icon.video_player,
                         TextColor = Color.White,
-                        FontSize = (double)20,
+                        FontSize = 20,
                         HorizontalOptions = LayoutOptions.Center,
                         VerticalOptions = LayoutOptions.Center,
                         FontFamily = "fontello"

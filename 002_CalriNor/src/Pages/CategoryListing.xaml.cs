@@ -434,7 +434,7 @@ namespace CalriNor.Pages
                 // choice in the popup can overwrite the shown name.
                 StackLayout catStk = (sender as StackLayout);
 
-                stkCatpopupLbl = (((StackLayout)(catStk as StackLayout)).Children[0] as Label);
+                stkCatpopupLbl = (catStk.Children[0] as Label);
                 PopUpPhotoGalleryCat.IsVisible = true;
                 stkPhotoGalleryCat.IsVisible = true;
                 stkVideoGalleryCat.IsVisible = false;
@@ -451,7 +451,7 @@ namespace CalriNor.Pages
             {
                 StackLayout catStk = (sender as StackLayout);
 
-                stkVideoCatpopupLbl = (((StackLayout)(catStk as StackLayout)).Children[0] as Label);
+                stkVideoCatpopupLbl = (catStk.Children[0] as Label);
                 PopUpPhotoGalleryCat.IsVisible = true;
                 stkPhotoGalleryCat.IsVisible = false;
                 stkVideoGalleryCat.IsVisible = true;

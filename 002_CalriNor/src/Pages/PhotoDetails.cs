@@ -1440,7 +1440,7 @@ namespace CalriNor.Pages
                         // not already saved.
                         if (lblBook.TextColor == Color.White)
                         {
-                            bool thinkSo = await DisplayAlert("", "Save limit exceeded. Kindly remove some stories from favorites.", "Ok", "Cancel");
+                            await DisplayAlert("", "Save limit exceeded. Kindly remove some stories from favorites.", "Ok", "Cancel");
                         }
 
                     }

@@ -1858,9 +1858,9 @@ namespace CalriNor.Pages
 
             try
             {
-                title = (((StackLayout)(stkLayout)).Children[0] as Label).Text;
+                title = (stkLayout.Children[0] as Label).Text;
 
-                Label lblLabel = ((StackLayout)(stkLayout)).Children[1] as Label;
+                Label lblLabel = stkLayout.Children[1] as Label;
                 id = lblLabel.Text;
 
                 try
