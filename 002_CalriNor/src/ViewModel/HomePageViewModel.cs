@@ -115,7 +115,7 @@ namespace CalriNor.ViewModel
                     // This fixed tail of fld, size and device is repeated in GetHomeNewsData,
                     // GetHomeNewsPagging, GetHomeFirstNewsData and SaveJSONHomeNewsData. A change
                     // here has to be copied there to keep the requests identical.
-                    parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                    parameter = parameter + "&fld=" + Constant.fields;
                     // Two image sizes are requested as a comma-separated list: 425×278 and
                     // 280×183.
                     parameter = parameter + "&size=425_278,280_183";
@@ -191,7 +191,7 @@ namespace CalriNor.ViewModel
                     {
                         parameter = parameter + "&story_type=" + story_type;
                     }
-                    parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                    parameter = parameter + "&fld=" + Constant.fields;
                     parameter = parameter + "&size=425_278,280_183";
                     parameter = parameter + "&device=app";
                     var response = await client.GetAsync(StrURL + parameter);
@@ -296,7 +296,7 @@ namespace CalriNor.ViewModel
                         {
                             parameter = parameter + "&source=" + source;
                         }
-                        parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                        parameter = parameter + "&fld=" + Constant.fields;
                         parameter = parameter + "&size=425_278,280_183";
                         parameter = parameter + "&device=app";
                         var response = await client.GetAsync(StrURL + parameter);
@@ -2054,7 +2054,7 @@ namespace CalriNor.ViewModel
                         {
                             parameter = parameter + "&story_type=" + story_type;
                         }
-                        parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                        parameter = parameter + "&fld=" + Constant.fields;
                         parameter = parameter + "&size=425_278,280_183";
                         parameter = parameter + "&device=app";
                         if(page > 0)
@@ -2147,7 +2147,7 @@ namespace CalriNor.ViewModel
                         {
                             parameter = parameter + "&story_type=" + story_type;
                         }
-                        parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                        parameter = parameter + "&fld=" + Constant.fields;
                         parameter = parameter + "&size=425_278,280_183";
                         parameter = parameter + "&device=app";
                         var response = await client.GetAsync(StrURL + parameter);
@@ -2213,7 +2213,7 @@ namespace CalriNor.ViewModel
                     {
                         parameter = parameter + "&story_type=" + story_type;
                     }
-                    parameter = parameter + "&fld=id,title,content_type_id,image,url,author,primary_category,slug,share_facebook_url,share_twitter_url,shorten_url,photo_gallery_count";
+                    parameter = parameter + "&fld=" + Constant.fields;
                     parameter = parameter + "&size=425_278,280_183";
                     parameter = parameter + "&device=app";
                     // .Result wraps failures in AggregateException. The outer catch swallows it
