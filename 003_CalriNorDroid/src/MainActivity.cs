@@ -59,7 +59,7 @@ namespace CalriNor.Droid
 
                 // Setup runs on a pool thread so LoadApplication is not delayed; window changes
                 // inside it are posted back to the UI thread.
-                ThreadPool.QueueUserWorkItem(o => SlowMethod(bundle));
+                ThreadPool.QueueUserWorkItem(o => InitializeInBackground(bundle));
                 LoadApplication(new App());
             }
             catch
@@ -68,7 +68,7 @@ namespace CalriNor.Droid
             }
         }
 
-        private void SlowMethod(Bundle bundle)
+        private void InitializeInBackground(Bundle bundle)
         {
             RunOnUiThread(() =>
             {

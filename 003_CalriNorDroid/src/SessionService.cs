@@ -849,11 +849,11 @@ namespace CalriNor.Droid
             }
         }
 
-        public void getTutorialData()
+        public void LoadServerSettings()
         {
             try
             {
-                SlowMethod();
+                RefreshServerSettings();
             }
             catch
             {
@@ -863,7 +863,7 @@ namespace CalriNor.Droid
         /// Loads the saved settings, then fetches fresh ones when none have been saved or the last
         /// save is more than one day old.
         /// </summary>
-        private void SlowMethod()
+        private void RefreshServerSettings()
         {
             try
             {

@@ -57,7 +57,7 @@ namespace CalriNor.Tests
         {
             var pages = new List<HomeModel> { new HomeModel { Title = "First" }, new HomeModel { Title = "Second" } };
             var viewModel = new SwitcherPageViewModel { Pages = pages };
-            var carousel = new CarouselMethod().CreatePagesCarousel1();
+            var carousel = new CarouselMethod().CreateBreakingNewsCarousel();
             carousel.BindingContext = viewModel;
             Assert.Same(pages[0], carousel.Content.BindingContext);
 

@@ -69,7 +69,7 @@ namespace CalriNor.Common
                 slLayout.BindingContext = switchPage;
 
                 var carouselBuilder = new CarouselMethod();
-                var pagesCarousel = carouselBuilder.CreatePagesCarousel1();
+                var pagesCarousel = carouselBuilder.CreateBreakingNewsCarousel();
 
                 Layout.Children.Add(pagesCarousel);
 

@@ -16,7 +16,7 @@ namespace CalriNor.Common
         }
 
         /// <summary>The breaking news ticker.</summary>
-        public CarouselLayout CreatePagesCarousel1()
+        public CarouselLayout CreateBreakingNewsCarousel()
         {
             return Create(typeof(BreakingNewsView));
         }

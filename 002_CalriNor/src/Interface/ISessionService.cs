@@ -27,7 +27,7 @@ namespace CalriNor.Interface
         bool IsExist(string folderName, string fileName, string slug);
         List<NewsDetailsOfflineModel> GetAllBookMarked(string folderName, string fileName);
         List<string> GetAllSearchedWords(string folderName, string fileName, string word);
-        void getTutorialData();
+        void LoadServerSettings();
         void SaveHomeoffData(HomePageModel homePageModel);
         HomePageModel GetSaveHomeoffData();
         void SaveMenuoffData(MenuModel menuModel, string fileName);

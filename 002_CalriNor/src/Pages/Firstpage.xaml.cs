@@ -61,7 +61,7 @@ namespace CalriNor.Pages
                     // Saved home content lets the app open without the network. Null means nothing
                     // is cached.
                     // The saved server settings apply before the first request.
-                    DependencyService.Get<ISessionService>().getTutorialData();
+                    DependencyService.Get<ISessionService>().LoadServerSettings();
                     CommonFunctions.objcHomePageModel = DependencyService.Get<ISessionService>().GetSaveHomeoffData();
 
                     if (CommonFunctions.objcHomePageModel != null)

@@ -343,7 +343,7 @@ namespace CalriNor.Pages
         /// Switches the page to another city. A city whose is_visible_on_front is "no" (compared
         /// case-insensitively) opens a separate page instead. A missing value counts as "yes".
         /// </summary>
-        public void CityItem_Click1(object sender, EventArgs e)
+        public void CityItem_Click(object sender, EventArgs e)
         {
             try
             {

@@ -202,7 +202,7 @@ namespace CalriNor.Pages
         #region Data
         /// <summary>
         /// Chooses which list to request, a state's cities or the cities under _sId. It also sets
-        /// stateToCityCase, which searchVM_GetNetworkFeedHandle1 reads once when the response
+        /// stateToCityCase, which searchVM_GetStateCityListHandle reads once when the response
         /// arrives.
         /// </summary>
         private void GetData()
@@ -508,7 +508,7 @@ namespace CalriNor.Pages
         /// Handles the state/city list response. It works out the level, builds the picker list and
         /// then loads either the city view or the state view.
         /// </summary>
-        void searchVM_GetNetworkFeedHandle1(object sender, EventArgs e)
+        void searchVM_GetStateCityListHandle(object sender, EventArgs e)
         {
             try
             {
@@ -572,9 +572,9 @@ namespace CalriNor.Pages
                             int currVal = i;
                             TapGestureRecognizer tapGestureTopMenuItemClick = new TapGestureRecognizer();
 
-                            // CityItem_Click1 gets the StateCity through the row's BindingContext,
+                            // CityItem_Click gets the StateCity through the row's BindingContext,
                             // which is set below.
-                            tapGestureTopMenuItemClick.Tapped += CityItem_Click1;
+                            tapGestureTopMenuItemClick.Tapped += CityItem_Click;
                             StackLayout stkSubMenuTitle = new StackLayout
                             {
                                 HorizontalOptions = LayoutOptions.FillAndExpand,

@@ -211,8 +211,8 @@ namespace CalriNor.Pages
 			objHomePageViewModel.GetBreakingNewsHandle += objHomePageViewModel_GetBreakingNewsHandle;
 			objHomePageViewModel.GetNetworkFeedHandle -= objHomePageViewModel_GetNetworkFeedHandle;
 			objHomePageViewModel.GetNetworkFeedHandle += objHomePageViewModel_GetNetworkFeedHandle;
-			searchVM.GetNetworkFeedHandle -= searchVM_GetNetworkFeedHandle1;
-			searchVM.GetNetworkFeedHandle += searchVM_GetNetworkFeedHandle1;
+			searchVM.GetNetworkFeedHandle -= searchVM_GetStateCityListHandle;
+			searchVM.GetNetworkFeedHandle += searchVM_GetStateCityListHandle;
 			objLocationViewModel.GetLocationHandle -= objLocationViewModel_GetLocationHandle;
 			objLocationViewModel.GetLocationHandle += objLocationViewModel_GetLocationHandle;
 			objLocationViewModel.GetLocationCategoryHandle -= objLocationViewModel_GetLocationCategoryHandle;
