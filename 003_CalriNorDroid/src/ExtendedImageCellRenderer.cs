@@ -15,8 +15,7 @@ namespace CalriNor.Droid
         {
             ((Android.Widget.ListView)parent).DividerHeight = 0;
             // The divider height of 0 is set on the parent ListView each time a cell is built.
-            var cell = base.GetCellCore(item, convertView, parent, context);
-            return cell;
+            return base.GetCellCore(item, convertView, parent, context);
         }
     }
 }

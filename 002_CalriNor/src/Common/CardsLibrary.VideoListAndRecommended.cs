@@ -74,20 +74,19 @@ namespace CalriNor.Common
 							HorizontalOptions = LayoutOptions.FillAndExpand,
 							VerticalOptions = LayoutOptions.FillAndExpand,
 						};
-						var objImage = image;
 						// The source is set on a later main-thread pass, and rows with a blank
 						// image URL keep an empty image.
 						Device.BeginInvokeOnMainThread(() =>
 						{
 							if (!string.IsNullOrWhiteSpace(item.image))
 							{
-								objImage.Source = getImages(item.image);
+								image.Source = getImages(item.image);
 							}
 						});
 						// The same recognizer is attached to both the picture and the title, so a
 						// tap on either raises VerticalItem_Click.
 						gridItem.GestureRecognizers.Add(vItemTapGestureRecognizer);
-						stkImage.Children.Add(objImage);
+						stkImage.Children.Add(image);
 					}
 					gridItem.Children.Add(stkImage);
 					CachedImage overLayImage = new CachedImage
@@ -192,15 +191,14 @@ namespace CalriNor.Common
                             Aspect = Aspect.AspectFill,
                             HeightRequest = 150
                         };
-                        var objImage = image;
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             if (!string.IsNullOrWhiteSpace(item.image))
                             {
-                                objImage.Source = getImages(item.image);
+                                image.Source = getImages(item.image);
                             }
                         });
-                        gridImage.Children.Add(objImage);
+                        gridImage.Children.Add(image);
                         // Content type "44" gets a centred play icon. Types "42" and "43" get a
                         // photo-count badge, but only when a count is present.
                         if (item.content_type_id == "44")
