@@ -60,6 +60,21 @@ namespace CalriNor.Common
 		}
 
 		/// <summary>
+		/// The thin grey divider under a story or an ad row, inside the given padding. Each row gets
+		/// its own, because a view can have only one parent in Xamarin.Forms.
+		/// </summary>
+		StackLayout Divider(Thickness padding)
+		{
+			return new StackLayout
+			{
+				Padding = padding,
+				HorizontalOptions = LayoutOptions.FillAndExpand,
+				VerticalOptions = LayoutOptions.FillAndExpand,
+				Children = { new BoxView { BackgroundColor = Color.FromHex("#ebebeb"), HeightRequest = 0.5, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand } }
+			};
+		}
+
+		/// <summary>
 		/// A two-column grid; cards go in column pos % 2, row pos / 2.
 		/// </summary>
 		Grid _grid()

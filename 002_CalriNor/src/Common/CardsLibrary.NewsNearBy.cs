@@ -294,23 +294,7 @@ namespace CalriNor.Common
                     }
 
                     // dirStackLayout_1 holds the thin divider drawn under each story.
-                    BoxView BoxView1;
-                    StackLayout dirStackLayout_1 = new StackLayout
-                    {
-                        Padding = new Thickness(10, 10, 10, 0),
-                        HorizontalOptions = LayoutOptions.FillAndExpand,
-                        VerticalOptions = LayoutOptions.FillAndExpand
-                    };
-
-                    BoxView1 = new BoxView
-                    {
-                        BackgroundColor = Color.FromHex("#ebebeb"),
-                        HeightRequest = 0.5,
-                        HorizontalOptions = LayoutOptions.FillAndExpand,
-                        VerticalOptions = LayoutOptions.FillAndExpand
-                    };
-
-                    dirStackLayout_1.Children.Add(BoxView1);
+                    StackLayout dirStackLayout_1 = Divider(new Thickness(10, 10, 10, 0));
 
                     // IndexOf returns the first match, so a story equal to an earlier one takes
                     // that earlier position. Banners go before the third and sixth stories, and
@@ -332,22 +316,8 @@ namespace CalriNor.Common
                             _adBanner.Size = AdBanner.Sizes.LargeBanner;
 
                             adbanner.Children.Add(_adBanner);
-                            adbanner.Children.Add(new StackLayout
-                            {
-                                Padding = new Thickness(10, 10, 10, 0),
-                                HorizontalOptions = LayoutOptions.FillAndExpand,
-                                VerticalOptions = LayoutOptions.FillAndExpand,
-                                Children =
-                                {
-                                    new BoxView
-                                    {
-                                        BackgroundColor = Color.FromHex("#ebebeb"),
-                                        HeightRequest = 0.5,
-                                        HorizontalOptions = LayoutOptions.FillAndExpand,
-                                        VerticalOptions = LayoutOptions.FillAndExpand
-                                    }
-                                }
-                            });
+                            // The ad row gets its own divider, like each story's.
+                            adbanner.Children.Add(Divider(new Thickness(10, 10, 10, 0)));
                             // The banner gets its wrapper as ParentControl, and that wrapper
                             // starts hidden.
                             _adBanner.ParentControl = adbanner;

@@ -108,9 +108,7 @@ namespace CalriNor.Common
 					stkContainerVideo.Children.Add(stkTitle);
 					gridWatchVideo.Children.Add(stkContainerVideo, 0, 0);
 					gridWatchVideo.Children.Add(gridItem, 1, 0);
-					StackLayout stkGridLine = new StackLayout { Padding = new Thickness(10, 0, 10, 0), HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
-					BoxView boxLine = new BoxView { BackgroundColor = Color.FromHex("#ebebeb"), HeightRequest = 0.5, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand };
-					stkGridLine.Children.Add(boxLine);
+					StackLayout stkGridLine = Divider(new Thickness(10, 0, 10, 0));
 					// IndexOf finds the first equal item, so an ad row is placed before the third
 					// and sixth stories only while those items do not also appear earlier in the
 					// list. Lists shorter than three items get no ad.
@@ -127,9 +125,8 @@ namespace CalriNor.Common
                                     Size = AdBanner.Sizes.LargeBanner
 								};
 								stkAd.Children.Add(banner);
-								// The ad row gets its own separator view, because a view can have
-								// only one parent in Xamarin.Forms.
-								stkAd.Children.Add(new StackLayout { Padding = new Thickness(10, 0, 10, 0), HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, Children = { new BoxView { BackgroundColor = Color.FromHex("#ebebeb"), HeightRequest = 0.5, HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand } } });
+								// The ad row gets its own divider, like the story row's.
+								stkAd.Children.Add(Divider(new Thickness(10, 0, 10, 0)));
 								banner.ParentControl = stkAd;
 								// The ad row starts hidden; the banner gets its container through
 								// ParentControl.
