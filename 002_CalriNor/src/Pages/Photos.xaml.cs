@@ -407,13 +407,6 @@ namespace CalriNor.Pages
 
                         prgHomeSlider.IsVisible = false;
                         stkMainView.IsVisible = true;
-                        prg.IsVisible = false;
-
-
-                        // Clearing IsBusy ends the refresh indicator. Clearing isPullToRefresh
-                        // lets scroll paging resume.
-                        IsBusy = false;
-                        isPullToRefresh = false;
                     }
                     #endregion
                 }
@@ -423,6 +416,8 @@ namespace CalriNor.Pages
                     stkMainView.IsVisible = true;
                 }
 
+                // On every path, a null model or an error included, clearing IsBusy ends the
+                // refresh indicator and clearing isPullToRefresh lets scroll paging resume.
                 prg.IsVisible = false;
                 IsBusy = false;
                 isPullToRefresh = false;

@@ -415,9 +415,6 @@ namespace CalriNor.Pages
 
 						prgHomeSlider.IsVisible = false;
 						stkMainView.IsVisible = true;
-						prg.IsVisible = false;
-						IsBusy = false;
-						isPullToRefresh = false;
                     }
                 }
                 catch
@@ -427,6 +424,7 @@ namespace CalriNor.Pages
                     prgHomeSlider.IsVisible = false;
                     stkMainView.IsVisible = true;
                 }
+                // The refresh ends on every path, a null model or a rendering failure included.
                 prg.IsVisible = false;
                 IsBusy = false;
                 isPullToRefresh = false;
