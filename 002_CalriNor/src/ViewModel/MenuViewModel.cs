@@ -40,14 +40,12 @@ namespace CalriNor.ViewModel
         public async void GetMenuData(string folderName, string fileName, string device, string offlineData)
         {
             string response = string.Empty;
-            bool feedRaised = false;
+            MenuModel objMenuModel = null;
 
-            // An exception from the request or from parsing falls back to offlineData and still
-            // raises GetNetworkFeedHandle.
+            // An exception from the request or from parsing falls back to offlineData, and
+            // GetNetworkFeedHandle is raised after the try either way.
             try
             {
-                MenuModel objMenuModel = null;
-
                 // Here fileName selects the feed in the request URL. Nothing is saved by this
                 // method.
                 string action = string.Format(Constants.GET_NETWORK_FEED, device, fileName);
@@ -77,36 +75,30 @@ namespace CalriNor.ViewModel
                     }
                 }
 
-                // Raised with null when neither source gives a model, so listeners must handle
-                // null.
-                feedRaised = true;
-                this.GetNetworkFeedData(objMenuModel);
             }
 
             catch (Exception)
             {
-                if (!feedRaised)
+                try
                 {
-                    MenuModel objOfflineModel = null;
-                    try
+                    if (!string.IsNullOrEmpty(offlineData))
                     {
-                        if (!string.IsNullOrEmpty(offlineData))
-                        {
-                            objOfflineModel = JsonConvert.DeserializeObject<MenuModel>(offlineData);
-                        }
-                    }
-                    catch (Exception)
-                    {
-                    }
-
-                    try
-                    {
-                        this.GetNetworkFeedData(objOfflineModel);
-                    }
-                    catch (Exception)
-                    {
+                        objMenuModel = JsonConvert.DeserializeObject<MenuModel>(offlineData);
                     }
                 }
+                catch (Exception)
+                {
+                }
+            }
+
+            // Raised once, with null when neither source gives a model, so listeners must handle
+            // null. A listener's exception is swallowed here.
+            try
+            {
+                this.GetNetworkFeedData(objMenuModel);
+            }
+            catch (Exception)
+            {
             }
         }
 
