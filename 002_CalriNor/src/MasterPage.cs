@@ -70,7 +70,7 @@ namespace CalriNor
 							return;
 
 						// A missing visibility flag counts as "yes"; any value other than "yes" or
-						// "no" builds no page and Detail is given a null page.
+						// "no" builds no page, and Detail is left as it is.
 						string status = string.IsNullOrEmpty(submenu.is_visible_on_front) ? "yes" : submenu.is_visible_on_front.ToLower();
 
 						if (status == "yes")
@@ -129,6 +129,7 @@ namespace CalriNor
 								page = (Page)Activator.CreateInstance(submenu.TargetType, submenu.slug, submenu.name, submenu.id, "left_nav_");
 							}
 						}
+						if (page != null)
 						Detail = new ExtendedNavigationPage(page)
 						{
 							BarBackgroundColor = Color.FromHex("#132436"),
