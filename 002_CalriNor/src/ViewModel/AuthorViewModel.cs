@@ -33,28 +33,36 @@ namespace CalriNor.ViewModel
                 AutherDetailsModel objnav = new AutherDetailsModel();
                 // id, start and limit fill format placeholders 0, 1 and 2 in that order.
                 System.Uri requestUri = new System.Uri(String.Format(AppUrl.AuthorDetailAPI, id, start, limit));
-                HttpResponseMessage response = await client.GetAsync(requestUri);
-                // Any status other than 200 leaves the cache untouched and raises no event.
-                if (response.StatusCode == HttpStatusCode.OK)
+                // A request that fails or times out, or a body that is not JSON, ends here and raises
+                // no event, as a status other than 200 does.
+                try
                 {
-                    var createContent = await response.Content.ReadAsStringAsync();
-                    var storylist = JObject.Parse(createContent);
-                    if ((storylist != null) && (storylist.HasValues))
+                    HttpResponseMessage response = await client.GetAsync(requestUri);
+                    // Any status other than 200 leaves the cache untouched and raises no event.
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        // An empty or missing "item" skips the cache write, so the previous cache
-                        // stays.
-                        if (storylist.ContainsKey("item") && storylist["item"].HasValues)
+                        var createContent = await response.Content.ReadAsStringAsync();
+                        var storylist = JObject.Parse(createContent);
+                        if ((storylist != null) && (storylist.HasValues))
                         {
-                            objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
-                            // The copy is cached under fileName, the key the page reads it back by.
-                            // With no offlineData the caller has nothing to show, so the list is
-                            // raised here; otherwise the comparison block below raises it.
-                            WriteCacheData.WriteStoryFileInRoot(folderName, fileName, objnav.jsondata);
-                            if (offlineData == string.Empty)
-                                GetStoryDetailsData(objnav);
+                            // An empty or missing "item" skips the cache write, so the previous cache
+                            // stays.
+                            if (storylist.ContainsKey("item") && storylist["item"].HasValues)
+                            {
+                                objnav = CommonAllStoryViewMethod.GetStorylistByAuthorData(id, start, limit, folderName, fileName,true);
+                                // The copy is cached under fileName, the key the page reads it back by.
+                                // With no offlineData the caller has nothing to show, so the list is
+                                // raised here; otherwise the comparison block below raises it.
+                                WriteCacheData.WriteStoryFileInRoot(folderName, fileName, objnav.jsondata);
+                                if (offlineData == string.Empty)
+                                    GetStoryDetailsData(objnav);
 
+                            }
                         }
                     }
+                }
+                catch
+                {
                 }
             }
             else
@@ -103,19 +111,26 @@ namespace CalriNor.ViewModel
             {
                 AutherDetailsModel objAutherDetailsModel = new AutherDetailsModel();
                 System.Uri requestUri = new System.Uri(String.Format(AppUrl.AuthorDetailAPI, id, start, limit));
-                HttpResponseMessage response = await client.GetAsync(requestUri);
-                if (response.StatusCode == HttpStatusCode.OK)
+                // A failed request or a body that is not JSON raises no event, as above.
+                try
                 {
-                    var createContent = await response.Content.ReadAsStringAsync();
-                    var storylist = JObject.Parse(createContent);
-                    if ((storylist != null) && (storylist.HasValues))
+                    HttpResponseMessage response = await client.GetAsync(requestUri);
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (storylist.ContainsKey("item") && storylist["item"].HasValues)
+                        var createContent = await response.Content.ReadAsStringAsync();
+                        var storylist = JObject.Parse(createContent);
+                        if ((storylist != null) && (storylist.HasValues))
                         {
-                            objAutherDetailsModel = CommonAllStoryViewMethod.Getpaggingcmn(id, start, limit, pageName, ApiType);
-                            GetStorylistPagingByAuthorData(objAutherDetailsModel);
+                            if (storylist.ContainsKey("item") && storylist["item"].HasValues)
+                            {
+                                objAutherDetailsModel = CommonAllStoryViewMethod.Getpaggingcmn(id, start, limit, pageName, ApiType);
+                                GetStorylistPagingByAuthorData(objAutherDetailsModel);
+                            }
                         }
                     }
+                }
+                catch
+                {
                 }
             }
             else
