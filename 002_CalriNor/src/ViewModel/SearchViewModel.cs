@@ -38,9 +38,9 @@ namespace CalriNor.ViewModel
         public event EventHandler GetNetworkFeedHandle=null;
         /// <summary>
         /// When offlineData holds text it is parsed as the reply and no request is made; otherwise
-        /// the server is asked. One GetNetworkFeedHandle call follows, unless the request or the
-        /// read throws first. In that case the outer catch only records the message and no listener
-        /// is told. Example query tail for level "1", action "list", blank id and q:
+        /// the server is asked. One GetNetworkFeedHandle call follows; a request or read that throws
+        /// leaves the reply blank and its message in msg. Example query tail for level "1", action
+        /// "list", blank id and q:
         /// "&amp;level=1&amp;action=list&amp;device=app".
         /// </summary>
         public async void GetStatesListData(string level, string id, string action, string q, string folderName, string fileName, bool doSave, string offlineData)
@@ -60,8 +60,8 @@ namespace CalriNor.ViewModel
                         // with "&".
                         string apiBaseUrl = ServerAPIConfig.APIServer + CommonFunctions.API_StatesList + "?channel_id=" + ServerAPIConfig.channel_id + CommonFunctions.appCurrentVersion + "";
                         this.client = new HttpClient();
-                        // 256000 bytes. A larger reply makes the request throw into the outer
-                        // catch, so no event is raised for it.
+                        // 256000 bytes. A larger reply makes the request throw, which the catch
+                        // around the request below takes.
                         this.client.MaxResponseContentBufferSize = 256000;
                         // Set on the new client only; adding it to a reused client would send the
                         // header more than once.
@@ -86,9 +86,15 @@ namespace CalriNor.ViewModel
 
                         // The body is read whatever the HTTP status. Success or failure is judged
                         // only from the JSON, through its status or errorMessage properties.
-                        HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
-                        string resultdata = await response.Content.ReadAsStringAsync();
-                        strData = resultdata; // For offline save
+                        // A request that fails, times out or outgrows the buffer leaves strData
+                        // blank, and listeners get the model with the error in msg.
+                        try
+                        {
+                            HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
+                            string resultdata = await response.Content.ReadAsStringAsync();
+                            strData = resultdata; // For offline save
+                        }
+                        catch (Exception ex) { objStateCityModel.msg = ex.Message; }
                     }
                     else
                     {
@@ -274,9 +280,14 @@ namespace CalriNor.ViewModel
                         }
                         urlParameters = urlParameters + "&device=app";
 
-                        HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
-                        string resultdata = await response.Content.ReadAsStringAsync();
-                        strData = resultdata; // For offline save
+                        // As in the states lookup, a failed request leaves strData blank.
+                        try
+                        {
+                            HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
+                            string resultdata = await response.Content.ReadAsStringAsync();
+                            strData = resultdata; // For offline save
+                        }
+                        catch (Exception ex) { objWeatherModel.msg = ex.Message; }
                     }
                     else
                     {
@@ -499,9 +510,14 @@ namespace CalriNor.ViewModel
                             urlParameters = urlParameters + "&story_type=" + story_type;
                         }
                         urlParameters = urlParameters + "&device=app";
-                        HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
-                        string resultdata = await response.Content.ReadAsStringAsync();
-                        strData = resultdata; // For offline save
+                        // As in the states lookup, a failed request leaves strData blank.
+                        try
+                        {
+                            HttpResponseMessage response = await client.GetAsync(apiBaseUrl + urlParameters);
+                            string resultdata = await response.Content.ReadAsStringAsync();
+                            strData = resultdata; // For offline save
+                        }
+                        catch (Exception ex) { objNewsModel.msg = ex.Message; }
                     }
                     else
                     {
