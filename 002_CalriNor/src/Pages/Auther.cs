@@ -556,9 +556,9 @@ namespace CalriNor.Pages
                                null, VerticalShareIcon_Click, EodListItem_Click, objAutherDetailsModel.data, "", "", "", ""));
                 stkLatestPaging.Children.Add(stkLatestMain);
                 stkContents.Children.Add(stkLatestPaging);
-                // The loader is created only when online. If the first load happened offline,
-                // stkLoader stays null.
-                if (CrossConnectivity.Current.IsConnected)
+                // The loader is created with the first build, online or offline, so the paging
+                // that a reconnect turns back on has one to show.
+                if (stkLoader == null)
                 {
                     stkLoader = new StackLayout
                     {
