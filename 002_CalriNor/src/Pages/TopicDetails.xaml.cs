@@ -175,10 +175,12 @@ namespace CalriNor.Pages
                     if (objTopicDetailModel != null)
                     {
                         haveData = 1;
-                        // A status of "error" shows the server message in the no-internet bar and
-                        // hides the spinner, and leaves _start unchanged.
-                        if (objTopicDetailModel.status == "error") { txtNoInternet.Text = objTopicDetailModel.msg; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
-                        else if (CrossConnectivity.Current.IsConnected && (objTopicDetailModel.topicData == null || objTopicDetailModel.topicData.Count == 0)) { txtNoInternet.Text = CommonFunctions.ErrorMessage; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
+                        // A status of "error" shows the server message in the no-internet bar,
+                        // hides the spinner and the paging loader, and leaves _start unchanged. An
+                        // empty first page shows the error message; an empty later page is the end
+                        // of the list, which Listing takes like any other page.
+                        if (objTopicDetailModel.status == "error") { txtNoInternet.Text = objTopicDetailModel.msg; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; stkContents.Children.Remove(stkLoader); }
+                        else if (_start == 1 && CrossConnectivity.Current.IsConnected && (objTopicDetailModel.topicData == null || objTopicDetailModel.topicData.Count == 0)) { txtNoInternet.Text = CommonFunctions.ErrorMessage; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
                         else
                         {
 
@@ -223,8 +225,8 @@ namespace CalriNor.Pages
                     TopicDetailModel objTopicDetailModel = e as TopicDetailModel;
                     if (objTopicDetailModel != null)
                     {
-                        if (objTopicDetailModel.status == "error") { txtNoInternet.Text = objTopicDetailModel.msg; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
-                        else if (CrossConnectivity.Current.IsConnected && (objTopicDetailModel.topicData == null || objTopicDetailModel.topicData.Count == 0)) { txtNoInternet.Text = CommonFunctions.ErrorMessage; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
+                        if (objTopicDetailModel.status == "error") { txtNoInternet.Text = objTopicDetailModel.msg; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; stkContents.Children.Remove(stkLoader); }
+                        else if (_start == 1 && CrossConnectivity.Current.IsConnected && (objTopicDetailModel.topicData == null || objTopicDetailModel.topicData.Count == 0)) { txtNoInternet.Text = CommonFunctions.ErrorMessage; stkNoInternet.IsVisible = true; prgHomeSlider.IsVisible = false; }
                         else
                         {
                             haveData = 1; if (!CrossConnectivity.Current.IsConnected) { haveData = 0; }
