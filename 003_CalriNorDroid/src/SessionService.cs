@@ -288,14 +288,15 @@ namespace CalriNor.Droid
 
 
                 DateTime dt = DateTime.Now.ToLocalTime();
-                // The timestamp is Year and Month concatenated with the minutes elapsed in the
-                // month. For example, on day 5 at 14:30:20 in month 3 of year Y, the TimeSpan is
-                // 5d 14:30:20. TotalMinutes is then 5*1440 + 870 + 0.333 = 8070.333…, and the
-                // stamp is "Y3" followed by "8070.3333333333".
+                // The timestamp is Year, the two-digit Month and the minutes elapsed in the month
+                // (five digits before the point) concatenated, so a later month or year always
+                // gives a larger number. For example, on day 5 at 14:30:20 in month 3 of year Y, the
+                // TimeSpan is 5d 14:30:20. TotalMinutes is then 5*1440 + 870 + 0.333 = 8070.333…,
+                // and the stamp is "Y03" followed by "08070.3333333333".
                 TimeSpan ts = new TimeSpan(dt.Day, dt.Hour, dt.Minute, dt.Second);
                 // GetOfflineJsonData parses this string back as a double and recomputes it the
                 // same way. Both sides must keep this exact format for comparisons to hold.
-                var stamp = dt.Year.ToString() + dt.Month.ToString() + ts.TotalMinutes.ToString();
+                var stamp = dt.Year.ToString() + dt.Month.ToString("00") + ts.TotalMinutes.ToString("00000.##########");
                 string fileName = fileNameId + "_" + stamp + ".txt";
 
                 // OpenWrite does not truncate. This is a new file name per minute, so it normally
@@ -344,11 +345,11 @@ namespace CalriNor.Droid
                         if (name1 == fileName)
                         {
                             // Expiry is the saved stamp plus RefreshDBTime, added numerically to
-                            // the same concatenated value. For example, a stamp of "Y38070.33"
+                            // the same concatenated value. For example, a stamp of "Y0308070.33"
                             // with a RefreshDBTime of 60 is still fresh until the current stamp
-                            // passes "Y38130.33".
+                            // passes "Y0308130.33".
                             double newTime = Convert.ToDouble(name.Substring(name.LastIndexOf('_') + 1).Replace(".txt", "")) + Convert.ToDouble(ServerAPIConfig.RefreshDBTime);
-                            double newDateTime = Convert.ToDouble(dt.Year.ToString() + dt.Month.ToString() + ts.TotalMinutes.ToString());
+                            double newDateTime = Convert.ToDouble(dt.Year.ToString() + dt.Month.ToString("00") + ts.TotalMinutes.ToString("00000.##########"));
 
                             // With no connection, stale data is returned anyway, so the screen
                             // still has content.
