@@ -247,8 +247,8 @@ namespace CalriNor.Common
                         Grid.SetColumnSpan(_LeftStackLayout, 2);
                     }
 
-                    // This separator is added after the row's grid. For ad rows it is also placed
-                    // inside the ad container.
+                    // This separator is added after the row's grid. Ad rows get a divider of their
+                    // own inside the ad container.
                     StackLayout _seprator = new StackLayout
                     {
                         Padding = new Thickness(10, 10, 10, 0),
@@ -287,7 +287,7 @@ namespace CalriNor.Common
                                 Size = AdBanner.Sizes.LargeBanner
                             };
                             _adslayout.Children.Add(_AdBanner);
-                            _adslayout.Children.Add(_seprator);
+                            _adslayout.Children.Add(Divider(new Thickness(10, 10, 10, 0)));
                             // The banner is given its own container through ParentControl. The
                             // container starts hidden, so nothing takes space until the
                             // container's visibility is changed.
