@@ -322,8 +322,9 @@ namespace CalriNor.Pages
 
         /// <summary>
         /// Handles every result from the view model, first pages and scrolled pages alike. The
-        /// result is dropped unless its searchText still matches the trimmed box text. A slow reply
-        /// for an older word therefore never lands in the list of a newer one.
+        /// result is dropped unless its searchText still matches the trimmed box text and its story
+        /// type the selected tab's. A slow reply for an older word or another tab therefore never
+        /// lands in the list of a newer one.
         /// </summary>
         void objSearchViewModel_GetSearchHandle(object sender, EventArgs e)
         {
@@ -338,7 +339,7 @@ namespace CalriNor.Pages
                     txtNoInternet.Text = objNewsModel.msg;
                     stkNoInternet.IsVisible = true;
                 }
-                if (txtSearch.Text.Trim() == objNewsModel.searchText)
+                if (txtSearch.Text.Trim() == objNewsModel.searchText && objNewsModel.story_type == sStoryType)
                 {
                     if (objNewsModel.newsDetailsModel != null && objNewsModel.newsDetailsModel.Count > 0)
                     {

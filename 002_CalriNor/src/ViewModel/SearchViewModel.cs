@@ -480,6 +480,7 @@ namespace CalriNor.ViewModel
         public async void GetSearchResultData(string q, int start, int limit, string story_type,string folderName,string fileName,string offlineData)
         {
             NewsModel objNewsModel = new NewsModel();
+            objNewsModel.story_type = story_type;
             string strData = offlineData;
             try
             {
