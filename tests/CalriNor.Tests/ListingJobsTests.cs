@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -6,6 +7,7 @@ using Android.Views.InputMethods;
 using CalriNor.Common;
 using CalriNor.Controls;
 using CalriNor.Menu;
+using CalriNor.Model;
 using CalriNor.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -69,6 +71,17 @@ namespace CalriNor.Tests
             native.ScrollTo(0, (int)(y * native.Context.Resources.DisplayMetrics.Density));
             return 0;
         }
+
+        /// <summary>Whether the app has asked the server for an address holding all these parts.</summary>
+        bool Requested(params string[] parts)
+        {
+            lock (server.Requests)
+                return server.Requests.Any(r => parts.All(r.Contains));
+        }
+
+        /// <summary>Whether a running activity indicator shows in the element.</summary>
+        static bool Spinning(Element e) => !(e is VisualElement v && !v.IsVisible)
+            && (e is ActivityIndicator a ? a.IsRunning : ((IElementController)e).LogicalChildren.Any(Spinning));
 
         /// <summary>Scrolls step by step, a moment apart, until the wanted text shows.</summary>
         static void ScrollUntil(string anchor, string wanted)
@@ -233,9 +246,14 @@ namespace CalriNor.Tests
 
             Tap("County League");
 
-            WaitForPage<TopicDetails>("Every round of the county cricket league, from the first ball to the final table.");
+            var topic = WaitForPage<TopicDetails>("Every round of the county cricket league, from the first ball to the final table.");
             Assert.DoesNotContain(LastStory, TextsOnScreen());
             ScrollUntil("NEWS", LastStory);
+
+            // The page after the last comes back empty: the loader goes and no error shows.
+            WaitFor(() => Scroll("NEWS") == 0 && Requested("tag-stories?", "start=21"), "the page after the last");
+            WaitFor(() => !Spinning(topic), "the loader gone");
+            Assert.DoesNotContain(CommonFunctions.ErrorMessage, TextsOnScreen());
         }
 
         [Fact]
@@ -251,6 +269,21 @@ namespace CalriNor.Tests
         }
 
         [Fact]
+        public void VerticalCardGivesTheAdSlotBeforeTheThirdStoryADividerOfItsOwn()
+        {
+            // The author's and the listings' story card; its ad slots are built while connected.
+            var slot = OnUiThread(() =>
+            {
+                var stories = Enumerable.Range(1, 3).Select(i => new NewsDetailsModel { id = i.ToString(), title = "Story " + i, image = server.Server + i + ".jpg" }).ToList();
+                IEnumerable<Element> Tree(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Tree));
+                return Tree(new CardsLibrary().VerticalCard("", null, null, null, stories)).OfType<StackLayout>().Single(s => s.Children.OfType<AdBanner>().Any());
+            });
+
+            // The banner, then the divider under it.
+            Assert.Equal(2, slot.Children.Count);
+        }
+
+        [Fact]
         public void AuthorPageLoadsTheNextPageOnASmallStepDownNearTheEnd()
         {
             StartAtHome();
@@ -263,6 +296,21 @@ namespace CalriNor.Tests
             Assert.DoesNotContain(LastStory, TextsOnScreen());
 
             // Steps of 80, less than the 100 the page counts as a move down, reach its paging check near the end.
+            ScrollUntil("Tobias Renn", LastStory);
+
+            // Opened again without a connection, the page shows its saved first page; after a reconnect it pages on.
+            StartJobsTests.Back();
+            WaitForPage<StoryDetails>("Tobias Renn");
+            try
+            {
+                OfflineReadingTests.Network(false);
+                Tap("Tobias Renn");
+                WaitForPage<Auther>("Ellenmoor ground gets new covers before the winter");
+            }
+            finally
+            {
+                OfflineReadingTests.Network(true);
+            }
             ScrollUntil("Tobias Renn", LastStory);
         }
 
@@ -284,6 +332,30 @@ namespace CalriNor.Tests
             // Back on the scrolled tab, the same word lists from its first page again.
             Tap("Top News");
             WaitForPage<SearchPage>("Ellenmoor ground gets new covers before the winter");
+
+            // Photos tapped before the Top News reply comes (both asked of the server): that reply stays out of its list.
+            int refresh = ServerAPIConfig.RefreshDBTime;
+            int asked;
+            lock (server.Requests)
+                asked = server.Requests.Count;
+            try
+            {
+                ServerAPIConfig.RefreshDBTime = 0;
+                OnUiThread(() =>
+                {
+                    Tap(Texts(PageOnScreen()).First(t => t.Text == "Top News").Element);
+                    Tap(Texts(PageOnScreen()).First(t => t.Text == "Photos").Element);
+                    return 0;
+                });
+            }
+            finally
+            {
+                ServerAPIConfig.RefreshDBTime = refresh;
+            }
+            WaitFor(() => { lock (server.Requests) return server.Requests.Skip(asked).Count(r => r.Contains("level=search")) == 2; }, "both tabs' requests");
+            WaitFor(() => TextsOnScreen().Contains("Ellenmoor flower show in pictures"), "the photo results");
+            Thread.Sleep(500);
+            Assert.DoesNotContain("Ellenmoor council approves new bus lanes", OnUiThread(TextsOnScreen));
         }
 
         [Fact]

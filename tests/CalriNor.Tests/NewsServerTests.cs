@@ -230,6 +230,48 @@ namespace CalriNor.Tests
             Assert.Equal(new[] { "108" }, Ids(found.newsDetailsModel));
         }
 
+        /// <summary>Nothing listens on port 1 of this machine, so a request to this server fails at once.</summary>
+        const string NoServer = "http://127.0.0.1:1/";
+
+        [Fact]
+        public async Task AFailedSearchRequestStillTellsTheListenersWithTheError()
+        {
+            string saved = ServerAPIConfig.APIServer;
+            ServerAPIConfig.APIServer = NoServer;
+            try
+            {
+                var vm = new SearchViewModel();
+                var cities = await Raised<StateCityModel>(h => vm.GetNetworkFeedHandle += h, () => vm.GetStatesListData("city", "20", "", "", "LocationFolder", "20", false, ""));
+                var weather = await Raised<WeatherModel>(h => vm.GetWeatherHandle += h, () => vm.GetWeatherNewData("LocationFolder", "weather_Larkford", "45.10", "12.20", "Larkford", false, ""));
+                var found = await Raised<NewsModel>(h => vm.GetSearchHandle += h, () => vm.GetSearchResultData("library", 1, 10, "", "SearchFolder", "Top_library", ""));
+                Assert.All(new APIStatus[] { cities, weather, found }, m => Assert.False(string.IsNullOrEmpty(m.msg)));
+            }
+            finally
+            {
+                ServerAPIConfig.APIServer = saved;
+            }
+        }
+
+        /// <summary>
+        /// xunit fails a test that is not async on what escapes an async void call it made, as the app crashes on it.
+        /// </summary>
+        [Fact]
+        public void AFailedAuthorRequestStaysInsideTheViewModel()
+        {
+            string saved = ServerAPIConfig.APIServer;
+            ServerAPIConfig.APIServer = NoServer;
+            try
+            {
+                var vm = new AuthorViewModel();
+                vm.GetStorylistByAuthorData("7", 1, 10, "AutherFolder", "7", string.Empty);
+                vm.GetStorylistPagingByAuthor("7", 11, 10, "Author", "");
+            }
+            finally
+            {
+                ServerAPIConfig.APIServer = saved;
+            }
+        }
+
         [Fact]
         public async Task NotificationCategorySwitchedOffReadsBackOff()
         {

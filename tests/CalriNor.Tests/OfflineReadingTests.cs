@@ -31,7 +31,7 @@ namespace CalriNor.Tests
         /// Switches the device's connection on the UI thread, where a phone's broadcast raises ConnectivityChanged: the
         /// pages' handlers change views, which the UI thread may be measuring.
         /// </summary>
-        static void Network(bool on) => OnUiThread(() =>
+        internal static void Network(bool on) => OnUiThread(() =>
         {
             CrossConnectivity.SetNetwork(on);
             return 0;

@@ -48,7 +48,7 @@ namespace CalriNor.Tests
             return WaitFor(() => Xamarin.Forms.Application.Current.MainPage as MasterPage, "MasterPage");
         }
 
-        static void Back() => OnUiThread(() =>
+        internal static void Back() => OnUiThread(() =>
         {
             CrossCurrentActivity.Current.Activity.OnBackPressed();
             return 0;
